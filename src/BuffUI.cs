@@ -1,5 +1,4 @@
 using Eel.UGUI;
-using Fishing.Fsm;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

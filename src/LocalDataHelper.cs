@@ -1,6 +1,4 @@
-using BaseSdk;
 using UnityEngine;
-using LitJson;
 
 
 /// <summary>

@@ -2,11 +2,8 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using Cysharp.Threading.Tasks;
-using Game;
 using UnityEngine;
 using UnityEngine.Networking;
-using Ticket.Core.Engine;
 
 [Serializable]
 public class FileHashData  

@@ -1,4 +1,3 @@
-using BT;
 using DG.Tweening;
 using protobuf;
 using UnityEngine;

@@ -447,7 +447,7 @@ public class Client
         msgTypes[protocol] = typeof(T);
     }
 
-    public void SendMessage<T>(PBProtocol.PBProtocol protocol, T msg,bool cache = true,bool checkLoading = true) where T:class
+    public void SendMessage<T>(PBProtocol.PBProtocol protocol, T msg,bool cache = true,bool checkLoading = true,bool needLog = false) where T:class
     {
         lock (this)
         {
@@ -475,6 +475,10 @@ public class Client
             if (cache)
             {
                 cachePackage.Add(data);
+            }
+            if (needLog)
+            {
+                LogBytes(data);
             }
             Send(data);
         }

@@ -79,7 +79,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
             }
             
             isAdLoading = true;
-            AdManager.Instance.ShowExpressRewardAd((int)EnumRewardVideoType.DarkWater, (loading) =>
+            AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.双倍奖励, (loading) =>
 			{
 				isAdLoading = false;
 			}, (ok) =>			
@@ -122,7 +122,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
     }
     void OnClickGetTaskReward()
     {
-        if(CacheMgr.Instance.taskCache.task.state == (int)TaskState.Finished)
+        if(CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Finished)
         {
             var aniBtn = transform.GetComponentInChildren<DOTweenAnimation>();
             aniBtn.DOPlay();
@@ -208,7 +208,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
         GameObject.Destroy(effGo, 2);
         // With no finished task and no full wheel, the panel just plays its button tween.
         // Otherwise it wires the wheel click and the task-reward click for the player to use.
-        if (CacheMgr.Instance.taskCache.task.state != (int)TaskState.Finished && CacheMgr.Instance.wheelCache.ackWheelInfo.progress < Data.constant.wheel_uplimit)
+        if (CacheMgr.Instance.taskCache.task.state != (int)ETaskState.Finished && CacheMgr.Instance.wheelCache.ackWheelInfo.progress < Data.constant.wheel_uplimit)
         {
             var anibtn = transform.GetComponentInChildren<DOTweenAnimation>();
             anibtn.DOPlay();
@@ -330,7 +330,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
         {
             // The ad offer needs a started task with return_time above zero, ad sells remaining,
             // and a quality listed in ad_sell_fish_quality.
-            if (CacheMgr.Instance.taskCache.task.state == (int)TaskState.Start && CacheMgr.Instance.taskCache.task.return_time > 0 && CacheMgr.Instance.player.playerInfo.ad_sell_count > 0)
+            if (CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Open && CacheMgr.Instance.taskCache.task.return_time > 0 && CacheMgr.Instance.player.playerInfo.ad_sell_count > 0)
             {
                 var qlt = fish_item.quality;
 

@@ -115,7 +115,7 @@ public class UIPanelMessageBox : UIPanelSingletonBase<UIPanelMessageBox>
     /// The Instance returned by Open may be a box that is already showing; every field is
     /// overwritten, so the earlier callbacks and text are lost.
     /// </summary>
-    public static void OpenMsg(string title, string message,string lb_sure = null,string lb_cancel = null,string lb_ok = null, Mode mode = Mode.OkCancel, Action<Array> handleOk = null,Array okArgs = null, VoidHandle handleCancel = null)
+    public static void OpenMsg(string title, string message,string lb_sure,string lb_cancel = null,string lb_ok = null, Mode mode = Mode.OkCancel, Action<Array> handleOk = null,Array okArgs = null, VoidHandle handleCancel = null)
     {
         Instance = UIPanelMessageBox.Open();
         // A caret in the message becomes a line break, so single-line data strings can carry

@@ -31,7 +31,7 @@ public class Node_StateFishEscape : Node_StateFishBase
         fishController = fish.GetComponent<FishMoveController>();
         
         
-        // The escape speed is applied on reset, not on entry.
+        // The escape speed is applied on reset, which the state machine runs on every entry.
         fishController.moveSpeed = fish.data.max_escape_speed;
     }
 

@@ -1,101 +1,679 @@
 // Stand-in for the Unity engine's core object model (UnityEngine.Object, GameObject, Component,
-// Behaviour, MonoBehaviour, Transform, RectTransform, ScriptableObject). Skeleton: the engine-core
-// work fills in the behaviour; other parts of the stand-in may add members in partial files.
+// Behaviour, MonoBehaviour, ScriptableObject). Objects are "live" when created at run time or
+// instantiated; prefabs read from a bundle are not live until instantiated. Lifecycle messages,
+// frames and coroutines are run by Host (Core/Host.cs); Transform is in Core/Transform.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
+    /// <summary>Base of every engine object. A destroyed object compares equal to null.</summary>
     public partial class Object
     {
-        public string name { get; set; }
+        static int s_nextInstanceId;
 
-        public static bool operator ==(Object a, Object b) { throw new NotImplementedException(); }
+        readonly int m_instanceId = System.Threading.Interlocked.Increment(ref s_nextInstanceId);
+        string m_name = "";
+        internal bool m_destroyed;
+        internal bool m_dontDestroyOnLoad;
+
+        public string name
+        {
+            get { return GetObjectName(); }
+            set { SetObjectName(value); }
+        }
+
+        internal virtual string GetObjectName() { return m_name; }
+        internal virtual void SetObjectName(string value) { m_name = value ?? ""; }
+
+        public int GetInstanceID() { return m_instanceId; }
+
+        static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = IsNull(a), bNull = IsNull(b);
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
-        public override bool Equals(object other) { return base.Equals(other); }
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+        public override bool Equals(object other) { return other is Object o ? this == o : other == null && m_destroyed; }
+        public override int GetHashCode() { return m_instanceId; }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        internal void ThrowIfDestroyed()
+        {
+            if (m_destroyed)
+                throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+        }
+
+        // ---- creation and destruction ----
+
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+        }
+
+        /// <summary>Destroys the object at the end of the current frame.</summary>
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        /// <summary>Destroys the object at the end of the first frame at least t (scaled) seconds from now.</summary>
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            Host.QueueDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (IsNull(obj)) return;
+            Host.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            if (IsNull(target)) return;
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null)
+            {
+                go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+            }
+            else
+            {
+                target.m_dontDestroyOnLoad = true;
+            }
+        }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
+    public class MissingComponentException : Exception
+    {
+        public MissingComponentException(string message) : base(message) { }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1,
+    }
+
+    /// <summary>A part of a GameObject.</summary>
     public partial class Component : Object
     {
-        public GameObject gameObject { get { throw new NotImplementedException(); } }
-        public Transform transform { get { throw new NotImplementedException(); } }
-        public T GetComponent<T>() { throw new NotImplementedException(); }
+        internal GameObject m_gameObject;
+
+        internal override string GetObjectName() { return m_gameObject != null ? m_gameObject.name : base.GetObjectName(); }
+
+        internal override void SetObjectName(string value)
+        {
+            if (m_gameObject != null) m_gameObject.name = value;
+            else base.SetObjectName(value);
+        }
+
+        public GameObject gameObject
+        {
+            get
+            {
+                ThrowIfDestroyed();
+                return m_gameObject;
+            }
+        }
+
+        public Transform transform
+        {
+            get
+            {
+                ThrowIfDestroyed();
+                return m_gameObject.transform;
+            }
+        }
+
+        public string tag
+        {
+            get { return gameObject.tag; }
+            set { gameObject.tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
+
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
+        public void GetComponents<T>(List<T> results) { gameObject.GetComponents(results); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
+        public Component GetComponentInChildren(Type type, bool includeInactive) { return gameObject.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObject.GetComponentsInChildren(includeInactive, result); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObject.GetComponentsInChildren(type, includeInactive); }
+        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+        public T GetComponentInParent<T>(bool includeInactive) { return gameObject.GetComponentInParent<T>(includeInactive); }
+        public Component GetComponentInParent(Type type) { return gameObject.GetComponentInParent(type); }
+        public T[] GetComponentsInParent<T>() { return gameObject.GetComponentsInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive) { return gameObject.GetComponentsInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
     }
 
+    /// <summary>A component that can be switched on and off.</summary>
     public partial class Behaviour : Component
     {
-        public bool enabled { get; set; }
+        internal bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value) return;
+                m_enabled = value;
+                Host.OnEnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_enabled && m_gameObject != null && !m_destroyed && m_gameObject.activeInHierarchy; }
+        }
     }
 
+    /// <summary>A script component: lifecycle messages, coroutines and Invoke.</summary>
     public partial class MonoBehaviour : Behaviour
     {
+        internal bool m_awakeCalled;
+        internal bool m_onEnableCalled;
+        internal bool m_startCalled;
+
+        public static void print(object message) { Debug.Log(message); }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            return Host.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo method = Host.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            if (method == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            object result = method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
+            if (!(result is IEnumerator routine))
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return Host.StartCoroutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
+        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.m_root == routine); }
+        public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.m_methodName == methodName); }
+        public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
+
+        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { Host.CancelInvokes(this, null); }
+        public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
+        public bool IsInvoking() { return Host.IsInvoking(this, null); }
+        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
     }
 
+    /// <summary>A data asset that is not attached to a GameObject.</summary>
     public partial class ScriptableObject : Object
     {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(string className)
+        {
+            Type type = AssetReader.FindType(className, typeof(ScriptableObject));
+            return type == null ? null : CreateInstance(type);
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = "";
+            Host.CallMessage(so, "Awake");
+            Host.CallMessage(so, "OnEnable");
+            return so;
+        }
     }
 
+    /// <summary>A node of the scene: a name, an active flag, a Transform and other components.</summary>
     public sealed partial class GameObject : Object
     {
-        public GameObject() { }
-        public GameObject(string name) { }
-        public Transform transform { get { throw new NotImplementedException(); } }
-        public bool activeSelf { get { throw new NotImplementedException(); } }
-        public void SetActive(bool value) { throw new NotImplementedException(); }
-        public T GetComponent<T>() { throw new NotImplementedException(); }
-        public T AddComponent<T>() where T : Component { throw new NotImplementedException(); }
-    }
+        internal readonly List<Component> m_components = new List<Component>();
+        internal Transform m_transform;
+        internal bool m_activeSelf = true;
+        /// <summary>False for a prefab read from a bundle: such objects get no lifecycle until instantiated.</summary>
+        internal bool m_live;
+        string m_tag = "Untagged";
 
-    public partial class Transform : Component, IEnumerable
-    {
-        public Transform parent { get; set; }
-        public Vector3 position { get; set; }
-        public Vector3 localPosition { get; set; }
-        public IEnumerator GetEnumerator() { throw new NotImplementedException(); }
-    }
+        public GameObject() : this("New Game Object") { }
 
-    public sealed partial class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get; set; }
-    }
+        public GameObject(string name) : this(name, true, false) { }
 
-    public partial struct Vector2
-    {
-        public float x, y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
-    }
+        public GameObject(string name, params Type[] components)
+            : this(name, true, components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0)
+        {
+            if (components == null) return;
+            foreach (Type t in components)
+            {
+                if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
+            }
+        }
 
-    public partial struct Vector3
-    {
-        public float x, y, z;
-        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
-    }
+        internal GameObject(string name, bool live, bool rect)
+        {
+            base.SetObjectName(name);
+            m_live = live;
+            Transform tr = rect ? new RectTransform() : new Transform();
+            tr.m_gameObject = this;
+            m_transform = tr;
+            m_components.Add(tr);
+            if (live) Host.Register(this);
+        }
 
-    public partial struct Quaternion
-    {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    }
+        public GameObject gameObject { get { return this; } }
 
-    public partial struct Color
-    {
-        public float r, g, b, a;
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
-    }
+        public Transform transform
+        {
+            get
+            {
+                ThrowIfDestroyed();
+                return m_transform;
+            }
+        }
 
-    public partial struct Rect
-    {
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float x, y, width, height;
-    }
+        public int layer { get; set; }
 
-    /// <summary>What the start or a test calls to run the engine: one call runs one frame.</summary>
-    public static partial class Host
-    {
+        public string tag
+        {
+            get { return m_tag; }
+            set { m_tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return m_tag == tag; }
+
+        public bool activeSelf { get { return m_activeSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!m_activeSelf || m_destroyed) return false;
+                Transform p = m_transform.m_parent;
+                return p == null || p.m_gameObject.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            ThrowIfDestroyed();
+            if (m_activeSelf == value) return;
+            bool before = activeInHierarchy;
+            m_activeSelf = value;
+            bool after = activeInHierarchy;
+            if (before != after) Host.OnHierarchyActiveChanged(this, after);
+        }
+
+        // ---- components ----
+
+        internal static bool Matches(Component c, Type type) { return !c.m_destroyed && type.IsInstanceOfType(c); }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            ThrowIfDestroyed();
+            foreach (Component c in m_components)
+            {
+                if (Matches(c, type)) return c;
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            ThrowIfDestroyed();
+            foreach (Component c in m_components)
+            {
+                if (!c.m_destroyed && c.GetType().Name == type) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> result = new List<T>();
+            GetComponents(result);
+            return result.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            ThrowIfDestroyed();
+            results.Clear();
+            foreach (Component c in m_components.ToArray())
+            {
+                if (Matches(c, typeof(T))) results.Add((T)(object)c);
+            }
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            ThrowIfDestroyed();
+            List<Component> result = new List<Component>();
+            foreach (Component c in m_components)
+            {
+                if (Matches(c, type)) result.Add(c);
+            }
+            return result.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            ThrowIfDestroyed();
+            if (!includeInactive && !activeInHierarchy) return null;
+            Component own = GetComponent(type);
+            if (own != null) return own;
+            foreach (Transform child in m_transform.m_children.ToArray())
+            {
+                Component c = child.m_gameObject.GetComponentInChildren(type, includeInactive);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            GetComponentsInChildren(includeInactive, result);
+            return result.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
+        {
+            result.Clear();
+            foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive)) result.Add((T)(object)c);
+        }
+
+        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            ThrowIfDestroyed();
+            List<Component> result = new List<Component>();
+            CollectInChildren(type, includeInactive, result);
+            return result.ToArray();
+        }
+
+        void CollectInChildren(Type type, bool includeInactive, List<Component> result)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            foreach (Component c in m_components)
+            {
+                if (Matches(c, type)) result.Add(c);
+            }
+            foreach (Transform child in m_transform.m_children)
+            {
+                child.m_gameObject.CollectInChildren(type, includeInactive, result);
+            }
+        }
+
+        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
+
+        public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
+
+        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
+
+        public Component GetComponentInParent(Type type, bool includeInactive)
+        {
+            ThrowIfDestroyed();
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+            {
+                GameObject go = t.m_gameObject;
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                Component c = go.GetComponent(type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            ThrowIfDestroyed();
+            List<T> result = new List<T>();
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+            {
+                GameObject go = t.m_gameObject;
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                foreach (Component c in go.m_components)
+                {
+                    if (Matches(c, typeof(T))) result.Add((T)(object)c);
+                }
+            }
+            return result.ToArray();
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        /// <summary>
+        /// Adds a component; on a live active object its Awake and OnEnable run before this returns.
+        /// Adding a RectTransform replaces the Transform.
+        /// </summary>
+        public Component AddComponent(Type componentType)
+        {
+            ThrowIfDestroyed();
+            if (componentType == typeof(Transform)) return m_transform;
+            if (componentType == typeof(RectTransform))
+            {
+                if (!(m_transform is RectTransform)) ReplaceTransform(new RectTransform());
+                return m_transform;
+            }
+            if (componentType.IsAbstract || !typeof(Component).IsAssignableFrom(componentType))
+            {
+                Debug.LogError("AddComponent: cannot add a component of type '" + componentType.Name + "'");
+                return null;
+            }
+            Component c = AddComponentInternal(componentType);
+            if (m_live && activeInHierarchy) Host.OnComponentActivated(c);
+            return c;
+        }
+
+        internal Component AddComponentInternal(Type componentType)
+        {
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            c.m_gameObject = this;
+            m_components.Add(c);
+            return c;
+        }
+
+        internal void ReplaceTransform(Transform replacement)
+        {
+            Transform old = m_transform;
+            replacement.m_gameObject = this;
+            replacement.m_localPosition = old.m_localPosition;
+            replacement.m_localRotation = old.m_localRotation;
+            replacement.m_localScale = old.m_localScale;
+            replacement.m_parent = old.m_parent;
+            if (old.m_parent != null)
+            {
+                int index = old.m_parent.m_children.IndexOf(old);
+                old.m_parent.m_children[index] = replacement;
+            }
+            foreach (Transform child in old.m_children)
+            {
+                child.m_parent = replacement;
+                replacement.m_children.Add(child);
+            }
+            old.m_children.Clear();
+            m_components[m_components.IndexOf(old)] = replacement;
+            m_transform = replacement;
+            old.m_destroyed = true;
+        }
+
+        // ---- messages and lookup ----
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        /// <summary>Calls the method of that name on every script of this object (not when the object is inactive).</summary>
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            ThrowIfDestroyed();
+            bool received = false;
+            if (activeInHierarchy)
+            {
+                foreach (Component c in m_components.ToArray())
+                {
+                    if (c.m_destroyed || !(c is MonoBehaviour)) continue;
+                    MethodInfo m = Host.FindMethod(c.GetType(), methodName, value == null ? -1 : 1);
+                    if (m == null) continue;
+                    received = true;
+                    object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
+                    try
+                    {
+                        m.Invoke(c, args);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException ?? e);
+                    }
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        /// <summary>
+        /// The first active live object with that name; a name with '/' is a path from a root object
+        /// ("/a/b" or "a/b").
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            if (name.IndexOf('/') >= 0)
+            {
+                string path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string first = slash < 0 ? path : path.Substring(0, slash);
+                string rest = slash < 0 ? null : path.Substring(slash + 1);
+                foreach (GameObject go in Host.LiveObjects())
+                {
+                    if (go.m_transform.m_parent != null || go.name != first) continue;
+                    Transform t = rest == null ? go.m_transform : go.m_transform.Find(rest);
+                    if (t != null && t.m_gameObject.activeInHierarchy) return t.m_gameObject;
+                }
+                return null;
+            }
+            foreach (GameObject go in Host.LiveObjects())
+            {
+                if (go.name == name && go.activeInHierarchy) return go;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Host.LiveObjects())
+            {
+                if (go.m_tag == tag && go.activeInHierarchy) return go;
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> result = new List<GameObject>();
+            foreach (GameObject go in Host.LiveObjects())
+            {
+                if (go.m_tag == tag && go.activeInHierarchy) result.Add(go);
+            }
+            return result.ToArray();
+        }
     }
 }

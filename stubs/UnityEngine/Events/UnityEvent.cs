@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent, the persistent-less
-// runtime event the UI components raise. Listeners added at run time are not serialized, so an
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent, the event the UI components
+// raise. Only listeners added at run time exist here, and they belong to one component: an
 // instantiated copy of a prefab starts with an empty event.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,24 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public class UnityEvent
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] private object owner;
+
+        /// <summary>
+        /// The owner's event: the one in the field if it is the owner's, else a fresh one. A field
+        /// copied from another component (by Instantiate) is replaced, so listeners never cross copies.
+        /// </summary>
+        internal static T Own<T>(ref T field, object owner) where T : UnityEventBase, new()
+        {
+            if (field == null || (field.owner != null && field.owner != owner)) field = new T();
+            field.owner = owner;
+            return field;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
     {
         [NonSerialized] private List<UnityAction> listeners;
 
@@ -29,7 +46,7 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0>
+    public class UnityEvent<T0> : UnityEventBase
     {
         [NonSerialized] private List<UnityAction<T0>> listeners;
 

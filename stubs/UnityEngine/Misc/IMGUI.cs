@@ -54,6 +54,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Forgets clicks not yet taken; for Host.Reset.</summary>
+        internal static void ResetGUI()
+        {
+            pendingGUIClicks.Clear();
+            passGUIClicks.Clear();
+        }
+
         internal static bool TakeGUIClick(string label)
         {
             return passGUIClicks.Remove(label);

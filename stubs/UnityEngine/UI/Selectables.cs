@@ -20,12 +20,11 @@ namespace UnityEngine.UI
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        [NonSerialized] private ButtonClickedEvent m_OnClick;
 
         public ButtonClickedEvent onClick
         {
-            get { return m_OnClick ?? (m_OnClick = new ButtonClickedEvent()); }
-            set { m_OnClick = value; }
+            get { return UnityEventBase.Own(ref m_OnClick, this); }
         }
     }
 
@@ -35,12 +34,11 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] private bool m_IsOn;
-        [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
+        [NonSerialized] private ToggleEvent m_OnValueChanged;
 
         public ToggleEvent onValueChanged
         {
-            get { return m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent()); }
-            set { m_OnValueChanged = value; }
+            get { return UnityEventBase.Own(ref m_OnValueChanged, this); }
         }
 
         /// <summary>Setting a different value raises onValueChanged with it; the same value raises nothing.</summary>
@@ -60,10 +58,9 @@ namespace UnityEngine.UI
     {
         [SerializeField] private float m_MinValue = 0;
         [SerializeField] private float m_MaxValue = 1;
-        [SerializeField] private bool m_WholeNumbers;
         [SerializeField] private float m_Value;
 
-        /// <summary>Clamped to the slider's range (0..1 unless the prefab sets another), rounded when whole numbers.</summary>
+        /// <summary>Clamped to the slider's range (0..1 unless the prefab sets another).</summary>
         public float value
         {
             get { return m_Value; }
@@ -72,7 +69,6 @@ namespace UnityEngine.UI
                 float v = value;
                 if (v < m_MinValue) v = m_MinValue;
                 if (v > m_MaxValue) v = m_MaxValue;
-                if (m_WholeNumbers) v = (float)Math.Round(v);
                 m_Value = v;
             }
         }
@@ -84,12 +80,11 @@ namespace UnityEngine.UI
         public class OnChangeEvent : UnityEvent<string> { }
 
         [SerializeField] private string m_Text = "";
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        [NonSerialized] private OnChangeEvent m_OnValueChanged;
 
         public OnChangeEvent onValueChanged
         {
-            get { return m_OnValueChanged ?? (m_OnValueChanged = new OnChangeEvent()); }
-            set { m_OnValueChanged = value; }
+            get { return UnityEventBase.Own(ref m_OnValueChanged, this); }
         }
 
         /// <summary>Setting a different text raises onValueChanged with it, as typing would.</summary>
@@ -124,7 +119,7 @@ namespace UnityEngine.UI
 
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private int m_Value;
-        [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
+        [NonSerialized] private DropdownEvent m_OnValueChanged;
 
         public List<OptionData> options
         {
@@ -134,8 +129,7 @@ namespace UnityEngine.UI
 
         public DropdownEvent onValueChanged
         {
-            get { return m_OnValueChanged ?? (m_OnValueChanged = new DropdownEvent()); }
-            set { m_OnValueChanged = value; }
+            get { return UnityEventBase.Own(ref m_OnValueChanged, this); }
         }
 
         /// <summary>

@@ -213,10 +213,10 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>The most derived parameterless instance method of that name, of any access, above the engine's own classes.</summary>
+        /// <summary>The most derived parameterless instance method of that name, of any access, below MonoBehaviour or ScriptableObject.</summary>
         static MethodInfo FindMessage(Type type, string name)
         {
-            for (Type t = type; t != null && t.Assembly != typeof(Host).Assembly; t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(InstanceAny))
                 {

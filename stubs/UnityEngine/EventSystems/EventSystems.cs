@@ -8,7 +8,7 @@ namespace UnityEngine.EventSystems
         /// <summary>True when the component is enabled and its object and every parent are active.</summary>
         public virtual bool IsActive()
         {
-            return this != null && enabled && Host.IsActiveInHierarchy(gameObject);
+            return isActiveAndEnabled;
         }
     }
 

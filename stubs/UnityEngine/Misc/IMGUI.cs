@@ -1,8 +1,9 @@
 // Stand-in for the engine's immediate-mode GUI (GUI, GUILayout). Nothing is drawn. The host clicks
-// an IMGUI button by its label (Host.ClickGUI); during the next GUI pass (Host.RunGUI, which runs
-// the OnGUI methods) the first GUI.Button drawn with that label returns true.
+// an IMGUI button by its label (Host.ClickGUI); during the next frame's GUI pass (Host.RunGUI, which
+// calls the scripts' OnGUI) the first GUI.Button drawn with that label returns true.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,6 +25,7 @@ namespace UnityEngine
     {
         private static readonly List<string> pendingGUIClicks = new List<string>();
         private static readonly List<string> passGUIClicks = new List<string>();
+        private static readonly Dictionary<Type, MethodInfo> s_onGUI = new Dictionary<Type, MethodInfo>();
 
         /// <summary>
         /// Clicks the IMGUI button with this label: GUI.Button(rect, label) returns true once in the
@@ -35,18 +37,22 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one GUI pass: the clicks made since the last pass become visible to GUI.Button while
-        /// onGUIPass calls the OnGUI methods of the active, enabled behaviours. Called once a frame by
-        /// Host.Frame.
+        /// Runs one GUI pass: calls OnGUI on every running script, with the clicks made since the last
+        /// pass visible to GUI.Button. Host.Frame calls it once a frame, after LateUpdate.
         /// </summary>
-        internal static void RunGUI(Action onGUIPass)
+        internal static void RunGUI()
         {
             passGUIClicks.Clear();
             passGUIClicks.AddRange(pendingGUIClicks);
             pendingGUIClicks.Clear();
             try
             {
-                onGUIPass();
+                foreach (MonoBehaviour mb in s_behaviours.ToArray())
+                {
+                    MethodInfo onGUI;
+                    if (!s_onGUI.TryGetValue(mb.GetType(), out onGUI)) s_onGUI[mb.GetType()] = onGUI = FindMessage(mb.GetType(), "OnGUI");
+                    if (onGUI != null && IsRunning(mb) && mb.isActiveAndEnabled) Call(mb, onGUI);
+                }
             }
             finally
             {

@@ -105,27 +105,21 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        private static readonly List<Camera> s_Cameras = new List<Camera>();
-
-        public Camera()
-        {
-            s_Cameras.Add(this);
-        }
-
         /// <summary>
-        /// The enabled camera of an active object named "Main Camera", else the first enabled camera
-        /// of an active object; null when there is none.
+        /// The first enabled camera of an active object tagged "MainCamera", else the first enabled
+        /// camera of an active object; null when there is none.
         /// </summary>
         public static Camera main
         {
             get
             {
-                s_Cameras.RemoveAll(c => c == null);
                 Camera first = null;
-                foreach (Camera c in s_Cameras)
+                foreach (GameObject go in Host.LiveObjects())
                 {
-                    if (!c.enabled || !Host.IsActiveInHierarchy(c.gameObject)) continue;
-                    if (c.gameObject.name == "Main Camera") return c;
+                    if (!go.activeInHierarchy) continue;
+                    Camera c = go.GetComponent<Camera>();
+                    if (c == null || !c.enabled) continue;
+                    if (go.CompareTag("MainCamera")) return c;
                     if (first == null) first = c;
                 }
                 return first;

@@ -78,17 +78,6 @@ namespace UnityEngine
             return taken;
         }
 
-        /// <summary>True when the object and every parent are active.</summary>
-        internal static bool IsActiveInHierarchy(GameObject go)
-        {
-            if (go == null) return false;
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeSelf) return false;
-            }
-            return true;
-        }
-
         /// <summary>A component that is not destroyed and, if it can be disabled, enabled.</summary>
         private static bool IsLive(Component c)
         {
@@ -104,7 +93,7 @@ namespace UnityEngine
         /// </summary>
         private static GameObject FindPointerTarget(GameObject go, System.Func<Component, bool> isHandler)
         {
-            if (!IsActiveInHierarchy(go)) return null;
+            if (go == null || !go.activeInHierarchy) return null;
             GameObject target = null;
             for (Transform t = go.transform; t != null; t = t.parent)
             {

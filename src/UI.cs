@@ -85,7 +85,6 @@ public class UI : UIPanelSingletonBase<UI>
     {
         CanvasGroup group = GetComponent<CanvasGroup>();
         group.alpha = isShow ? 1 : 0;
-        group.interactable = isShow;
         group.blocksRaycasts = isShow;
     }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Lives on the UI canvas GameObject ("Canvas", beside its Canvas and GraphicRaycaster) and
-/// creates every panel under it: one child container per layer, drawn in layer order, and inside
-/// a layer the panels ordered by depth (equal depths keep their opening order).
+/// creates every panel under it: one child container per layer, drawn in layer order, the
+/// panels of a layer in opening order.
 /// </summary>
 public class UIMgr : MonoBehaviour
 {
@@ -20,11 +20,10 @@ public class UIMgr : MonoBehaviour
 
     private readonly Dictionary<EUILayer, Transform> layerRoots = new Dictionary<EUILayer, Transform>();
     /// <summary>
-    /// Every panel created here, in opening order, with its depth; destroyed ones are dropped on
-    /// the next Create or CloseAll.
+    /// Every panel created here, in opening order; destroyed ones are dropped on the next Create
+    /// or CloseAll.
     /// </summary>
     private readonly List<UIPanel> panels = new List<UIPanel>();
-    private readonly Dictionary<UIPanel, int> depths = new Dictionary<UIPanel, int>();
 
     void Awake()
     {
@@ -54,32 +53,14 @@ public class UIMgr : MonoBehaviour
 
     /// <summary>
     /// Instantiates the prefab's GameObject under the layer's container and returns the copy's T.
+    /// A layer's panels stack in opening order; depth does not reorder them.
     /// </summary>
     public T Create<T>(T prefab, EUILayer layer, int depth) where T : UIPanel
     {
         Prune();
-        Transform root = layerRoots[layer];
-        GameObject go = Instantiate(prefab.gameObject, root);
+        GameObject go = Instantiate(prefab.gameObject, layerRoots[layer]);
         T panel = go.GetComponent<T>();
         panels.Add(panel);
-        depths[panel] = depth;
-
-        // Placed before the first sibling of a greater depth, so deeper panels stay on top.
-        for (int i = 0; i < root.childCount; i++)
-        {
-            Transform child = root.GetChild(i);
-            if (child == go.transform)
-            {
-                continue;
-            }
-            UIPanel other = child.GetComponent<UIPanel>();
-            int otherDepth;
-            if (other != null && depths.TryGetValue(other, out otherDepth) && otherDepth > depth)
-            {
-                go.transform.SetSiblingIndex(i);
-                break;
-            }
-        }
         return panel;
     }
 
@@ -92,7 +73,6 @@ public class UIMgr : MonoBehaviour
         Prune();
         List<UIPanel> open = new List<UIPanel>(panels);
         panels.Clear();
-        depths.Clear();
         for (int i = open.Count - 1; i >= 0; i--)
         {
             if (open[i] != null)
@@ -108,7 +88,6 @@ public class UIMgr : MonoBehaviour
         {
             if (panels[i] == null)
             {
-                depths.Remove(panels[i]);
                 panels.RemoveAt(i);
             }
         }

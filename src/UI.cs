@@ -53,7 +53,10 @@ public class UI : UIPanelSingletonBase<UI>
 
     protected override void OnDestroy()
     {
-        playerCache.onAfterUpdatePlayerInfo -= OnUpdatePlayerInfo;
+        if (playerCache != null)
+        {
+            playerCache.onAfterUpdatePlayerInfo -= OnUpdatePlayerInfo;
+        }
         if (wheelCache != null)
         {
             wheelCache.onWheelItems -= OnWheelItems;

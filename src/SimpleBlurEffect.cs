@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Blur on the main camera. While enabled it blurs the screen through _Material ("_BlurRadius",
-/// "_Alpha"), which the pond refresh fades. Panels with a blurred backdrop switch
-/// SetRenderToTexture on while they are open and show renderToTex in a RawImage.
+/// Blur on the main camera, disabled while nothing needs it. Enabled, it draws the frame through
+/// _Material ("_BlurRadius", "_Alpha"), which the pond refresh fades. Panels with a blurred
+/// backdrop switch SetRenderToTexture on while they are open and show renderToTex in a RawImage.
 /// </summary>
 public class SimpleBlurEffect : MonoBehaviour
 {
@@ -12,7 +12,8 @@ public class SimpleBlurEffect : MonoBehaviour
     public Material _Material;
 
     /// <summary>
-    /// Created on the first SetRenderToTexture(true) and kept, so a RawImage given it stays valid.
+    /// The backdrop texture, set on the camera; the blurred frame is drawn into it while
+    /// SetRenderToTexture is on.
     /// </summary>
     public RenderTexture renderToTex;
 
@@ -31,26 +32,21 @@ public class SimpleBlurEffect : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Also enables or disables the effect, since only an enabled effect draws into renderToTex.
+    /// </summary>
     public void SetRenderToTexture(bool value)
     {
         renderToTexture = value;
-        if (value && renderToTex == null)
-        {
-            renderToTex = new RenderTexture(Screen.width, Screen.height, 0);
-        }
+        enabled = value;
     }
 
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
-        if (renderToTexture)
+        if (renderToTexture && renderToTex != null)
         {
-            // The blurred frame goes to the backdrop texture; the screen gets the plain frame.
             Graphics.Blit(source, renderToTex, _Material);
-            Graphics.Blit(source, destination);
         }
-        else
-        {
-            Graphics.Blit(source, destination, _Material);
-        }
+        Graphics.Blit(source, destination, _Material);
     }
 }

@@ -159,4 +159,25 @@ public class UiTests : IDisposable
         var ease = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         Assert.Equal(0.15625f, ease.Evaluate(0.25f), 4);
     }
+
+    [Fact]
+    public void AnImguiClickMakesTheDemoScreensCallOnce()
+    {
+        var logged = new List<string>();
+        Application.LogCallback callback = (text, stack, type) => logged.Add(text);
+        Application.logMessageReceived += callback;
+        try
+        {
+            new GameObject("Demo").AddComponent<DemoHandler>();
+            Host.Frame(0.02f);
+            Host.ClickGUI("SDK登录");
+            Host.Frame(0.02f);
+            Host.Frame(0.02f);
+        }
+        finally
+        {
+            Application.logMessageReceived -= callback;
+        }
+        Assert.Single(logged.FindAll(t => t.Contains("default ==> SdkLogin call.")));
+    }
 }

@@ -134,15 +134,16 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// The selected option's index. Setting it, with options present, clamps it to the options and
-        /// raises onValueChanged if it changed; with no options, or the same index, nothing happens.
+        /// raises onValueChanged if that changes the selection; with no options nothing happens.
         /// </summary>
         public int value
         {
             get { return m_Value; }
             set
             {
-                if (value == m_Value || options.Count == 0) return;
+                if (options.Count == 0) return;
                 int v = value < 0 ? 0 : value >= options.Count ? options.Count - 1 : value;
+                if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }

@@ -82,6 +82,9 @@ namespace UnityEngine
             return bundle;
         }
 
+        /// <summary>Lets every bundle file be loaded again, leaving the loaded bundles usable (Host.Reset).</summary>
+        internal static void ForgetLoaded() { s_loaded.Clear(); }
+
         public static void UnloadAllAssetBundles(bool unloadAllObjects)
         {
             foreach (AssetBundle b in s_loaded.Values.ToArray()) b.Unload(unloadAllObjects);

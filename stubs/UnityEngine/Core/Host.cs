@@ -137,7 +137,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every live object at once (their OnDisable/OnDestroy run) and clears coroutines,
-        /// Invoke timers, pending destroys, loaded bundles, time, input and the PlayerPrefs cache.
+        /// Invoke timers, pending destroys, time, input and the PlayerPrefs cache. Bundle files may be
+        /// loaded again afterwards; bundles already loaded stay usable by whoever holds them.
         /// </summary>
         public static void Reset()
         {
@@ -156,7 +157,7 @@ namespace UnityEngine
             s_inFrame = false;
             Networking.UnityWebRequest.ForgetAll();
             WWW.ForgetAll();
-            AssetBundle.UnloadAllAssetBundles(true);
+            AssetBundle.ForgetLoaded();
             Resources.Forget();
             Time.Reset();
             Input.Reset();
@@ -363,7 +364,28 @@ namespace UnityEngine
             }
         }
 
-        static void RunStarts()
+        /// <summary>
+        /// Calls Start on the scripts enabled since the last frame began. A frame does this before any
+        /// Update; UI input (Host.Click and the like) may call it first too, since in the engine input is
+        /// handled inside a frame, after those Starts.
+        /// </summary>
+        internal static void RunStarts()
+        {
+            if (s_runningStarts) return;
+            s_runningStarts = true;
+            try
+            {
+                RunStartRounds();
+            }
+            finally
+            {
+                s_runningStarts = false;
+            }
+        }
+
+        static bool s_runningStarts;
+
+        static void RunStartRounds()
         {
             for (int round = 0; round < 100 && s_pendingStart.Count > 0; round++)
             {

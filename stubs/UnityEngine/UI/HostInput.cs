@@ -87,12 +87,14 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The object a pointer event on go reaches: go or its nearest parent with a live component
+        /// The object a pointer event on go reaches; first, as in a frame, the scripts enabled since the
+        /// last frame get their Start (a panel wires its buttons there).: go or its nearest parent with a live component
         /// matching isHandler. Null when go is inactive or destroyed, when a CanvasGroup above it
         /// stops raycasts, when a GraphicRaycaster above it is disabled, or when nothing handles it.
         /// </summary>
         private static GameObject FindPointerTarget(GameObject go, System.Func<Component, bool> isHandler)
         {
+            RunStarts();
             if (go == null || !go.activeInHierarchy) return null;
             GameObject target = null;
             for (Transform t = go.transform; t != null; t = t.parent)

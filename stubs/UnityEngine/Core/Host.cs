@@ -155,6 +155,7 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             s_pendingScene = -1;
             s_inFrame = false;
+            s_runningStarts = false;
             Networking.UnityWebRequest.ForgetAll();
             WWW.ForgetAll();
             AssetBundle.ForgetLoaded();

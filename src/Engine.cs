@@ -270,7 +270,7 @@ public class Engine : MonoBehaviour
         Destroy(updater);
 
         // On any failure the user must confirm, and then the whole check runs again recursively.
-        // This coroutine only continues past here once a nested call has returned.
+        // The nested call finishes the update, so this one stops once it has returned.
         if (result != ResUpdater.EUpdateResult.Success)
         {
             bool ok = false;           
@@ -292,6 +292,7 @@ public class Engine : MonoBehaviour
             yield return new WaitUntil(() => ok);
 
             yield return StartCoroutine(ResUpdate(init));
+            yield break;
         }
         this.clientVersion = clientVersion;
         this.resVersion = resVersion;

@@ -1,0 +1,84 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A test's world: the stand-in server in-process on free loopback ports, a fresh temporary
+/// persistentDataPath, and what the start creates (Boot.CreateWorld), stepped with a fixed delta.
+/// </summary>
+public sealed class TestWorld : IDisposable
+{
+    public const float Step = 1f / 30f;
+
+    public static readonly string RepoStreamingAssets = Options.FindStreamingAssets();
+
+    public readonly string DataPath;
+    public readonly Options Options;
+    public readonly StandInServer Server;
+
+    /// <param name="resourceFolder">the folder the server serves (default the repo's StreamingAssets)</param>
+    public TestWorld(string resourceFolder = null)
+    {
+        DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        Server = StandInServer.Start(resourceFolder ?? RepoStreamingAssets);
+        Options = new Options
+        {
+            ResServer = Server.HttpAddress,
+            LoginServer = Server.HttpAddress,
+            DataPath = DataPath,
+            StreamingAssetsPath = RepoStreamingAssets,
+        };
+    }
+
+    /// <summary>Creates the boot scene's objects, as the start does.</summary>
+    public void Boot()
+    {
+        GameHost.Boot.CreateWorld(Options);
+    }
+
+    /// <summary>
+    /// Runs frames of <see cref="Step"/> (with a short real sleep, for the network) until the
+    /// condition holds; fails after the bound in real seconds.
+    /// </summary>
+    public void RunUntil(Func<bool> condition, string what, double seconds = 20)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out waiting for: " + what);
+            Host.Frame(Step);
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>A loopback address where nothing listens.</summary>
+    public static string UnusedAddress()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return "http://127.0.0.1:" + port;
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        Server.Dispose();
+        try
+        {
+            Directory.Delete(DataPath, true);
+        }
+        catch (IOException)
+        {
+        }
+    }
+}

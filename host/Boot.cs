@@ -23,13 +23,13 @@ namespace GameHost
             canvas.AddComponent<Canvas>();
             canvas.AddComponent<GraphicRaycaster>();
             canvas.AddComponent<UIMgr>();
-            Object.DontDestroyOnLoad(canvas);
 
             GameObject api = new GameObject("API");
             api.AddComponent<API>();
 
             GameObject ad = new GameObject("AdManager");
             ad.AddComponent<AdManager>();
+            // AdManager keeps no root of its own; the scene holds it where the pond scene keeps it.
             Object.DontDestroyOnLoad(ad);
 
             GameObject engineObject = new GameObject("Engine");

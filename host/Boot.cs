@@ -29,7 +29,7 @@ namespace GameHost
 
             GameObject ad = new GameObject("AdManager");
             ad.AddComponent<AdManager>();
-            // AdManager keeps no root of its own; the scene holds it where the pond scene keeps it.
+            // Nothing in AdManager keeps it across the scene load; the boot scene holds it for the whole run.
             Object.DontDestroyOnLoad(ad);
 
             GameObject engineObject = new GameObject("Engine");

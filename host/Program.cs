@@ -43,6 +43,7 @@ namespace GameHost
 
             Boot.CreateWorld(options);
             Run(() => stop);
+            Host.Quit();
             Host.Reset();
             return 0;
         }

@@ -89,6 +89,14 @@ namespace StandIn
             _rules = new GameRules(this, Options.Seed.HasValue ? new Random(Options.Seed.Value) : new Random());
         }
 
+        /// <summary>A server for tests: serves that folder on free loopback ports, already started.</summary>
+        public static StandInServer Start(string folder, int? seed = null)
+        {
+            var server = new StandInServer(new ServerOptions { HttpPort = 0, TcpPort = 0, Folder = folder ?? ServerOptions.DefaultFolder(), Seed = seed });
+            server.Start();
+            return server;
+        }
+
         public void Start()
         {
             _running = true;

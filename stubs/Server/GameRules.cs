@@ -24,7 +24,7 @@ namespace StandIn
 
         GameTables T => _server.Tables;
         ServerOptions O => _server.Options;
-        DateTime Now => DateTime.UtcNow;
+        DateTime Now => _server.Clock();
 
         public GameRules(StandInServer server, Random random)
         {
@@ -96,7 +96,10 @@ namespace StandIn
             _server.Log($"<- {p.UserName} {id} seq {seq}");
             _server.RaiseReceived(p, id, msg);
             lock (p)
+            {
+                p.UpdateCooldowns(Now);
                 h.handler(c, p, msg);
+            }
         }
 
         void Attach(Connection c, PlayerState p)
@@ -132,6 +135,7 @@ namespace StandIn
             _server.RaiseReceived(p, Id.ReqLogin, req);
             lock (p)
             {
+                p.UpdateCooldowns(Now);
                 Send(p, Id.AckLogin, new AckLogin { code = Ok, status = 0, time_stamp = UnixSeconds() });
                 Send(p, Id.AckInitPlayerInfo, new AckInitPlayerInfo { playinfo = p.Info });
                 var bag = new AckUpdateBag();
@@ -196,11 +200,8 @@ namespace StandIn
             p.Info.failRateDown = 0;
             p.Info.ad_sell_count = c.ad_sell_count;
             p.Info.refresh_scene_count = c.refresh_scene_count;
-            p.Info.ad_refresh_scene_cd = 0;
             p.Info.ad_refresh_task_count = c.ad_fish_man_count;
-            p.Info.ad_refresh_task_cd = 0;
-            p.Info.ad_refresh_wheel_cd = 0;
-            p.Info.ad_repair_rod_cd = 0;
+            p.UpdateCooldowns(Now);
 
             var rodItem = T.items.FirstOrDefault(i => i.type == GameTables.ItemRod);
             var lineItem = T.items.FirstOrDefault(i => i.type == GameTables.ItemLine);
@@ -229,6 +230,7 @@ namespace StandIn
         {
             lock (p)
             {
+                p.UpdateCooldowns(Now);
                 Send(p, Id.AckUpdatePlayerInfo, new AckUpdatePlayerInfo { playinfo = p.Info });
                 var bag = new AckUpdateBag();
                 bag.props.AddRange(p.Props);
@@ -390,7 +392,8 @@ namespace StandIn
                 if (byAd)
                 {
                     rod.durability = Math.Min(row.endurance, rod.durability + T.constant.ad_repair_rod_num);
-                    p.Info.ad_repair_rod_cd = T.constant.ad_repair_rod_cd;
+                    p.AdRepairRodUntil = Now.AddSeconds(T.constant.ad_repair_rod_cd);
+                    p.UpdateCooldowns(Now);
                     SendProfile(p, i => i.ad_repair_rod_cd = p.Info.ad_repair_rod_cd);
                 }
                 else
@@ -456,7 +459,8 @@ namespace StandIn
                 if ((p.Info.ad_refresh_scene_cd ?? 0) > 0) code = InCooldown;
                 else
                 {
-                    p.Info.ad_refresh_scene_cd = T.constant.refresh_scene_ad_cd;
+                    p.AdRefreshSceneUntil = Now.AddSeconds(T.constant.refresh_scene_ad_cd);
+                    p.UpdateCooldowns(Now);
                     SendProfile(p, i => i.ad_refresh_scene_cd = p.Info.ad_refresh_scene_cd);
                 }
             }
@@ -677,7 +681,8 @@ namespace StandIn
                 else
                 {
                     RollWheel(p, p.WheelOneMore);
-                    p.Info.ad_refresh_wheel_cd = T.constant.ad_refresh_wheel_cd;
+                    p.AdRefreshWheelUntil = Now.AddSeconds(T.constant.ad_refresh_wheel_cd);
+                    p.UpdateCooldowns(Now);
                     SendProfile(p, i => i.ad_refresh_wheel_cd = p.Info.ad_refresh_wheel_cd);
                 }
             }
@@ -815,7 +820,8 @@ namespace StandIn
                 {
                     p.Tasks = NewTasks();
                     p.Info.ad_refresh_task_count--;
-                    p.Info.ad_refresh_task_cd = T.constant.ad_fish_man_cd;
+                    p.AdRefreshTaskUntil = Now.AddSeconds(T.constant.ad_fish_man_cd);
+                    p.UpdateCooldowns(Now);
                     SendProfile(p, i => { i.ad_refresh_task_count = p.Info.ad_refresh_task_count; i.ad_refresh_task_cd = p.Info.ad_refresh_task_cd; });
                 }
             }

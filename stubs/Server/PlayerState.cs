@@ -19,6 +19,20 @@ namespace StandIn
         public PBPlayerInfo Info = new PBPlayerInfo();
         public int Gold { get => Info.gold ?? 0; set => Info.gold = value; }
 
+        // Ad cooldowns run in real time; the profile's ad_*_cd fields are the seconds left, set from these.
+        public DateTime AdRepairRodUntil, AdRefreshSceneUntil, AdRefreshTaskUntil, AdRefreshWheelUntil;
+
+        /// <summary>Sets the profile's cooldown fields to the seconds left now.</summary>
+        public void UpdateCooldowns(DateTime now)
+        {
+            Info.ad_repair_rod_cd = Left(AdRepairRodUntil, now);
+            Info.ad_refresh_scene_cd = Left(AdRefreshSceneUntil, now);
+            Info.ad_refresh_task_cd = Left(AdRefreshTaskUntil, now);
+            Info.ad_refresh_wheel_cd = Left(AdRefreshWheelUntil, now);
+        }
+
+        static float Left(DateTime until, DateTime now) => Math.Max(0f, (float)(until - now).TotalSeconds);
+
         // Bag. Item ids are unique per player; skin_index of gear is the bag id of a skin prop (0: none).
         public List<RodItemInfo> Rods = new List<RodItemInfo>();
         public List<LineItemInfo> Lines = new List<LineItemInfo>();

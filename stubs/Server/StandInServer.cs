@@ -68,6 +68,9 @@ namespace StandIn
         /// <summary>http://127.0.0.1:{HttpPort}: the login and resource server address.</summary>
         public string HttpAddress => "http://" + Host + ":" + HttpPort;
 
+        /// <summary>The server's clock (boosts, cooldowns, the fisherman's return); a test may set it to move time on.</summary>
+        public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
+
         /// <summary>Raised on a connection's thread for every request handled (user name, id, message).</summary>
         public event Action<string, PBProtocol.PBProtocol, object> Received;
 

@@ -1,10 +1,6 @@
 extern alias server;
 
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.Net.Http;
-using System.Text.Json;
 using System.Threading;
 using protobuf;
 using Xunit;
@@ -12,158 +8,111 @@ using StandInServer = server::StandIn.StandInServer;
 
 /// <summary>
 /// The game's own Client (framing, sequence numbers, resend cache) talking to the stand-in server
-/// over loopback. The server is referenced under the extern alias "server" because it compiles
-/// the same message classes as the game; tests name the game's classes and only the server's API.
+/// over loopback. The server is referenced under the extern alias "server" because it compiles the
+/// same message classes as the game: tests name the game's message classes, and of the server
+/// only its API (StandIn.*).
 /// </summary>
+[Collection(ClientSession.Collection)]
 public sealed class ClientServerTests : IDisposable
 {
-    readonly StandInServer _server = StandInServer.Start(TestWorldFolder(), seed: 7);
-    readonly List<object> _received = new List<object>();
-
-    static string TestWorldFolder() => server::StandIn.ServerOptions.DefaultFolder();
+    readonly ClientSession _s = new ClientSession(StandInServer.Start(null, seed: 7));
 
     public ClientServerTests()
     {
-        Client.Instance.Disconnect();
-        Client.Instance.ResetStateForLogin();
-        Record<AckLogin>(PBProtocol.PBProtocol.AckLogin);
-        Record<AckEnterGame>(PBProtocol.PBProtocol.AckEnterGame);
-        Record<AckInitPlayerInfo>(PBProtocol.PBProtocol.AckInitPlayerInfo);
-        Record<AckEnterDungeon>(PBProtocol.PBProtocol.AckEnterDungeon);
-        Record<AckReLogin>(PBProtocol.PBProtocol.AckReLogin);
-        Record<AckTips>(PBProtocol.PBProtocol.AckTips);
+        _s.Record<AckLogin>(PBProtocol.PBProtocol.AckLogin)
+          .Record<AckInitPlayerInfo>(PBProtocol.PBProtocol.AckInitPlayerInfo)
+          .Record<AckEnterDungeon>(PBProtocol.PBProtocol.AckEnterDungeon)
+          .Record<AckReLogin>(PBProtocol.PBProtocol.AckReLogin)
+          .Record<AckTips>(PBProtocol.PBProtocol.AckTips);
     }
-
-    void Record<T>(PBProtocol.PBProtocol id) where T : class =>
-        Client.RegistCallback<T>(id, m => { lock (_received) _received.Add(m); });
-
-    T Await<T>(string what, double seconds = 10) where T : class
-    {
-        var clock = Stopwatch.StartNew();
-        while (true)
-        {
-            Client.Instance.UpdateNetMessage();
-            lock (_received)
-            {
-                var i = _received.FindIndex(m => m is T);
-                if (i >= 0)
-                {
-                    var m = (T)_received[i];
-                    _received.RemoveAt(i);
-                    return m;
-                }
-            }
-            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out waiting for " + what);
-            Thread.Sleep(5);
-        }
-    }
-
-    JsonElement HttpLogin(string name, string pwd)
-    {
-        using var http = new HttpClient();
-        var text = http.GetStringAsync($"{_server.HttpAddress}/official/login?channelUname={name}&os=andriod&ch=1066&pwd={pwd}").Result;
-        return JsonDocument.Parse(text).RootElement.Clone();
-    }
-
-    void Connect(int port)
-    {
-        bool? result = null;
-        Client.Instance.BeginConnect("127.0.0.1", port, ok => result = ok);
-        var clock = Stopwatch.StartNew();
-        while (result == null && clock.Elapsed.TotalSeconds < 10)
-        {
-            Client.Instance.UpdateNetMessage();
-            Thread.Sleep(5);
-        }
-        Assert.True(result == true, "connected to the stand-in game server");
-    }
-
-    ReqLogin LoginRequest(JsonElement ack) => new ReqLogin
-    {
-        userName = ack.GetProperty("username").GetString(), sessionKey = ack.GetProperty("sessionKey").GetString(),
-        channel = 1066, gId = ack.GetProperty("id").GetInt32(), accId = ack.GetProperty("accId").GetInt32(), nickName = "n",
-    };
 
     [Fact]
     public void LoginThroughClientFramingGetsAckLoginAndTheProfile()
     {
-        var ack = HttpLogin("guest-" + Guid.NewGuid().ToString("N"), "y");
+        _s.Record<AckEnterGame>(PBProtocol.PBProtocol.AckEnterGame);
+        var ack = _s.HttpLogin("guest-" + Guid.NewGuid().ToString("N"), "y");
         Assert.Equal(1, ack.GetProperty("code").GetInt32());
-        Connect(ack.GetProperty("port").GetInt32());
+        _s.Connect(ack.GetProperty("port").GetInt32());
 
-        Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqLogin, LoginRequest(ack), false, false);
+        Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqLogin, ClientSession.LoginRequest(ack), false, false);
 
-        Assert.Equal(0, Await<AckLogin>("AckLogin").code);
-        var info = Await<AckInitPlayerInfo>("AckInitPlayerInfo").playinfo;
+        Assert.Equal(0, _s.Await<AckLogin>().code);
+        var info = _s.Await<AckInitPlayerInfo>().playinfo;
         Assert.True(info.gold.HasValue && info.useRod.HasValue && info.useLine.HasValue && info.useFloat.HasValue);
-        Await<AckEnterGame>("AckEnterGame");
+        _s.Await<AckEnterGame>();
     }
 
     [Fact]
     public void LoginWithAnUnknownSessionIsRefused()
     {
-        var ack = HttpLogin("acc-" + Guid.NewGuid().ToString("N"), "secret");
-        Connect(ack.GetProperty("port").GetInt32());
-        var req = LoginRequest(ack);
+        var ack = _s.HttpLogin("acc-" + Guid.NewGuid().ToString("N"), "secret");
+        _s.Connect(ack.GetProperty("port").GetInt32());
+        var req = ClientSession.LoginRequest(ack);
         req.sessionKey = "not-the-session";
 
         Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqLogin, req, false, false);
 
-        Assert.NotEqual(0, Await<AckLogin>("AckLogin").code);
+        Assert.NotEqual(0, _s.Await<AckLogin>().code);
     }
 
     [Fact]
-    public void SecondAccountLoginWithAnotherPasswordIsRefused()
+    public void AnAccountsLaterLoginWithAnotherPasswordIsRefused()
     {
         var name = "acc-" + Guid.NewGuid().ToString("N");
-        Assert.Equal(1, HttpLogin(name, "first").GetProperty("code").GetInt32());
+        Assert.Equal(1, _s.HttpLogin(name, "first").GetProperty("code").GetInt32());
 
-        var refused = HttpLogin(name, "other").GetProperty("code").GetInt32();
+        var refused = _s.HttpLogin(name, "other").GetProperty("code").GetInt32();
 
         Assert.NotEqual(1, refused);
-        Assert.Equal(1, HttpLogin(name, "first").GetProperty("code").GetInt32());
+        Assert.Equal(1, _s.HttpLogin(name, "first").GetProperty("code").GetInt32());
     }
 
     [Fact]
     public void AfterADroppedConnectionReloginAcknowledgesAndResentRequestsAreNotRepeated()
     {
-        var ack = HttpLogin("guest-" + Guid.NewGuid().ToString("N"), "y");
-        var name = ack.GetProperty("username").GetString();
-        Connect(ack.GetProperty("port").GetInt32());
-        Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqLogin, LoginRequest(ack), false, false);
-        Await<AckEnterGame>("AckEnterGame");
-        Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqEnterDungeon, new ReqEnterDungeon(), true, false);
-        Await<AckEnterDungeon>("AckEnterDungeon");
+        var name = _s.LoginGuest();
+        var player = _s.Server.GetPlayer(name);
+        _s.Send(PBProtocol.PBProtocol.ReqEnterDungeon, new ReqEnterDungeon());
+        _s.Await<AckEnterDungeon>();
         int entered = 0;
-        _server.Received += (user, id, m) => { if (user == name && id == server::PBProtocol.PBProtocol.ReqEnterDungeon) Interlocked.Increment(ref entered); };
+        _s.Server.Received += (user, id, m) => { if (user == name && id == server::PBProtocol.PBProtocol.ReqEnterDungeon) Interlocked.Increment(ref entered); };
 
-        Assert.True(_server.DropConnection(name));
-        Connect(ack.GetProperty("port").GetInt32());
+        Assert.True(_s.Server.DropConnection(name));
+        _s.Connect(_s.Server.TcpPort);
         var relogin = new ReqReLogin
         {
-            userName = name, sessionKey = ack.GetProperty("sessionKey").GetString(), channel = 1066,
-            gId = ack.GetProperty("id").GetInt32(), accId = ack.GetProperty("accId").GetInt32(),
+            userName = name, sessionKey = player.SessionKey, channel = 1066, gId = 1, accId = player.AccId,
             recvSequenceNo = Client.Instance.recivedServerSequenceNo,
         };
         Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqReLogin, relogin, false, false);
-        var reloginAck = Await<AckReLogin>("AckReLogin");
+        var reloginAck = _s.Await<AckReLogin>();
         Assert.Equal(0, reloginAck.code);
         Assert.Equal(1, reloginAck.recvSequenceNo);
 
         // The client resends its whole cache (as Engine's reconnect does with a stale ack): the
         // server has the request already and must not answer it twice.
         Client.Instance.SendCachedPackages();
-        Assert.True(_server.PushTips(name, null, "after resend"));
-        Assert.Equal("after resend", Await<AckTips>("AckTips").tips_content);
+        Assert.True(_s.Server.PushTips(name, null, "after resend"));
+        Assert.Equal("after resend", _s.Await<AckTips>().tips_content);
         Assert.Equal(0, entered);
-        lock (_received)
-            Assert.DoesNotContain(_received, m => m is AckEnterDungeon);
+        Assert.False(_s.Holds<AckEnterDungeon>());
     }
 
-    public void Dispose()
+    [Fact]
+    public void ReloginWithAForgottenSessionIsRefused()
     {
-        Client.Instance.Disconnect();
-        Client.Instance.ResetStateForLogin();
-        _server.Dispose();
+        var name = _s.LoginGuest();
+        var player = _s.Server.GetPlayer(name);
+        var key = player.SessionKey;
+        _s.Server.EndSession(name);
+        _s.Server.DropConnection(name);
+        _s.Connect(_s.Server.TcpPort);
+
+        Client.Instance.SendMessage(PBProtocol.PBProtocol.ReqReLogin,
+            new ReqReLogin { userName = name, sessionKey = key, channel = 1066, gId = 1, accId = player.AccId }, false, false);
+
+        Assert.NotEqual(0, _s.Await<AckReLogin>().code);
     }
+
+    public void Dispose() => _s.Dispose();
 }

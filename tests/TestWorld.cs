@@ -1,3 +1,5 @@
+extern alias server;
+
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -5,6 +7,7 @@ using System.Threading;
 using GameHost;
 using UnityEngine;
 using Xunit;
+using StandInServer = server::StandIn.StandInServer;
 
 // The engine stand-in is one global world, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +29,8 @@ public sealed class TestWorld : IDisposable
     /// <param name="resourceFolder">the folder the server serves (default the repo's StreamingAssets)</param>
     public TestWorld(string resourceFolder = null)
     {
+        // The game's bundle cache is static: start it empty, as a new process does.
+        ResourceMgr.GC(true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Server = StandInServer.Start(resourceFolder ?? RepoStreamingAssets);
@@ -59,6 +64,15 @@ public sealed class TestWorld : IDisposable
         }
     }
 
+    /// <summary>Runs that many frames of <see cref="Step"/>.</summary>
+    public void RunFrames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Host.Frame(Step);
+        }
+    }
+
     /// <summary>A loopback address where nothing listens.</summary>
     public static string UnusedAddress()
     {
@@ -67,6 +81,12 @@ public sealed class TestWorld : IDisposable
         int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return "http://127.0.0.1:" + port;
+    }
+
+    /// <summary>The crc the server gives a file it serves.</summary>
+    public string ServedCrc(string name)
+    {
+        return Server.Resources.Files().Find(f => f.name == name).crc;
     }
 
     public void Dispose()

@@ -53,7 +53,7 @@ public class BootTests
                 FileHashData shipped = JsonUtility.FromJson<FileHashData>(Read(TestWorld.RepoStreamingAssets, "crc.txt"));
                 string crc = local.filehash.Single(f => f.name == "lua").crc;
                 Assert.NotEqual(shipped.filehash.Single(f => f.name == "lua").crc, crc);
-                Assert.Equal(world.Server.Crc("lua"), crc);
+                Assert.Equal(world.ServedCrc("lua"), crc);
                 Assert.Equal(Read(served, "version.txt"), Read(world.DataPath, "version.txt"));
             }
         }
@@ -76,6 +76,8 @@ public class BootTests
             Assert.True(LoginUI.Instance == null);
 
             Engine.Instance.res_update_address = live;
+            // The box binds its buttons in Start, on the frame after it opened.
+            world.RunFrames(1);
             Host.Click(UIPanelMessageBox.Instance.btnSure.gameObject);
             world.RunUntil(() => LoginUI.Instance != null, "the login screen after OK");
         }

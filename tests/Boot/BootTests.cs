@@ -35,10 +35,7 @@ public class BootTests
     [Fact]
     public void NewerResourceVersionDownloadsOnlyTheChangedFileAndRecordsItsCrc()
     {
-        string served = Path.Combine(Path.GetTempPath(), "game-res-" + System.Guid.NewGuid().ToString("N"));
-        CopyFolder(TestWorld.RepoStreamingAssets, served);
-        string[] version = Read(served, "version.txt").Split('\n');
-        File.WriteAllText(Path.Combine(served, "version.txt"), version[0] + "\n" + (int.Parse(version[1]) + 1) + "\n");
+        string served = ServedCopy(0, 1);
         File.WriteAllText(Path.Combine(served, "lua"), "{\"hotfix\": \"\", \"main\": \"updated = true\"}");
         try
         {
@@ -81,6 +78,96 @@ public class BootTests
             Host.Click(UIPanelMessageBox.Instance.btnSure.gameObject);
             world.RunUntil(() => LoginUI.Instance != null, "the login screen after OK");
         }
+    }
+
+    [Fact]
+    public void NewerClientVersionAsksForTheClientUpdate()
+    {
+        string served = ServedCopy(1, 0);
+        try
+        {
+            using (var world = new TestWorld(served))
+            {
+                world.Boot();
+                world.RunUntil(() => UIPanelMessageBox.Instance != null, "the message box");
+                Assert.Equal("需要下载安装最新客户端！", UIPanelMessageBox.Instance.tips.text);
+                Assert.Equal(Read(TestWorld.RepoStreamingAssets, "version.txt"), Read(world.DataPath, "version.txt"));
+            }
+        }
+        finally
+        {
+            Directory.Delete(served, true);
+        }
+    }
+
+    [Fact]
+    public void UpdateOverFiveMillionBytesAsksFirstAndCancelDownloadsNothing()
+    {
+        string served = ServedCopy(0, 1);
+        File.WriteAllBytes(Path.Combine(served, "big"), new byte[5000001]);
+        try
+        {
+            using (var world = new TestWorld(served))
+            {
+                world.Boot();
+                world.RunUntil(() => UIDialog.Instance != null, "the download question");
+                Assert.Equal("需要更新5M的资源文件，是否下载？", UIDialog.Instance.textContent.text);
+                Host.Click(UIDialog.Instance.btnSecond.gameObject);
+                world.RunUntil(() => UIPanelMessageBox.Instance != null, "the message box");
+                Assert.Equal("有新资源需要更新！", UIPanelMessageBox.Instance.tips.text);
+                Assert.False(File.Exists(Path.Combine(world.DataPath, "big")));
+
+                // OK checks again; accepting this time downloads and goes on to the login screen.
+                world.RunFrames(1);
+                Host.Click(UIPanelMessageBox.Instance.btnSure.gameObject);
+                world.RunUntil(() => UIDialog.Instance != null, "the download question again");
+                Host.Click(UIDialog.Instance.btnFirst.gameObject);
+                world.RunUntil(() => LoginUI.Instance != null, "the login screen");
+                Assert.Equal(5000001, new FileInfo(Path.Combine(world.DataPath, "big")).Length);
+            }
+        }
+        finally
+        {
+            Directory.Delete(served, true);
+        }
+    }
+
+    [Fact]
+    public void FailedFirstRunCopyStopsTheBoot()
+    {
+        string empty = Path.Combine(Path.GetTempPath(), "game-empty-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(empty);
+        try
+        {
+            using (var world = new TestWorld())
+            {
+                world.Options.StreamingAssetsPath = empty;
+                world.Boot();
+                world.RunFrames(60);
+                Assert.False(PlayerPrefs.HasKey("first_time_run"));
+                Assert.True(UIPanelNetLoading.Instance == null);
+                Assert.True(Engine.Instance == null);
+            }
+        }
+        finally
+        {
+            Directory.Delete(empty, true);
+        }
+    }
+
+    /// <summary>A temporary copy of the shipped folder to serve, its versions raised by these steps.</summary>
+    static string ServedCopy(int clientStep, int resStep)
+    {
+        string served = Path.Combine(Path.GetTempPath(), "game-res-" + System.Guid.NewGuid().ToString("N"));
+        CopyFolder(TestWorld.RepoStreamingAssets, served);
+        string[] version = Read(served, "version.txt").Split('\n');
+        string client = version[0];
+        if (clientStep > 0)
+        {
+            client += "." + clientStep;
+        }
+        File.WriteAllText(Path.Combine(served, "version.txt"), client + "\n" + (int.Parse(version[1]) + resStep) + "\n");
+        return served;
     }
 
     static void CopyFolder(string from, string to)

@@ -78,17 +78,6 @@ namespace UnityEngine
             return taken;
         }
 
-        /// <summary>True when the object and every parent are active.</summary>
-        internal static bool IsActiveInHierarchy(GameObject go)
-        {
-            if (go == null) return false;
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeSelf) return false;
-            }
-            return true;
-        }
-
         /// <summary>A component that is not destroyed and, if it can be disabled, enabled.</summary>
         private static bool IsLive(Component c)
         {
@@ -98,13 +87,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The object a pointer event on go reaches: go or its nearest parent with a live component
+        /// The object a pointer event on go reaches; first, as in a frame, the scripts enabled since the
+        /// last frame get their Start (a panel wires its buttons there).: go or its nearest parent with a live component
         /// matching isHandler. Null when go is inactive or destroyed, when a CanvasGroup above it
         /// stops raycasts, when a GraphicRaycaster above it is disabled, or when nothing handles it.
         /// </summary>
         private static GameObject FindPointerTarget(GameObject go, System.Func<Component, bool> isHandler)
         {
-            if (!IsActiveInHierarchy(go)) return null;
+            RunStarts();
+            if (go == null || !go.activeInHierarchy) return null;
             GameObject target = null;
             for (Transform t = go.transform; t != null; t = t.parent)
             {

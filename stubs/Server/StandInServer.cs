@@ -252,6 +252,9 @@ namespace StandIn
 
         // ---------------------------------------------------------------- API for tests
 
+        /// <summary>The crc that crc.txt lists for a served file (null when the file is not served).</summary>
+        public string Crc(string name) => Resources.Files().Find(e => e.name == name)?.crc;
+
         /// <summary>The player of that user name (null if none has logged in over HTTP).</summary>
         public PlayerState GetPlayer(string userName)
         {

@@ -30,6 +30,8 @@ namespace GameHost
             "  --data DIR              data folder, Application.persistentDataPath (default ./PersistentData)\n" +
             "  --streaming-assets DIR  shipped resources, Application.streamingAssetsPath (default the repo's StreamingAssets)";
 
+        static readonly string[] Names = { "--res-server", "--login-server", "--data", "--streaming-assets" };
+
         /// <summary>Reads the command line; throws ArgumentException on an unknown or incomplete option.</summary>
         public static Options Parse(string[] args)
         {
@@ -37,6 +39,10 @@ namespace GameHost
             for (int i = 0; i < args.Length; i++)
             {
                 string name = args[i];
+                if (Array.IndexOf(Names, name) < 0)
+                {
+                    throw new ArgumentException("unknown option " + name);
+                }
                 if (i + 1 >= args.Length)
                 {
                     throw new ArgumentException("missing value for " + name);
@@ -56,8 +62,6 @@ namespace GameHost
                     case "--streaming-assets":
                         o.StreamingAssetsPath = Path.GetFullPath(value);
                         break;
-                    default:
-                        throw new ArgumentException("unknown option " + name);
                 }
             }
             return o;

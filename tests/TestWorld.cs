@@ -83,12 +83,6 @@ public sealed class TestWorld : IDisposable
         return "http://127.0.0.1:" + port;
     }
 
-    /// <summary>The crc the server gives a file it serves.</summary>
-    public string ServedCrc(string name)
-    {
-        return Server.Resources.Files().Find(f => f.name == name).crc;
-    }
-
     public void Dispose()
     {
         Host.Reset();

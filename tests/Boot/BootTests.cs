@@ -50,7 +50,7 @@ public class BootTests
                 FileHashData shipped = JsonUtility.FromJson<FileHashData>(Read(TestWorld.RepoStreamingAssets, "crc.txt"));
                 string crc = local.filehash.Single(f => f.name == "lua").crc;
                 Assert.NotEqual(shipped.filehash.Single(f => f.name == "lua").crc, crc);
-                Assert.Equal(world.ServedCrc("lua"), crc);
+                Assert.Equal(world.Server.Crc("lua"), crc);
                 Assert.Equal(Read(served, "version.txt"), Read(world.DataPath, "version.txt"));
             }
         }

@@ -217,8 +217,7 @@ namespace StandIn
             p.Info.useLine = line.id;
             p.Info.useFloat = flt.id;
 
-            p.Tasks = NewTasks();
-            p.TaskState = 0;
+            NewTaskSet(p);
             RollWheel(p, false);
             p.WheelOpState = 0;
         }
@@ -588,6 +587,7 @@ namespace StandIn
                 return;
             }
             p.PendingCatch = 0;
+            ExpireTasks(p);
             int gold = item.sell_price;
             var task = p.TaskState == 0 ? p.Tasks.FirstOrDefault(t => t.fish_id == item.id && (t.sold_num ?? 0) < (t.fish_num ?? 0)) : null;
             if (task != null)
@@ -797,10 +797,26 @@ namespace StandIn
             }).ToList();
         }
 
+        void NewTaskSet(PlayerState p)
+        {
+            p.Tasks = NewTasks();
+            p.TaskState = 0;
+            p.TaskEndsAt = Now.AddSeconds(O.TaskStaySeconds);
+        }
+
+        /// <summary>Open tasks whose time is up are replaced by new ones.</summary>
+        void ExpireTasks(PlayerState p)
+        {
+            if (p.TaskState == 0 && p.TaskEndsAt <= Now)
+                NewTaskSet(p);
+        }
+
+        /// <summary>return_time: while open, the seconds the tasks stay; while the fisherman is away, the seconds until he is back.</summary>
         AckUpdateTask TaskAck(PlayerState p, int code = Ok)
         {
+            ExpireTasks(p);
             var ack = new AckUpdateTask { code = code, state = p.TaskState,
-                return_time = p.TaskState == 2 ? p.RemainSeconds(p.FishManReturnsAt, Now) : 0 };
+                return_time = p.RemainSeconds(p.TaskState == 2 ? p.FishManReturnsAt : p.TaskEndsAt, Now) };
             ack.task_list.AddRange(p.Tasks);
             return ack;
         }
@@ -811,6 +827,7 @@ namespace StandIn
         void UpdateTask(PlayerState p, ReqUpdateTask req)
         {
             int code = Ok;
+            ExpireTasks(p);
             if (req.type == 1)
             {
                 if (p.TaskState != 0) code = CannotDo;
@@ -818,7 +835,7 @@ namespace StandIn
                 else if ((p.Info.ad_refresh_task_cd ?? 0) > 0) code = InCooldown;
                 else
                 {
-                    p.Tasks = NewTasks();
+                    NewTaskSet(p);
                     p.Info.ad_refresh_task_count--;
                     p.AdRefreshTaskUntil = Now.AddSeconds(T.constant.ad_fish_man_cd);
                     p.UpdateCooldowns(Now);
@@ -855,8 +872,7 @@ namespace StandIn
             else if (p.FishManReturnsAt > Now) code = FishManNotBack;
             else
             {
-                p.Tasks = NewTasks();
-                p.TaskState = 0;
+                NewTaskSet(p);
                 Send(p, Id.AckUpdateTask, TaskAck(p));
             }
             Send(p, Id.AckFishManReturn, new AckFishManReturn { code = code });

@@ -48,6 +48,8 @@ namespace StandIn
         public List<PBTask> Tasks = new List<PBTask>();
         public int TaskState;
         public DateTime FishManReturnsAt;
+        /// <summary>While open, the tasks stay until then (return_time counts down to it), then new ones come.</summary>
+        public DateTime TaskEndsAt;
 
         // Lucky wheel. OpState: 0 no spin, 1 a spin is ready, 2 one more spin (after an ad) is offered.
         public int WheelProgress;

@@ -31,6 +31,8 @@ namespace StandIn
         public int FishManAwaySeconds = 300;
         /// <summary>Chance in percent that a caught fish is its twinkle kind (before boosts).</summary>
         public int TwinkleChance = 10;
+        /// <summary>Seconds an open set of tasks stays before the fisherman brings new ones.</summary>
+        public int TaskStaySeconds = 1800;
         /// <summary>Tasks the fisherman gives.</summary>
         public int TaskCount = 3;
         /// <summary>Write what happens to the console.</summary>

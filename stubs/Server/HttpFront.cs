@@ -87,7 +87,7 @@ namespace StandIn
             _server.Log("HTTP GET " + target);
 
             if (path == "/official/login")
-                return Json(_server.HttpLogin(Arg(args, "channelUname"), Arg(args, "pwd"), Arg(args, "inputName")));
+                return Json(_server.HttpLogin(Arg(args, "channelUname"), Arg(args, "pwd")));
             if (path == "/serverAction/list")
                 return Json(new[] { _server.ServerEntry() });
 

@@ -138,7 +138,7 @@ namespace StandIn
         /// /official/login: the first login of a name sets its password (a guest's is "y"); a later
         /// login with another password is refused with the tips code of invalid login data.
         /// </summary>
-        internal Dictionary<string, object> HttpLogin(string name, string password, string inputName)
+        internal Dictionary<string, object> HttpLogin(string name, string password)
         {
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(password))
                 return new Dictionary<string, object> { ["code"] = RefusedLoginCode() };

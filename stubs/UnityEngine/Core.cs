@@ -17,7 +17,6 @@ namespace UnityEngine
         readonly int m_instanceId = System.Threading.Interlocked.Increment(ref s_nextInstanceId);
         string m_name = "";
         internal bool m_destroyed;
-        internal bool m_dontDestroyOnLoad;
 
         public string name
         {
@@ -53,31 +52,6 @@ namespace UnityEngine
 
         // ---- creation and destruction ----
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, false, null, null);
@@ -88,19 +62,9 @@ namespace UnityEngine
             return (T)Cloner.Instantiate(original, parent, false, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
@@ -113,43 +77,20 @@ namespace UnityEngine
             Host.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        /// <summary>Destroys the object at once.</summary>
+        public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
             Host.DestroyNow(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            if (IsNull(target)) return;
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject.m_dontDestroyOnLoad = true;
-            }
-            else
-            {
-                target.m_dontDestroyOnLoad = true;
-            }
-        }
+        /// <summary>Nothing to do: scene loads here unload no object, so every object already survives them.</summary>
+        public static void DontDestroyOnLoad(Object target) { }
     }
 
     public class MissingReferenceException : Exception
     {
         public MissingReferenceException(string message) : base(message) { }
-    }
-
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException(string message) : base(message) { }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1,
     }
 
     /// <summary>A part of a GameObject.</summary>
@@ -183,38 +124,13 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
-        public void GetComponents<T>(List<T> results) { gameObject.GetComponents(results); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return gameObject.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObject.GetComponentsInChildren(includeInactive, result); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public T GetComponentInParent<T>(bool includeInactive) { return gameObject.GetComponentInParent<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return gameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>() { return gameObject.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return gameObject.GetComponentsInParent<T>(includeInactive); }
 
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
     }
 
     /// <summary>A component that can be switched on and off.</summary>
@@ -232,11 +148,6 @@ namespace UnityEngine
                 Host.OnEnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && m_gameObject != null && !m_destroyed && m_gameObject.activeInHierarchy; }
-        }
     }
 
     /// <summary>A script component: lifecycle messages, coroutines and Invoke.</summary>
@@ -246,56 +157,32 @@ namespace UnityEngine
         internal bool m_onEnableCalled;
         internal bool m_startCalled;
 
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
-            return Host.StartCoroutine(this, routine, null);
+            return Host.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        /// <summary>Starts the coroutine method of that name (of any access) on this script.</summary>
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo method = Host.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (method == null)
+            MethodInfo method = Host.FindMethod(GetType(), methodName);
+            if (method == null || !(method.Invoke(this, null) is IEnumerator routine))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            object result = method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
-            if (!(result is IEnumerator routine))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return Host.StartCoroutine(this, routine, methodName);
+            return Host.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.m_root == routine); }
-        public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.m_methodName == methodName); }
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Host.CancelInvokes(this, null); }
-        public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Host.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
+        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
     }
 
     /// <summary>A data asset that is not attached to a GameObject.</summary>
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type type = AssetReader.FindType(className, typeof(ScriptableObject));
-            return type == null ? null : CreateInstance(type);
-        }
 
         public static ScriptableObject CreateInstance(Type type)
         {
@@ -315,21 +202,10 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         /// <summary>False for a prefab read from a bundle: such objects get no lifecycle until instantiated.</summary>
         internal bool m_live;
-        string m_tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true, false) { }
-
-        public GameObject(string name, params Type[] components)
-            : this(name, true, components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0)
-        {
-            if (components == null) return;
-            foreach (Type t in components)
-            {
-                if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
-            }
-        }
 
         internal GameObject(string name, bool live, bool rect)
         {
@@ -342,8 +218,6 @@ namespace UnityEngine
             if (live) Host.Register(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public Transform transform
         {
             get
@@ -354,14 +228,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-
-        public string tag
-        {
-            get { return m_tag; }
-            set { m_tag = value; }
-        }
-
-        public bool CompareTag(string tag) { return m_tag == tag; }
 
         public bool activeSelf { get { return m_activeSelf; } }
 
@@ -401,49 +267,18 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            ThrowIfDestroyed();
-            foreach (Component c in m_components)
-            {
-                if (!c.m_destroyed && c.GetType().Name == type) return c;
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
-            List<T> result = new List<T>();
-            GetComponents(result);
-            return result.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
             ThrowIfDestroyed();
-            results.Clear();
+            List<T> result = new List<T>();
             foreach (Component c in m_components.ToArray())
             {
-                if (Matches(c, typeof(T))) results.Add((T)(object)c);
-            }
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            ThrowIfDestroyed();
-            List<Component> result = new List<Component>();
-            foreach (Component c in m_components)
-            {
-                if (Matches(c, type)) result.Add(c);
+                if (Matches(c, typeof(T))) result.Add((T)(object)c);
             }
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -464,17 +299,9 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
-            GetComponentsInChildren(includeInactive, result);
+            foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive)) result.Add((T)(object)c);
             return result.ToArray();
         }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive)) result.Add((T)(object)c);
-        }
-
-        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
@@ -497,11 +324,7 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-        public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T), false); }
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
@@ -514,24 +337,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            ThrowIfDestroyed();
-            List<T> result = new List<T>();
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                GameObject go = t.m_gameObject;
-                if (!includeInactive && !go.activeInHierarchy) continue;
-                foreach (Component c in go.m_components)
-                {
-                    if (Matches(c, typeof(T))) result.Add((T)(object)c);
-                }
-            }
-            return result.ToArray();
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -593,12 +398,11 @@ namespace UnityEngine
 
         // ---- messages and lookup ----
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        /// <summary>Calls the method of that name on every script of this object (not when the object is inactive).</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        /// <summary>
+        /// Calls the method of that name (of any access, without parameters) on every script of this
+        /// object, unless the object is inactive; logs an error when no script has it.
+        /// </summary>
+        public void SendMessage(string methodName)
         {
             ThrowIfDestroyed();
             bool received = false;
@@ -607,13 +411,12 @@ namespace UnityEngine
                 foreach (Component c in m_components.ToArray())
                 {
                     if (c.m_destroyed || !(c is MonoBehaviour)) continue;
-                    MethodInfo m = Host.FindMethod(c.GetType(), methodName, value == null ? -1 : 1);
+                    MethodInfo m = Host.FindMethod(c.GetType(), methodName);
                     if (m == null) continue;
                     received = true;
-                    object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
                     try
                     {
-                        m.Invoke(c, args);
+                        m.Invoke(c, null);
                     }
                     catch (TargetInvocationException e)
                     {
@@ -621,10 +424,7 @@ namespace UnityEngine
                     }
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         /// <summary>
@@ -653,27 +453,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Host.LiveObjects())
-            {
-                if (go.m_tag == tag && go.activeInHierarchy) return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Host.LiveObjects())
-            {
-                if (go.m_tag == tag && go.activeInHierarchy) result.Add(go);
-            }
-            return result.ToArray();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly string[] TransformKeys =
         {
             "position", "localPosition", "eulerAngles", "localEulerAngles", "rotation", "localRotation", "localScale",
-            "anchoredPosition", "anchoredPosition3D", "sizeDelta", "anchorMin", "anchorMax", "pivot", "offsetMin", "offsetMax",
+            "anchoredPosition", "anchoredPosition3D",
         };
 
         static readonly Dictionary<(string, Type), Type> s_types = new Dictionary<(string, Type), Type>();
@@ -107,13 +107,12 @@ namespace UnityEngine
             JArray components = json["components"] as JArray ?? new JArray();
             bool rect = parent is RectTransform
                 || components.OfType<JObject>().Any(c => (string)c["$type"] == "RectTransform")
-                || json.Properties().Any(p => p.Name == "anchoredPosition" || p.Name == "sizeDelta" || p.Name == "anchorMin" || p.Name == "anchorMax" || p.Name == "pivot");
+                || json.Properties().Any(p => p.Name == "anchoredPosition" || p.Name == "anchoredPosition3D");
             string name = json["name"] != null ? (string)json["name"] : defaultName;
             GameObject go = new GameObject(name ?? "GameObject", false, rect);
             if (m_root == null) m_root = go;
             if (json["active"] != null) go.m_activeSelf = (bool)json["active"];
             if (json["layer"] != null) go.layer = (int)json["layer"];
-            if (json["tag"] != null) go.tag = (string)json["tag"];
             if (parent != null)
             {
                 go.m_transform.m_parent = parent;

@@ -40,11 +40,7 @@ namespace UnityEngine
         readonly Dictionary<string, Object> m_cache = new Dictionary<string, Object>(StringComparer.Ordinal);
 
         /// <summary>The bundle at path, or null (with an error) when the file is missing or not a bundle.</summary>
-        public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0, 0); }
-
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0); }
-
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+        public static AssetBundle LoadFromFile(string path)
         {
             string full;
             try
@@ -85,22 +81,10 @@ namespace UnityEngine
         /// <summary>Lets every bundle file be loaded again, leaving the loaded bundles usable (Host.Reset).</summary>
         internal static void ForgetLoaded() { s_loaded.Clear(); }
 
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in s_loaded.Values.ToArray()) b.Unload(unloadAllObjects);
-            s_loaded.Clear();
-        }
-
-        public string[] GetAllAssetNames() { return m_assets.Properties().Select(p => p.Name).ToArray(); }
-
-        public bool Contains(string name) { return FindKey(name) != null; }
-
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
         /// <summary>The asset of that name built as the type asked (null when missing or of another type).</summary>
-        public Object LoadAsset(string name, Type type)
+        internal Object LoadAsset(string name, Type type)
         {
             if (name == null) throw new ArgumentNullException(nameof(name));
             if (m_assets == null) return null;
@@ -149,9 +133,7 @@ namespace UnityEngine
     {
         public Dictionary<string, string[]> dependencies = new Dictionary<string, string[]>();
 
-        public string[] GetAllAssetBundles() { return dependencies.Keys.ToArray(); }
-
-        public string[] GetDirectDependencies(string assetBundleName)
+        string[] GetDirectDependencies(string assetBundleName)
         {
             return dependencies.TryGetValue(assetBundleName, out string[] d) && d != null ? (string[])d.Clone() : new string[0];
         }
@@ -202,11 +184,9 @@ namespace UnityEngine
 
         internal static void Forget() { s_cache.Clear(); }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        static Object Load(string path, Type systemTypeInstance)
         {
             if (s_cache.TryGetValue(path, out Object cached) && cached != null)
             {
@@ -242,9 +222,7 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets()
         {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
+            return new AsyncOperation { m_isDone = true };
         }
     }
 }

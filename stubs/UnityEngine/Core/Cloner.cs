@@ -88,19 +88,11 @@ namespace UnityEngine
             map[source] = copy;
             copy.m_activeSelf = source.m_activeSelf;
             copy.layer = source.layer;
-            copy.tag = source.tag;
             Transform st = source.m_transform, ct = copy.m_transform;
             map[st] = ct;
             ct.m_localPosition = st.m_localPosition;
             ct.m_localRotation = st.m_localRotation;
             ct.m_localScale = st.m_localScale;
-            if (st is RectTransform sr && ct is RectTransform cr)
-            {
-                cr.sizeDelta = sr.sizeDelta;
-                cr.anchorMin = sr.anchorMin;
-                cr.anchorMax = sr.anchorMax;
-                cr.pivot = sr.pivot;
-            }
             if (parent != null)
             {
                 ct.m_parent = parent;

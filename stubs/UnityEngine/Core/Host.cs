@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         static readonly List<PendingDestroy> s_pendingDestroy = new List<PendingDestroy>();
         static readonly Dictionary<Type, Messages> s_messages = new Dictionary<Type, Messages>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
         static bool s_inFrame;
         static int s_pendingScene = -1;
@@ -30,7 +30,6 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float due;
-            public float repeat;
         }
 
         struct PendingDestroy
@@ -64,9 +63,8 @@ namespace UnityEngine
 
                 if (s_pendingScene >= 0)
                 {
-                    int index = s_pendingScene;
                     s_pendingScene = -1;
-                    SceneManagement.SceneManager.FinishLoad(index);
+                    Time.RestartLevel();
                 }
 
                 RunStarts();
@@ -162,7 +160,6 @@ namespace UnityEngine
             Resources.Forget();
             Time.Reset();
             Input.Reset();
-            SceneManagement.SceneManager.Reset();
             PlayerPrefs.Forget();
         }
 
@@ -228,26 +225,22 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>
-        /// A method for SendMessage, Invoke or StartCoroutine(string): of any access, with no parameter
-        /// or one; preferredParameters 1 prefers the one-parameter form, otherwise the parameterless one.
-        /// </summary>
-        internal static MethodInfo FindMethod(Type type, string name, int preferredParameters)
+        /// <summary>A parameterless instance method of that name, of any access, for SendMessage, Invoke or StartCoroutine(string).</summary>
+        internal static MethodInfo FindMethod(Type type, string name)
         {
-            var key = (type, name, preferredParameters);
+            var key = (type, name);
             if (s_methods.TryGetValue(key, out MethodInfo found)) return found;
-            MethodInfo zero = null, one = null;
-            for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(Object) && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(InstanceAny))
                 {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    int n = m.GetParameters().Length;
-                    if (n == 0 && zero == null) zero = m;
-                    if (n == 1 && one == null) one = m;
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == 0)
+                    {
+                        found = m;
+                        break;
+                    }
                 }
             }
-            found = preferredParameters == 1 ? one ?? zero : zero ?? one;
             s_methods[key] = found;
             return found;
         }
@@ -399,7 +392,7 @@ namespace UnityEngine
                     MethodInfo m = MessagesOf(mb.GetType()).Start;
                     if (m == null) continue;
                     object result = Call(mb, m);
-                    if (result is IEnumerator routine && !mb.m_destroyed) StartCoroutine(mb, routine, null);
+                    if (result is IEnumerator routine && !mb.m_destroyed) StartCoroutine(mb, routine);
                 }
             }
         }
@@ -472,19 +465,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            s_invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + delay, repeat = repeat });
+            s_invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + delay });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
         {
             s_invokes.RemoveAll(e => e.target == (object)target && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_invokes.Exists(e => e.target == (object)target && (method == null || e.method == method));
         }
 
         static void RunInvokes()
@@ -497,10 +485,9 @@ namespace UnityEngine
                     s_invokes.Remove(e);
                     continue;
                 }
-                if (e.repeat > 0) e.due += e.repeat;
-                else s_invokes.Remove(e);
-                MethodInfo m = FindMethod(e.target.GetType(), e.method, 0);
-                if (m == null || m.GetParameters().Length != 0)
+                s_invokes.Remove(e);
+                MethodInfo m = FindMethod(e.target.GetType(), e.method);
+                if (m == null)
                 {
                     Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");
                     continue;
@@ -511,14 +498,14 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (owner.m_destroyed || owner.m_gameObject == null || !owner.m_gameObject.m_live || !owner.m_gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, methodName);
+            Coroutine co = new Coroutine(owner, routine);
             s_coroutines.Add(co);
             Step(co);
             return co;
@@ -657,8 +644,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly IEnumerator m_root;
-        internal readonly string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done;
         internal WaitKind m_kind;
@@ -667,11 +652,9 @@ namespace UnityEngine
         internal Coroutine m_waitCoroutine;
         internal AsyncOperation m_waitOperation;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             m_owner = owner;
-            m_root = root;
-            m_methodName = methodName;
             m_stack.Push(root);
         }
     }
@@ -710,43 +693,11 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
-
     /// <summary>An operation that finishes later; a coroutine yielding it waits until isDone.</summary>
-    public partial class AsyncOperation : YieldInstruction
+    public class AsyncOperation : YieldInstruction
     {
         internal bool m_isDone;
-        internal Action<AsyncOperation> m_completed;
 
         public bool isDone { get { return m_isDone; } }
-        public float progress { get { return m_isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_isDone) value(this);
-                else m_completed += value;
-            }
-            remove { m_completed -= value; }
-        }
-
-        internal void Complete()
-        {
-            if (m_isDone) return;
-            m_isDone = true;
-            Action<AsyncOperation> callbacks = m_completed;
-            m_completed = null;
-            callbacks?.Invoke(this);
-        }
     }
 }

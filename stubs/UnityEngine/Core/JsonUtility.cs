@@ -20,25 +20,17 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
-        public static object FromJson(string json, Type type)
+        static object FromJson(string json, Type type)
         {
             if (json == null) throw new ArgumentNullException(nameof(json));
             if (string.IsNullOrWhiteSpace(json)) return null;
             return JsonConvert.DeserializeObject(json, type, s_settings);
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrWhiteSpace(json)) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, s_settings);
-        }
-
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_settings);
+            return JsonConvert.SerializeObject(obj, Formatting.None, s_settings);
         }
 
         sealed class FieldsResolver : DefaultContractResolver

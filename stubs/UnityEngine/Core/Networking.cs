@@ -12,95 +12,53 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    /// <summary>Receives the body of a request.</summary>
-    public class DownloadHandler : IDisposable
+    /// <summary>Holds the body of a finished request.</summary>
+    public class DownloadHandler
     {
         internal byte[] m_data;
 
         public byte[] data { get { return m_data; } }
-        public string text { get { return m_data == null ? null : Transport.DecodeText(m_data); } }
-        public bool isDone { get; internal set; }
-
-        public void Dispose() { }
+        public string text { get { return m_data == null ? null : Encoding.UTF8.GetString(m_data); } }
     }
 
-    public sealed class DownloadHandlerBuffer : DownloadHandler
-    {
-    }
-
-    /// <summary>Decides whether a server certificate is accepted (HTTPS only).</summary>
-    public class CertificateHandler : IDisposable
+    /// <summary>Decides whether a server certificate is accepted.</summary>
+    public class CertificateHandler
     {
         protected virtual bool ValidateCertificate(byte[] certificateData) { return false; }
-
-        internal bool Validate(byte[] certificateData) { return ValidateCertificate(certificateData); }
-
-        public void Dispose() { }
     }
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     /// <summary>A GET request; SendWebRequest starts it and returns an operation a coroutine can yield.</summary>
-    public partial class UnityWebRequest : IDisposable
+    public sealed class UnityWebRequest : IDisposable
     {
-        public enum Result
-        {
-            InProgress = 0,
-            Success = 1,
-            ConnectionError = 2,
-            ProtocolError = 3,
-            DataProcessingError = 4,
-        }
-
         static readonly List<UnityWebRequest> s_running = new List<UnityWebRequest>();
 
+        readonly string m_url;
         Task<Transport.Response> m_task;
         UnityWebRequestAsyncOperation m_operation;
 
-        public UnityWebRequest() { }
+        UnityWebRequest(string url) { m_url = url; }
 
-        public UnityWebRequest(string url) { this.url = url; }
-
-        public UnityWebRequest(string url, string method)
-        {
-            this.url = url;
-            this.method = method;
-        }
-
-        public string url { get; set; }
-        public Uri uri { get { return new Uri(url); } set { url = value.ToString(); } }
-        public string method { get; set; } = "GET";
-        public int timeout { get; set; }
-        public DownloadHandler downloadHandler { get; set; }
-        public CertificateHandler certificateHandler { get; set; }
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-        public bool disposeCertificateHandlerOnDispose { get; set; } = true;
+        public DownloadHandler downloadHandler { get; private set; } = new DownloadHandler();
         public bool isDone { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public Result result { get; private set; }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
-        public float downloadProgress { get { return isDone ? 1f : 0f; } }
-        public ulong downloadedBytes { get { return (ulong)(downloadHandler?.m_data?.Length ?? 0); } }
+        /// <summary>The host could not be reached, or the file could not be read.</summary>
+        public bool isNetworkError { get; private set; }
+        /// <summary>The server answered with a status of 400 or more.</summary>
+        public bool isHttpError { get; private set; }
 
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
-        }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
 
-        public static UnityWebRequest Get(Uri uri) { return Get(uri.ToString()); }
+        public static UnityWebRequest Get(Uri uri) { return new UnityWebRequest(uri.ToString()); }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (m_operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its method cannot be called again");
-            m_operation = new UnityWebRequestAsyncOperation { webRequest = this };
-            CertificateHandler handler = certificateHandler;
-            Func<byte[], bool> validate = handler == null ? null : handler.Validate;
-            m_task = Transport.Fetch(url, timeout, validate);
+            m_operation = new UnityWebRequestAsyncOperation();
+            m_task = Transport.Fetch(m_url);
             s_running.Add(this);
             return m_operation;
         }
@@ -110,55 +68,28 @@ namespace UnityEngine.Networking
         {
             foreach (UnityWebRequest r in s_running.ToArray())
             {
-                if (r.m_task.IsCompleted)
+                if (!r.m_task.IsCompleted) continue;
+                s_running.Remove(r);
+                Transport.Response response = r.m_task.Result;
+                if (response.error != null)
                 {
-                    s_running.Remove(r);
-                    r.Complete(r.m_task.Result);
+                    r.isNetworkError = true;
+                    r.error = response.error;
                 }
+                else if (response.status >= 400)
+                {
+                    r.isHttpError = true;
+                    r.error = "HTTP/1.1 " + response.status + " " + response.reason;
+                }
+                r.downloadHandler.m_data = response.body ?? new byte[0];
+                r.isDone = true;
+                r.m_operation.m_isDone = true;
             }
         }
 
         internal static void ForgetAll() { s_running.Clear(); }
 
-        void Complete(Transport.Response response)
-        {
-            responseCode = response.status;
-            if (response.error != null)
-            {
-                result = Result.ConnectionError;
-                error = response.error;
-            }
-            else if (response.status >= 400)
-            {
-                result = Result.ProtocolError;
-                error = "HTTP/1.1 " + response.status + " " + response.reason;
-            }
-            else
-            {
-                result = Result.Success;
-            }
-            if (downloadHandler != null)
-            {
-                downloadHandler.m_data = response.body ?? new byte[0];
-                downloadHandler.isDone = true;
-            }
-            isDone = true;
-            m_operation.Complete();
-        }
-
-        public void Abort()
-        {
-            if (isDone || m_operation == null) return;
-            s_running.Remove(this);
-            Complete(new Transport.Response { error = "Request aborted" });
-        }
-
-        public void Dispose()
-        {
-            s_running.Remove(this);
-            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
-            if (disposeCertificateHandlerOnDispose) certificateHandler?.Dispose();
-        }
+        public void Dispose() { s_running.Remove(this); }
     }
 
     /// <summary>HTTP and file reads on background tasks.</summary>
@@ -174,17 +105,12 @@ namespace UnityEngine.Networking
 
         static readonly HttpClient s_client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
-        internal static string DecodeText(byte[] data)
-        {
-            return Encoding.UTF8.GetString(data);
-        }
-
-        internal static Task<Response> Fetch(string url, int timeoutSeconds, Func<byte[], bool> validateCertificate)
+        internal static Task<Response> Fetch(string url)
         {
             if (string.IsNullOrEmpty(url))
                 return Task.FromResult(new Response { error = "Cannot resolve destination host" });
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-                return Task.Run(() => Http(url, timeoutSeconds, validateCertificate));
+                return Task.Run(() => Http(url));
             return Task.Run(() => ReadFile(url));
         }
 
@@ -212,28 +138,13 @@ namespace UnityEngine.Networking
             }
         }
 
-        static async Task<Response> Http(string url, int timeoutSeconds, Func<byte[], bool> validateCertificate)
+        static async Task<Response> Http(string url)
         {
-            HttpClient client = s_client;
-            HttpClientHandler handler = null;
-            if (validateCertificate != null && url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-            {
-                handler = new HttpClientHandler
-                {
-                    ServerCertificateCustomValidationCallback = (message, cert, chain, errors) => cert != null && validateCertificate(cert.GetRawCertData()),
-                };
-                client = new HttpClient(handler) { Timeout = Timeout.InfiniteTimeSpan };
-            }
-            using CancellationTokenSource cts = timeoutSeconds > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds)) : new CancellationTokenSource();
             try
             {
-                using HttpResponseMessage reply = await client.GetAsync(url, cts.Token).ConfigureAwait(false);
-                byte[] body = await reply.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
+                using HttpResponseMessage reply = await s_client.GetAsync(url).ConfigureAwait(false);
+                byte[] body = await reply.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 return new Response { status = (long)reply.StatusCode, reason = reply.ReasonPhrase, body = body };
-            }
-            catch (OperationCanceledException)
-            {
-                return new Response { error = "Request timeout" };
             }
             catch (HttpRequestException e)
             {
@@ -243,10 +154,6 @@ namespace UnityEngine.Networking
             {
                 return new Response { error = e.Message };
             }
-            finally
-            {
-                if (handler != null) client.Dispose();
-            }
         }
     }
 }
@@ -254,28 +161,25 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The older web download: starts at construction; a coroutine yielding it waits until isDone.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public sealed class WWW : CustomYieldInstruction
     {
         static readonly List<WWW> s_running = new List<WWW>();
 
         readonly System.Threading.Tasks.Task<Networking.Transport.Response> m_task;
         byte[] m_bytes;
+        bool m_isDone;
 
         public WWW(string url)
         {
-            this.url = url;
-            m_task = Networking.Transport.Fetch(url, 0, null);
+            m_task = Networking.Transport.Fetch(url);
             s_running.Add(this);
         }
 
-        public string url { get; }
-        public bool isDone { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
-        public string text { get { return m_bytes == null ? "" : Networking.Transport.DecodeText(m_bytes); } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        public override bool keepWaiting { get { return !m_isDone; } }
 
+        /// <summary>Takes up finished downloads (on the main thread, at the start of a frame).</summary>
         internal static void PollAll()
         {
             foreach (WWW w in s_running.ToArray())
@@ -286,12 +190,10 @@ namespace UnityEngine
                 if (r.error != null) w.error = r.error;
                 else if (r.status >= 400) w.error = r.status + " " + r.reason;
                 w.m_bytes = r.body;
-                w.isDone = true;
+                w.m_isDone = true;
             }
         }
 
         internal static void ForgetAll() { s_running.Clear(); }
-
-        public void Dispose() { s_running.Remove(this); }
     }
 }

@@ -148,6 +148,11 @@ namespace UnityEngine
                 Host.OnEnabledChanged(this);
             }
         }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_enabled && m_gameObject != null && !m_destroyed && m_gameObject.activeInHierarchy; }
+        }
     }
 
     /// <summary>A script component: lifecycle messages, coroutines and Invoke.</summary>
@@ -228,6 +233,11 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
+
+        /// <summary>The tag; "Untagged" unless a prefab gives one ("tag" in the bundle JSON).</summary>
+        public string tag { get; set; } = "Untagged";
+
+        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public bool activeSelf { get { return m_activeSelf; } }
 

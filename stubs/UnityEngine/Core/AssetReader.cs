@@ -113,6 +113,7 @@ namespace UnityEngine
             if (m_root == null) m_root = go;
             if (json["active"] != null) go.m_activeSelf = (bool)json["active"];
             if (json["layer"] != null) go.layer = (int)json["layer"];
+            if (json["tag"] != null) go.tag = (string)json["tag"];
             if (parent != null)
             {
                 go.m_transform.m_parent = parent;

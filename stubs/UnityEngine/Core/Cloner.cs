@@ -88,6 +88,7 @@ namespace UnityEngine
             map[source] = copy;
             copy.m_activeSelf = source.m_activeSelf;
             copy.layer = source.layer;
+            copy.tag = source.tag;
             Transform st = source.m_transform, ct = copy.m_transform;
             map[st] = ct;
             ct.m_localPosition = st.m_localPosition;

@@ -46,9 +46,9 @@ namespace UnityEngine
         // ---- the frame ----
 
         /// <summary>
-        /// Runs one frame of dt seconds: time, key input, scene load, Start of new scripts, FixedUpdate
-        /// steps, Update, Invoke timers, coroutines, LateUpdate, end-of-frame coroutines, then the
-        /// Destroy calls that are due.
+        /// Runs one frame of dt seconds: time, finished web requests, key input, scene load, Start of new
+        /// scripts, FixedUpdate steps, Update, Invoke timers, coroutines, LateUpdate, the GUI pass,
+        /// end-of-frame coroutines, then the Destroy calls that are due.
         /// </summary>
         public static void Frame(float dt)
         {
@@ -96,6 +96,7 @@ namespace UnityEngine
                     if (m != null && IsRunning(mb)) Call(mb, m);
                 }
 
+                RunGUIPass();
                 ResumeCoroutines(true);
                 RunPendingDestroy();
                 s_behaviours.RemoveAll(b => b.m_destroyed);
@@ -161,7 +162,14 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Forget();
+            ResetGUIPass();
         }
+
+        /// <summary>The immediate-mode GUI pass (OnGUI), after LateUpdate; implemented by the GUI part of the stand-in.</summary>
+        static partial void RunGUIPass();
+
+        /// <summary>Forgets GUI input not yet taken, for Reset; implemented by the GUI part of the stand-in.</summary>
+        static partial void ResetGUIPass();
 
         // ---- registry ----
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop: Host.Frame runs one frame (Start, FixedUpdate, Update,
-// Invoke timers, coroutines, LateUpdate, end-of-frame coroutines, pending Destroy) and dispatches
-// lifecycle messages (Awake, OnEnable, OnDisable, OnDestroy) found by reflection whatever their access.
+// Invoke timers, coroutines, LateUpdate, the GUI pass, end-of-frame coroutines, pending Destroy) and
+// dispatches lifecycle messages (Awake, OnEnable, OnDisable, OnDestroy) found by reflection whatever
+// their access.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,7 +109,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Makes Input.GetKeyDown(key) (and GetKey) true during the next frame.</summary>
+        /// <summary>Makes Input.GetKeyDown(key) true during the next frame.</summary>
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
         /// <summary>

@@ -199,7 +199,7 @@ public sealed class EngineTests : IDisposable
                       ""probes"": [""@Body/Part"", ""@""], ""slot"": {""count"": 2, ""owner"": ""@""}}],
     ""children"": [
       {""name"": ""Body"", ""localPosition"": {""x"": 1, ""y"": 2, ""z"": 0},
-       ""children"": [{""name"": ""Part"", ""active"": false, ""components"": [{""$type"": ""Probe""}]}]}
+       ""children"": [{""name"": ""Part"", ""active"": false, ""components"": [{""$type"": ""EngineTests+Probe""}]}]}
     ]
   },
   ""notes"": ""hello""

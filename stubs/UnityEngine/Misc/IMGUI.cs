@@ -27,6 +27,10 @@ namespace UnityEngine
         private static readonly List<string> passGUIClicks = new List<string>();
         private static readonly Dictionary<Type, MethodInfo> s_onGUI = new Dictionary<Type, MethodInfo>();
 
+        static partial void RunGUIPass() { RunGUI(); }
+
+        static partial void ResetGUIPass() { ResetGUI(); }
+
         /// <summary>
         /// Clicks the IMGUI button with this label: GUI.Button(rect, label) returns true once in the
         /// next GUI pass. A click no button of that label takes in that pass is dropped.

@@ -5,7 +5,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The main screen over the pond: the gold, the press area that casts and pulls (btnGo), the
-/// "pond is empty" notice and the click sound other panels play. Open after entering the game.
+/// "pond is empty" notice, the click sound other panels play, and the buttons that open the
+/// collection, the boosts, the fisherman's task and the settings or refresh the pond. Open after
+/// entering the game.
 /// </summary>
 public class UI : UIPanelSingletonBase<UI>
 {
@@ -20,6 +22,16 @@ public class UI : UIPanelSingletonBase<UI>
     /// </summary>
     public GameObject none;
 
+    public Button btnCollect;
+    public Button btnBuff;
+    public Button btnTask;
+    public Button btnSetting;
+    /// <summary>
+    /// Refreshes the pond's fish: free while the day's refreshes last, or after an ad.
+    /// </summary>
+    public Button btnRefresh;
+    public Button btnAdRefresh;
+
     /// <summary>
     /// While true every profile update shows the gold at once. A sale turns it off so the new
     /// gold shows only when its coins have landed (GoldAni).
@@ -33,6 +45,9 @@ public class UI : UIPanelSingletonBase<UI>
 
     private PlayerCache playerCache;
     private WheelCache wheelCache;
+    private BagCache bagCache;
+    private BufferCache bufferCache;
+    private Player player;
 
     public static UI Open()
     {
@@ -44,11 +59,23 @@ public class UI : UIPanelSingletonBase<UI>
         base.Awake();
         playerCache = CacheMgr.Instance.player;
         playerCache.onAfterUpdatePlayerInfo += OnUpdatePlayerInfo;
+        bagCache = CacheMgr.Instance.bagCache;
+        bufferCache = CacheMgr.Instance.bufferCache;
+        btnCollect.onClick.AddListener(OnCollectClick);
+        btnBuff.onClick.AddListener(OnBuffClick);
+        btnTask.onClick.AddListener(() => { au.Play(); UIPanelTask.Open(); });
+        btnSetting.onClick.AddListener(() => { au.Play(); UIPanelSetting.Open(); });
+        btnRefresh.onClick.AddListener(() => { au.Play(); GameMap.Instance.StartFadeScene(); });
+        btnAdRefresh.onClick.AddListener(() => { au.Play(); GameMap.Instance.StartAdFadeScene(null); });
     }
 
-    void Start()
+    IEnumerator Start()
     {
         RefleshGold();
+        // The pond's player: after each reel-in the pond is checked for fish.
+        yield return new WaitUntil(() => Player.Instance != null);
+        player = Player.Instance;
+        player.onPullUpRod += OnPullUpRod;
     }
 
     protected override void OnDestroy()
@@ -61,7 +88,55 @@ public class UI : UIPanelSingletonBase<UI>
         {
             wheelCache.onWheelItems -= OnWheelItems;
         }
+        if (bagCache != null)
+        {
+            bagCache.OnFishTagList -= OnFishTagList;
+            bufferCache.onBuffers -= OnBuffers;
+        }
+        if (player != null)
+        {
+            player.onPullUpRod -= OnPullUpRod;
+        }
         base.OnDestroy();
+    }
+
+    void OnPullUpRod()
+    {
+        GameMap.Instance.StartCoroutine(GameMap.Instance.CheckFishCoroutine(null));
+    }
+
+    /// <summary>
+    /// Asks for the fish tags and opens the collection, which shows them, when they arrive.
+    /// </summary>
+    void OnCollectClick()
+    {
+        au.Play();
+        bagCache.OnFishTagList -= OnFishTagList;
+        bagCache.OnFishTagList += OnFishTagList;
+        bagCache.SendFishTagList();
+    }
+
+    void OnFishTagList(AckFishTagList ack)
+    {
+        bagCache.OnFishTagList -= OnFishTagList;
+        CollectUI.Open();
+    }
+
+    /// <summary>
+    /// Asks for the boosts and opens their list, which counts down from their arrival.
+    /// </summary>
+    void OnBuffClick()
+    {
+        au.Play();
+        bufferCache.onBuffers -= OnBuffers;
+        bufferCache.onBuffers += OnBuffers;
+        bufferCache.SendReqBuffers();
+    }
+
+    void OnBuffers(AckBuffers ack)
+    {
+        bufferCache.onBuffers -= OnBuffers;
+        BuffUI.Open();
     }
 
     void OnUpdatePlayerInfo(PBPlayerInfo info, PBPlayerInfo delta)

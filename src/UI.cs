@@ -27,7 +27,7 @@ public class UI : UIPanelSingletonBase<UI>
     public Button btnTask;
     public Button btnSetting;
     /// <summary>
-    /// Refreshes the pond's fish: free while the day's refreshes last, or after an ad.
+    /// Refreshes the pond's fish: free while refreshes are left, or after an ad.
     /// </summary>
     public Button btnRefresh;
     public Button btnAdRefresh;

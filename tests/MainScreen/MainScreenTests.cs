@@ -15,32 +15,32 @@ using Xunit;
 public class MainScreenTests
 {
     /// <summary>Boots, logs in as the guest and waits for the main screen's first frame.</summary>
-    static void EnterGame(TestWorld world)
+    internal static void EnterGame(TestWorld world)
     {
         world.Boot();
         world.RunUntil(() => UI.Instance != null, "the main screen");
         world.RunFrames(1);
     }
 
-    static string UserName(TestWorld world)
+    internal static string UserName(TestWorld world)
     {
         return world.Server.OnlinePlayers.Single().UserName;
     }
 
     /// <summary>Requests the server handled, in order (it raises them on its own threads).</summary>
-    static ConcurrentQueue<object> Record(TestWorld world)
+    internal static ConcurrentQueue<object> Record(TestWorld world)
     {
         var received = new ConcurrentQueue<object>();
         world.Server.Received += (user, id, message) => received.Enqueue(message);
         return received;
     }
 
-    static int[] RefreshTypes(ConcurrentQueue<object> received)
+    internal static int[] RefreshTypes(ConcurrentQueue<object> received)
     {
         return received.OfType<server::protobuf.ReqRefreshScene>().Select(r => r.type).ToArray();
     }
 
-    static bool Shown(UI ui)
+    internal static bool Shown(UI ui)
     {
         CanvasGroup group = ui.GetComponent<CanvasGroup>();
         return group.alpha == 1 && group.blocksRaycasts;
@@ -52,7 +52,7 @@ public class MainScreenTests
     /// Player are disabled so that their own starts (entering the pond, readying the rod), which
     /// belong to the fishing round, do not run; their Awake has run.
     /// </summary>
-    static GameMap StandInPond()
+    internal static GameMap StandInPond()
     {
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";

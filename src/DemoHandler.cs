@@ -76,6 +76,8 @@ public class DemoHandler : MonoBehaviour {
         TUManger.checkObbFailHandle = (string msg) => {
             this.OnSdkCheckObbFail(msg);
         };
+
+        initUpLtv();
     }
 
     /// <summary>

@@ -619,6 +619,7 @@ public class Engine : MonoBehaviour
     {
         _timer += Time.unscaledDeltaTime;
         CacheMgr.Instance.Update();
+        TimeManager.Instance.Update(Time.deltaTime, Time.realtimeSinceStartup);
 
         // 消息处理
         lock (msgList)

@@ -98,6 +98,7 @@ namespace UnityEngine
                     if (m != null && IsRunning(mb)) Call(mb, m);
                 }
 
+                RunGUI();
                 ResumeCoroutines(true);
                 RunPendingDestroy();
                 s_behaviours.RemoveAll(b => b.m_destroyed);
@@ -122,6 +123,12 @@ namespace UnityEngine
             Application.s_streamingAssetsPath = streamingAssetsPath;
             if (resourcesPath != null) Resources.s_folder = resourcesPath;
             PlayerPrefs.Forget();
+        }
+
+        /// <summary>Sets Application.dataPath (the player's data folder; by default the program's own folder).</summary>
+        public static void SetDataPath(string dataPath)
+        {
+            Application.s_dataPath = dataPath.TrimEnd('/', '\\');
         }
 
         /// <summary>Sends OnApplicationQuit to every live script, as the engine does when the player quits.</summary>
@@ -162,6 +169,7 @@ namespace UnityEngine
             Resources.Forget();
             Time.Reset();
             Input.Reset();
+            ResetGUI();
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Forget();
         }

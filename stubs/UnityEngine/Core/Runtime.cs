@@ -103,6 +103,7 @@ namespace UnityEngine
     {
         internal static string s_persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-stand-in");
         internal static string s_streamingAssetsPath = "StreamingAssets";
+        internal static string s_dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
@@ -111,7 +112,7 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return s_persistentDataPath; } }
         public static string streamingAssetsPath { get { return s_streamingAssetsPath; } }
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+        public static string dataPath { get { return s_dataPath; } }
         public static string temporaryCachePath { get { return Path.GetTempPath().TrimEnd('/', '\\'); } }
 
         /// <summary>The stand-in runs as a desktop player (never Android or iPhone).</summary>

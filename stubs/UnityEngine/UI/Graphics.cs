@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI's graphics: Graphic, MaskableGraphic, Text, Image and RawImage.
-// Nothing is drawn; the components hold the state the game sets and reads.
+// Nothing is drawn; the components hold the state the game sets and reads, and a Text lays out
+// its characters' quads when the host builds its mesh (Host.BuildMesh).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -12,6 +13,9 @@ namespace UnityEngine.UI
 
         /// <summary>The object's transform, which for a UI object is a RectTransform.</summary>
         public RectTransform rectTransform { get { return transform as RectTransform; } }
+
+        /// <summary>Fills the graphic's own mesh (Host.BuildMesh); a plain graphic has none.</summary>
+        internal virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -23,6 +27,25 @@ namespace UnityEngine.UI
         [SerializeField] private string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+
+        /// <summary>
+        /// One quad per character, line breaks included: each 1 wide and 1 high, the characters of
+        /// a line side by side from x = 0, each line 1 below the one before.
+        /// </summary>
+        internal override void OnPopulateMesh(VertexHelper vh)
+        {
+            int column = 0, line = 0;
+            foreach (char c in m_Text)
+            {
+                vh.AddQuad(new Vector3(column, -line - 1, 0), new Vector3(column + 1, -line, 0), color);
+                column++;
+                if (c == '\n')
+                {
+                    column = 0;
+                    line++;
+                }
+            }
+        }
     }
 
     public class Image : MaskableGraphic

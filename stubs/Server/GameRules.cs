@@ -187,7 +187,7 @@ namespace StandIn
             }
         }
 
-        static long UnixSeconds() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        long UnixSeconds() => (long)(Now - DateTime.UnixEpoch).TotalSeconds;
 
         // ---------------------------------------------------------------- a new player
 

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.Remaining
 {
     // The SDK test screen: its IMGUI buttons call TUManger, which here goes to UsdkDefaultApi; the
-    // native side answers by SendMessage to the "UsdkCallBack" object, whose ALRILINCallBack parses
+    // native side answers by UnitySendMessage to the "UsdkCallBack" object, whose ALRILINCallBack parses
     // the JSON and calls the screen's handlers. Every result is a log line.
     public class DemoScreenTests : IDisposable
     {
@@ -30,9 +30,10 @@ namespace Tests.Remaining
             Host.Frame(0.02f);
         }
 
+        /// <summary>A reply from the native SDK, as its plugin sends it to the callback object.</summary>
         static void Native(string method, string json)
         {
-            GameObject.Find("UsdkCallBack").SendMessage(method, json);
+            Assert.True(Host.SendNativeMessage("UsdkCallBack", method, json));
         }
 
         [Fact]

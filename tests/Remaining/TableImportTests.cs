@@ -107,7 +107,7 @@ namespace Tests.Remaining
         public void ConstantRowsSetTheirFieldAndABadValueKeepsTheDefault()
         {
             AllTables();
-            DataObject data = ScriptableObject.CreateInstance<DataObject>();
+            DataObject data = (DataObject)ScriptableObject.CreateInstance(typeof(DataObject));
 
             data.LoadFromExcel();
 
@@ -121,7 +121,7 @@ namespace Tests.Remaining
         public void AMissingWorkbookIsLoggedAndTheOthersAreStillRead()
         {
             AllTables(withRods: false);
-            DataObject data = ScriptableObject.CreateInstance<DataObject>();
+            DataObject data = (DataObject)ScriptableObject.CreateInstance(typeof(DataObject));
 
             data.LoadFromExcel();
 
@@ -135,7 +135,7 @@ namespace Tests.Remaining
         public void AMissingConstantWorkbookLeavesTheDefaultsAndReadsTheRest()
         {
             AllTables(withConstant: false);
-            DataObject data = ScriptableObject.CreateInstance<DataObject>();
+            DataObject data = (DataObject)ScriptableObject.CreateInstance(typeof(DataObject));
 
             data.LoadFromExcel();
 

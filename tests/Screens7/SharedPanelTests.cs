@@ -1,0 +1,163 @@
+extern alias server;
+
+using System;
+using System.Threading;
+using Eel.UGUI;
+using UnityEngine;
+using Xunit;
+using ServerId = server::PBProtocol.PBProtocol;
+
+/// <summary>The panels every screen uses: the tip, the message box, the net wait and the loading bar.</summary>
+public class SharedPanelTests
+{
+    static TestWorld Booted()
+    {
+        var world = new TestWorld();
+        world.Boot();
+        world.RunUntil(() => LoginUI.Instance != null, "the login screen");
+        return world;
+    }
+
+    [Fact]
+    public void TipShowsItsTextAndGoesAfterTwoSeconds()
+    {
+        using (TestWorld world = Booted())
+        {
+            PanelTip.OpenTip("金币不足");
+            Assert.Equal("金币不足", PanelTip.Instance.GetComponent<UIPanelTipView>().image_tip_text.text);
+            world.RunFrames(57);
+            Assert.NotNull(PanelTip.Instance);
+            world.RunFrames(5);
+            Assert.True(PanelTip.Instance == null);
+        }
+    }
+
+    [Fact]
+    public void ANewTipWhileOneShowsReusesItAndStartsTheTwoSecondsAgain()
+    {
+        using (TestWorld world = Booted())
+        {
+            PanelTip first = PanelTip.OpenTip("一");
+            world.RunFrames(45);
+            Assert.Same(first, PanelTip.OpenTip("二"));
+            Assert.Equal("二", first.GetComponent<UIPanelTipView>().image_tip_text.text);
+            world.RunFrames(45);
+            Assert.NotNull(PanelTip.Instance);
+            world.RunFrames(20);
+            Assert.True(PanelTip.Instance == null);
+        }
+    }
+
+    [Fact]
+    public void MessageBoxCallsTheHandlerOfTheButtonClickedInEachMode()
+    {
+        using (TestWorld world = Booted())
+        {
+            Array okArgs = null;
+            int cancels = 0;
+
+            UIPanelMessageBox.OpenMsg("提示", "第一行^第二行", UIPanelMessageBox.Mode.Ok, a => okArgs = a, new object[] { 7 }, () => cancels++);
+            UIPanelMessageBox box = UIPanelMessageBox.Instance;
+            world.RunFrames(1);
+            Assert.Equal("第一行\n第二行", box.tips.text);
+            Assert.Equal("提示", box.title.text);
+            Assert.True(box.btnSure.gameObject.activeSelf);
+            Assert.False(box.btnOk.gameObject.activeSelf);
+            Assert.False(box.btnNot.gameObject.activeSelf);
+            Host.Click(box.btnSure.gameObject);
+            Assert.Equal(new object[] { 7 }, okArgs);
+            Assert.True(UIPanelMessageBox.Instance == null);
+            world.RunFrames(1);
+            Assert.True(box == null);
+
+            okArgs = null;
+            UIPanelMessageBox.OpenMsg("提示", "取消？", UIPanelMessageBox.Mode.OkCancel, a => okArgs = a, null, () => cancels++);
+            box = UIPanelMessageBox.Instance;
+            world.RunFrames(1);
+            Assert.False(box.btnSure.gameObject.activeSelf);
+            Assert.Equal("是", box.lab_ok.text);
+            Assert.Equal("否", box.lab_not.text);
+            Host.Click(box.btnNot.gameObject);
+            Assert.Equal(1, cancels);
+            Assert.Null(okArgs);
+            world.RunFrames(1);
+            Assert.True(box == null);
+
+            UIPanelMessageBox.OpenMsg("提示", "三个", UIPanelMessageBox.Mode.OkMultilingual, a => okArgs = a, new object[] { 3 }, () => cancels++);
+            box = UIPanelMessageBox.Instance;
+            world.RunFrames(1);
+            Assert.True(box.btnSure.gameObject.activeSelf && box.btnOk.gameObject.activeSelf && box.btnNot.gameObject.activeSelf);
+            Host.Click(box.btnOk.gameObject);
+            Assert.Equal(new object[] { 3 }, okArgs);
+            Assert.Equal(1, cancels);
+            world.RunFrames(1);
+            Assert.True(box == null);
+        }
+    }
+
+    [Fact]
+    public void NetLoadingBlocksWhileARequestWaitsAndShowsTheSpinnerAfterCheckNetTimer()
+    {
+        using (var s = new ScreenSession().LogIn())
+        using (var gate = new ManualResetEventSlim(false))
+        {
+            s.World.Server.Received += (user, id, msg) => { if (id == ServerId.ReqFishTagList) gate.Wait(10000); };
+            UIPanelNetLoading loading = UIPanelNetLoading.Instance;
+            Assert.Equal(1f, loading.checkNetTimer);
+
+            CacheMgr.Instance.bagCache.SendFishTagList();
+            Assert.True(loading.blockRaycastImage.activeSelf);
+            s.World.RunFrames(25);
+            Assert.True(loading.blockRaycastImage.activeSelf);
+            Assert.False(loading.ui.activeSelf);
+            s.World.RunFrames(6);
+            Assert.True(loading.ui.activeSelf);
+
+            gate.Set();
+            s.World.RunUntil(() => !loading.blockRaycastImage.activeSelf, "the reply");
+            s.World.RunFrames(1);
+            Assert.False(loading.ui.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void NetLoadingGivesUpAfterMaxCheckTimer()
+    {
+        using (var s = new ScreenSession().LogIn())
+        using (var gate = new ManualResetEventSlim(false))
+        {
+            s.World.Server.Received += (user, id, msg) => { if (id == ServerId.ReqFishTagList) gate.Wait(10000); };
+            UIPanelNetLoading loading = UIPanelNetLoading.Instance;
+            Assert.Equal(10f, loading.maxCheckTimer);
+
+            CacheMgr.Instance.bagCache.SendFishTagList();
+            s.World.RunFrames(295);
+            Assert.True(loading.ui.activeSelf && loading.blockRaycastImage.activeSelf);
+            s.World.RunFrames(8);
+            Assert.False(loading.ui.activeSelf);
+            Assert.False(loading.blockRaycastImage.activeSelf);
+            gate.Set();
+        }
+    }
+
+    [Fact]
+    public void LoadingShowsOneBackgroundAndTheProgressGiven()
+    {
+        using (TestWorld world = Booted())
+        {
+            UIPanelLoading loading = UIPanelLoading.Open();
+            world.RunFrames(1);
+            Assert.Single(loading.imageBG, bg => bg.gameObject.activeSelf);
+            Assert.Equal("0/100", loading.slider_value.text);
+            Assert.Equal(-300f, loading.sliderHead.rectTransform.anchoredPosition.x);
+
+            loading.ProcessLoading(0.5f);
+            Assert.Equal(0.5f, loading.slider.fillAmount);
+            Assert.Equal("50/100", loading.slider_value.text);
+            Assert.Equal(0f, loading.sliderHead.rectTransform.anchoredPosition.x);
+            loading.ProcessLoading(1f);
+            Assert.Equal("100/100", loading.slider_value.text);
+            Assert.Equal(300f, loading.sliderHead.rectTransform.anchoredPosition.x);
+        }
+    }
+}

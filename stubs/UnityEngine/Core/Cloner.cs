@@ -94,13 +94,6 @@ namespace UnityEngine
             ct.m_localPosition = st.m_localPosition;
             ct.m_localRotation = st.m_localRotation;
             ct.m_localScale = st.m_localScale;
-            if (st is RectTransform sr && ct is RectTransform cr)
-            {
-                cr.sizeDelta = sr.sizeDelta;
-                cr.anchorMin = sr.anchorMin;
-                cr.anchorMax = sr.anchorMax;
-                cr.pivot = sr.pivot;
-            }
             if (parent != null)
             {
                 ct.m_parent = parent;

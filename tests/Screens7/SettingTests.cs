@@ -7,10 +7,9 @@ public class SettingTests
     [Fact]
     public void TogglesChangeAndPersistTheSettingsAndThanksOpens()
     {
-        using (var world = new TestWorld())
+        using (var s = new ScreenSession().LogIn())
         {
-            world.Boot();
-            world.RunUntil(() => LoginUI.Instance != null, "the login screen");
+            TestWorld world = s.World;
             // The setting is kept for the whole process: start from music off and vibration on.
             Engine.setting.music = false;
             Engine.setting.shake = true;

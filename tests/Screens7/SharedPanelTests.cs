@@ -10,12 +10,10 @@ using ServerId = server::PBProtocol.PBProtocol;
 /// <summary>The panels every screen uses: the tip, the message box, the net wait and the loading bar.</summary>
 public class SharedPanelTests
 {
+    /// <summary>After the login, so that no connection is left half made when the test ends.</summary>
     static TestWorld Booted()
     {
-        var world = new TestWorld();
-        world.Boot();
-        world.RunUntil(() => LoginUI.Instance != null, "the login screen");
-        return world;
+        return new ScreenSession().LogIn().World;
     }
 
     [Fact]

@@ -302,9 +302,6 @@ public class BagCache
         Client.RegistCallback<AckSellItem>(PBProtocol.PBProtocol.AckSellItem, (AckSellItem info) => {
             OnSellItem?.Invoke(info);
         });
-        Client.RegistCallback<AckRodRepair>(PBProtocol.PBProtocol.AckRodRepair, (AckRodRepair info) => {
-            OnRodRepair?.Invoke(info);
-        });
         Client.RegistCallback<AckFishTagList>(PBProtocol.PBProtocol.AckFishTagList, (AckFishTagList info) => {
             Debug.Log(ColorStr.Magenta("PBProtocol.PBProtocol.AckFishTagList"));
             // Replaces the whole list, so GetaFishTag only sees tags from the latest reply.

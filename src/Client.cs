@@ -175,6 +175,11 @@ public class Client
         NetworkStream ns = (NetworkStream)ar.AsyncState;
         lock (this)
         {
+            // A read of a connection that Disconnect already closed says nothing of the current one.
+            if (client == null || client.Client != ns.Socket)
+            {
+                return;
+            }
             try
             {
                 int size = ns.EndRead(ar);

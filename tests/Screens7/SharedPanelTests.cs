@@ -139,6 +139,34 @@ public class SharedPanelTests
     }
 
     [Fact]
+    public void ANewConnectionIsNotReportedLostWhenTheOldOneCloses()
+    {
+        using (var s = new ScreenSession().LogIn())
+        {
+            int lost = 0;
+            Action<Client> count = c => lost++;
+            Client.Instance.onDisconnectedFromServer += count;
+            try
+            {
+                bool? connected = null;
+                Client.Instance.BeginConnect("127.0.0.1", s.World.Server.TcpPort, ok => connected = ok);
+                s.World.RunUntil(() => connected != null, "the new connection");
+                for (int i = 0; i < 20; i++)
+                {
+                    s.World.RunFrames(1);
+                    Thread.Sleep(5);
+                }
+                Assert.True(connected.Value);
+                Assert.Equal(0, lost);
+            }
+            finally
+            {
+                Client.Instance.onDisconnectedFromServer -= count;
+            }
+        }
+    }
+
+    [Fact]
     public void LoadingShowsOneBackgroundAndTheProgressGiven()
     {
         using (TestWorld world = Booted())

@@ -38,6 +38,10 @@ public class MainScreenButtonTests
             Assert.StartsWith("1/", view.scrollview2_viewport_content_categoryitem_uicategoryitemview.slider_value_text.text);
             // The collection hides the main screen while it is open.
             Assert.False(Shown(UI.Instance));
+            Host.Click(view.closebutton_button.gameObject);
+            world.RunFrames(1);
+            Assert.True(CollectUI.Instance == null);
+            Assert.True(Shown(UI.Instance));
         }
     }
 
@@ -67,6 +71,7 @@ public class MainScreenButtonTests
             world.Server.ModifyPlayer(UserName(world), p => p.Buffs.Add(new server::StandIn.PlayerState.Buff
                 { WheelId = 3, Until = world.Server.Clock().AddSeconds(100), Param = "2" }), false);
             Assert.Empty(CacheMgr.Instance.bufferCache.ackBuffers.buffers);
+            StandInPond();
 
             Host.Click(UI.Instance.btnBuff.gameObject);
             world.RunUntil(() => BuffUI.Instance != null, "the boosts");
@@ -127,6 +132,7 @@ public class MainScreenButtonTests
         {
             var received = Record(world);
             EnterGame(world);
+            StandInPond();
             // What ResultUI does when it closes with the wheel full.
             UI.Instance.OnWheelClick();
             UI.Instance.OnWheelClick();

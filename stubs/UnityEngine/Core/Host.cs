@@ -451,7 +451,9 @@ namespace UnityEngine
             if (go.m_destroyed) return;
             if (go.m_live && go.activeInHierarchy) Deactivate(go);
             foreach (Transform child in go.m_transform.m_children.ToArray()) DestroyHierarchy(child.m_gameObject);
-            foreach (Component c in go.m_components.ToArray()) DestroyComponent(c);
+            // The Transform goes last: scripts still reach their transform in OnDestroy.
+            foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) DestroyComponent(c);
+            DestroyComponent(go.m_transform);
             go.m_destroyed = true;
         }
 

@@ -1,0 +1,133 @@
+extern alias server;
+
+using BT2;
+using UnityEngine;
+using Xunit;
+using static Pond;
+
+/// <summary>
+/// The round: the cast, the fish noticing the bait, nibbling and biting, and the reel-in with the
+/// stand-in server's answers (ReqFightBreak, ReqFightResult), through the behaviour trees of the data
+/// bundle.
+/// </summary>
+public class FishingRoundTests
+{
+    /// <summary>One fish in the pond; the line breaks (failRateDown below 0) or never does (100).</summary>
+    static Fish OneFish(TestWorld world, bool lineBreaks)
+    {
+        world.Server.Options.SceneFishCount = 1;
+        Enter(world);
+        Ready(world, 1);
+        world.Server.ModifyPlayer(UserName(world), p => p.Info.failRateDown = lineBreaks ? -100 : 100);
+        return (Fish)GameMap.Instance.actors[0];
+    }
+
+    [Fact]
+    public void ARoundFromTheCastToTheResultScreen()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, false);
+
+            Cast(world);
+            Assert.Equal(GameMap.Instance.water_height, Rod.fishingFloat.transform.position.y, 3);
+
+            world.RunUntil(() => Rod.hooked, "the bite");
+            Assert.Same(fish, Rod.fish);
+            Assert.Equal(Node_StateMachineFish.EState.RealEat, State(fish));
+
+            Press();
+            world.RunFrames(3);
+            Assert.Equal(Node_StateMachineFish.EState.Struggle, State(fish));
+            world.RunUntil(() => ResultUI.Instance != null, "the result screen");
+            Release();
+
+            var result = CacheMgr.Instance.mapCache.fightResult;
+            Assert.Equal(0, result.code);
+            Assert.Equal(world.Server.OnlinePlayers[0].PendingCatch, result.fish_id);
+            Assert.Equal(fish.data.size, Data.GetFish(Data.GetItem(result.fish_id.Value).sub_id).size);
+            world.RunFrames(2);
+            Assert.True(fish == null);
+            Assert.False(Player.Instance.isFishing);
+            Assert.Equal(Rod.fishingFloat.startPos, Rod.fishingFloat.transform.position);
+        }
+    }
+
+    [Fact]
+    public void ALineBreakLosesTheFishAndWearsTheRod()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, true);
+            int durability = Rod.rodItemInfo.durability;
+            Cast(world);
+            world.RunUntil(() => Rod.hooked, "the bite");
+
+            Press();
+            world.RunUntil(() => Rod.isLineBreak, "the line breaking");
+            Assert.Equal(Node_StateMachineFish.EState.Escape, State(fish));
+            world.RunUntil(() => fish == null && CacheMgr.Instance.mapCache.fightResult != null, "the fish gone and the break reported");
+            Release();
+            Assert.Equal(2, CacheMgr.Instance.mapCache.fightResult.type);
+            Assert.True(ResultUI.Instance == null);
+            world.RunUntil(() => CacheMgr.Instance.player.rodItem.durability < durability, "the rod worn by the break");
+        }
+    }
+
+    [Fact]
+    public void ABiteNotAnsweredInTimeEscapes()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, false);
+            Cast(world);
+            world.RunUntil(() => Rod.hooked, "the bite");
+
+            world.RunUntil(() => fish == null, "the fish escaping");
+            Assert.False(Rod.hooked);
+            Assert.True(Rod.owner == null);
+            Assert.True(Player.Instance.isFishing);
+            Assert.Empty(GameMap.Instance.actors);
+        }
+    }
+
+    [Fact]
+    public void AnEmptyReelInBringsTheFloatBackWithoutAResult()
+    {
+        using (var world = new TestWorld())
+        {
+            int results = 0;
+            world.Server.Received += (user, id, msg) => { if (id == server::PBProtocol.PBProtocol.ReqFightResult) results++; };
+            Enter(world);
+            Ready(world, 6);
+            Cast(world);
+
+            Press();
+            Release();
+            world.RunUntil(() => Rod.fishingFloat.transform.position == Rod.fishingFloat.startPos, "the float back");
+            world.RunFrames(10);
+            Assert.False(Player.Instance.isFishing);
+            Assert.Equal(0, results);
+            Assert.Equal(6, GameMap.Instance.actors.Count);
+        }
+    }
+
+    [Fact]
+    public void ABrokenRodOpensTheRepairScreenInsteadOfCasting()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            world.Server.ModifyPlayer(UserName(world), p => p.UsedRod.durability = 0);
+            world.RunUntil(() => Rod.rodItemInfo.durability == 0, "the rod's durability");
+
+            Press();
+            Release();
+            world.RunFrames(5);
+            Assert.NotNull(SpendUI.Instance);
+            Assert.False(Player.Instance.isFishing);
+            Assert.Equal(Rod.fishingFloat.startPos, Rod.fishingFloat.transform.position);
+        }
+    }
+}

@@ -82,8 +82,12 @@ public class FishingRoundTests
             var fish = OneFish(world, false);
             Cast(world);
             world.RunUntil(() => Rod.hooked, "the bite");
+            world.RunUntil(() => UI.Instance.btnGo.images[1].enabled, "the tip to hold");
+            Assert.Equal(Node_StateMachineFish.EState.RealEat, State(fish));
 
-            world.RunUntil(() => fish == null, "the fish escaping");
+            world.RunUntil(() => State(fish) == Node_StateMachineFish.EState.Escape, "the fish escaping");
+            Assert.Equal(FishingRod.EAnimState.Idle, Rod.state);
+            world.RunUntil(() => fish == null, "the fish gone");
             Assert.False(Rod.hooked);
             Assert.True(Rod.owner == null);
             Assert.True(Player.Instance.isFishing);

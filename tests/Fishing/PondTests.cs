@@ -1,0 +1,220 @@
+extern alias server;
+
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Pond;
+using ServerProp = server::protobuf.PropItemInfo;
+using ServerAckEnterDungeon = server::protobuf.AckEnterDungeon;
+using ServerId = server::PBProtocol.PBProtocol;
+
+/// <summary>
+/// The pond around the round: entering it and the fish the server sends, the rod, line and float
+/// from the equipped items, the pond refresh and the day clock.
+/// </summary>
+public class PondTests
+{
+    static int[] Sizes(System.Collections.Generic.IEnumerable<GameActor> actors)
+    {
+        return actors.Cast<Fish>().Select(f => f.data.size).OrderBy(s => s).ToArray();
+    }
+
+    [Fact]
+    public void EnteringThePondSpawnsTheServersFishBySize()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            world.RunFrames(2);
+            Assert.Equal(world.Server.OnlinePlayers[0].SceneFish.OrderBy(s => s).ToArray(), Sizes(GameMap.Instance.actors));
+            foreach (Fish fish in GameMap.Instance.actors)
+            {
+                Assert.Equal(GameMap.Instance.fish_shadow_template[fish.data.size], fish.id);
+                Assert.Equal(GameMap.Instance.water_height - GameMap.Instance.fish_start_depth, fish.transform.position.y, 3);
+                Assert.NotNull(fish.animator);
+                Assert.Equal(BT2.Node_StateMachineFish.EState.Idle, State(fish));
+            }
+        }
+    }
+
+    [Fact]
+    public void AddedFishJoinThePondWithoutClearingIt()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            var before = GameMap.Instance.actors.ToList();
+            Assert.True(world.Server.PushAddFish(UserName(world), 2, 0));
+            world.RunUntil(() => GameMap.Instance.actors.Count == 8, "the added fish");
+            Assert.All(before, f => Assert.Contains(f, GameMap.Instance.actors));
+            Assert.Equal(new[] { 0, 2 }, Sizes(GameMap.Instance.actors.Except(before)));
+        }
+    }
+
+    [Fact]
+    public void AnEnterErrorShowsItsTipAndLeavesThePondAsItIs()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            var before = GameMap.Instance.actors.ToList();
+            world.Server.Push(UserName(world), ServerId.AckEnterDungeon, new ServerAckEnterDungeon { code = 3108 });
+            world.RunUntil(() => UIPanelMessageBox.Instance != null, "the error tip");
+            Assert.Equal("池塘里没有鱼了", UIPanelMessageBox.Instance.tips.text);
+            world.RunFrames(2);
+            Assert.Equal(before, GameMap.Instance.actors);
+        }
+    }
+
+    static string ModelName(Transform root)
+    {
+        return root.GetChild(root.childCount - 1).name;
+    }
+
+    [Fact]
+    public void TheRodLineAndFloatFollowTheEquippedItemsAndTheirSkins()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            Assert.Equal("rod_1(Clone)", ModelName(Rod.RodModelRoot));
+            Assert.Equal("LineRodHead", Rod.LineRodHead.name);
+            Assert.Equal("float_1(Clone)", Rod.fishingFloat.model.name);
+            Assert.Null(Rod.rope.line.material.mainTexture);
+
+            var rodSkin = 0;
+            world.Server.ModifyPlayer(UserName(world), p =>
+            {
+                p.Props.Add(new ServerProp { id = rodSkin = p.NextItemId++, config_id = 5000002, count = 1 });
+                p.Props.Add(new ServerProp { id = p.NextItemId++, config_id = 5000101, count = 1 });
+                p.Props.Add(new ServerProp { id = p.NextItemId++, config_id = 5000201, count = 1 });
+            });
+            world.RunUntil(() => CacheMgr.Instance.bagCache.GetProp(rodSkin) != null, "the skins in the bag");
+
+            int answers = 0, code = -1;
+            CacheMgr.Instance.bagCache.OnItemChangeSkin += ack => { answers++; code = ack.code; };
+            CacheMgr.Instance.bagCache.SendItemChangeSkin(Rod.rodItemInfo.id, 5000002);
+            world.RunUntil(() => answers == 1, "the rod's skin change");
+            world.RunFrames(1);
+            Assert.Equal(rodSkin, Rod.rodItemInfo.skin_index);
+            Assert.Equal("rod_skin_2(Clone)", ModelName(Rod.RodModelRoot));
+            Assert.Equal(1, Rod.RodModelRoot.childCount);
+            Assert.Equal("LineRodHead", Rod.LineRodHead.name);
+            Assert.Equal("float_1(Clone)", Rod.fishingFloat.model.name);
+
+            CacheMgr.Instance.bagCache.SendItemChangeSkin(Rod.lineItemInfo.id, 5000101);
+            world.RunUntil(() => answers == 2, "the line's skin change");
+            Assert.Equal(0, code);
+            Assert.Equal("line_skin_1", Rod.rope.line.material.mainTexture.name);
+
+            CacheMgr.Instance.bagCache.SendItemChangeSkin(Rod.floatItemInfo.id, 5000201);
+            world.RunUntil(() => answers == 3, "the float's skin change");
+            world.RunFrames(1);
+            Assert.Equal("float_skin_1(Clone)", Rod.fishingFloat.model.name);
+            Assert.Equal(1, Rod.fishingFloat.transform.childCount);
+
+            // A skin the player does not hold is refused and changes nothing.
+            CacheMgr.Instance.bagCache.SendItemChangeSkin(Rod.floatItemInfo.id, 5000202);
+            world.RunUntil(() => answers == 4, "the refused skin change");
+            Assert.NotEqual(0, code);
+            world.RunFrames(1);
+            Assert.Equal("float_skin_1(Clone)", Rod.fishingFloat.model.name);
+            Assert.Equal("rod_skin_2(Clone)", ModelName(Rod.RodModelRoot));
+        }
+    }
+
+    [Fact]
+    public void LevelUpAndSellReachTheServerAndTheBag()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            var bag = CacheMgr.Instance.bagCache;
+            int gold = CacheMgr.Instance.player.playerInfo.gold.Value;
+            int levelUps = 0;
+            bag.OnItemLevelUp += ack => { if (ack.code == 0) levelUps++; };
+
+            bag.SendItemLevelUp(Rod.rodItemInfo.id);
+            world.RunUntil(() => levelUps == 1, "the level-up answer");
+            world.RunUntil(() => Rod.rodItemInfo.level == 2, "the rod's new level in the bag");
+            Assert.Equal(gold - Data.GetRod(1).lvup_price, CacheMgr.Instance.player.playerInfo.gold.Value);
+
+            int fish = 0;
+            world.Server.ModifyPlayer(UserName(world), p => p.Props.Add(new ServerProp { id = fish = p.NextItemId++, config_id = 1000103, count = 2 }));
+            world.RunUntil(() => bag.GetProp(fish) != null, "the fish in the bag");
+            gold = CacheMgr.Instance.player.playerInfo.gold.Value;
+            bag.SendSellItem(fish);
+            world.RunUntil(() => bag.GetProp(fish) == null, "the sold fish leaving the bag");
+            world.RunUntil(() => CacheMgr.Instance.player.playerInfo.gold.Value == gold + 2 * Data.GetItem(1000103).sell_price, "the sale's gold");
+        }
+    }
+
+    [Fact]
+    public void ThePondRefreshRefillsItWithTheServersNewFish()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            var before = GameMap.Instance.actors.ToList();
+            world.Server.Options.SceneFishCount = 3;
+
+            GameMap.Instance.StartFadeScene();
+            world.RunFrames(5);
+            Assert.True(Camera.main.GetComponent<SimpleBlurEffect>().enabled);
+            Assert.Equal(0, UI.Instance.GetComponent<CanvasGroup>().alpha);
+            world.RunUntil(() => GameMap.Instance.actors.Count == 3 && !Camera.main.GetComponent<SimpleBlurEffect>().enabled, "the refreshed pond");
+            Assert.All(before, f => Assert.True(f == null));
+            Assert.Equal(world.Server.OnlinePlayers[0].SceneFish.OrderBy(s => s).ToArray(), Sizes(GameMap.Instance.actors));
+            Assert.Equal(1, UI.Instance.GetComponent<CanvasGroup>().alpha);
+        }
+    }
+
+    [Fact]
+    public void TheEmptyPondCheckRefillsAnEmptyPond()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            // The fish leave the pond (caught or escaped) and nothing replaces them.
+            foreach (var fish in GameMap.Instance.actors.ToArray())
+            {
+                UnityEngine.Object.Destroy(fish.gameObject);
+            }
+            world.RunFrames(1);
+            Assert.Empty(GameMap.Instance.actors);
+            world.Server.Options.SceneFishCount = 4;
+
+            bool done = false;
+            GameMap.Instance.StartCoroutine(GameMap.Instance.CheckFishCoroutine(() => done = true));
+            world.RunUntil(() => UI.Instance.IsNoneShow(), "the empty-pond notice");
+            world.RunUntil(() => done && GameMap.Instance.actors.Count == 4, "the pond refilled after the ad");
+            Assert.False(UI.Instance.IsNoneShow());
+        }
+    }
+
+    [Fact]
+    public void TheDayClockMovesWithEachFrame()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            var map = GameMap.Instance;
+            map.now_hour = 23;
+            map.now_minute = 59;
+            map.now_second = 59.9f;
+            world.RunFrames(6);
+            Assert.Equal(0, map.now_hour);
+            Assert.Equal(0, map.now_minute);
+            Assert.Equal(6 * TestWorld.Step - 0.1f, map.now_second, 3);
+            Assert.Equal(map.now_second / 86400f, map.timeRate, 6);
+        }
+    }
+}

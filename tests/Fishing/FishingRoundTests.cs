@@ -37,8 +37,7 @@ public class FishingRoundTests
             Assert.Equal(Node_StateMachineFish.EState.RealEat, State(fish));
 
             Press();
-            world.RunFrames(3);
-            Assert.Equal(Node_StateMachineFish.EState.Struggle, State(fish));
+            world.RunUntil(() => State(fish) == Node_StateMachineFish.EState.Struggle, "the fight");
             world.RunUntil(() => ResultUI.Instance != null, "the result screen");
             Release();
 
@@ -71,6 +70,27 @@ public class FishingRoundTests
             Assert.Equal(2, CacheMgr.Instance.mapCache.fightResult.type);
             Assert.True(ResultUI.Instance == null);
             world.RunUntil(() => CacheMgr.Instance.player.rodItem.durability < durability, "the rod worn by the break");
+        }
+    }
+
+    [Fact]
+    public void ReleasingDuringTheHoldLetsTheFishGo()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, false);
+            Cast(world);
+            world.RunUntil(() => Rod.hooked, "the bite");
+
+            Press();
+            world.RunUntil(() => State(fish) == Node_StateMachineFish.EState.Struggle, "the fight");
+            Release();
+            world.RunUntil(() => CacheMgr.Instance.mapCache.fightResult != null, "the escape reported");
+            Assert.Equal(1, CacheMgr.Instance.mapCache.fightResult.type);
+            Assert.Null(CacheMgr.Instance.mapCache.fightResult.fish_id);
+            world.RunUntil(() => fish == null && !Player.Instance.isFishing, "the fish gone and the float back");
+            Assert.True(ResultUI.Instance == null);
+            Assert.False(Rod.isLineBreak);
         }
     }
 

@@ -45,6 +45,7 @@ public class FishingRoundTests
             Assert.Equal(0, result.code);
             Assert.Equal(world.Server.OnlinePlayers[0].PendingCatch, result.fish_id);
             Assert.Equal(fish.data.size, Data.GetFish(Data.GetItem(result.fish_id.Value).sub_id).size);
+            Assert.Equal(Data.GetItem(result.fish_id.Value).name, ResultUI.Instance.view.bg_bg_text_text.text);
             world.RunFrames(2);
             Assert.True(fish == null);
             Assert.False(Player.Instance.isFishing);

@@ -54,6 +54,8 @@ namespace Tests.Screens6
 
         public void RunUntil(Func<bool> condition, string what) => World.RunUntil(condition, what);
 
+        public void RunFrames(int count) => World.RunFrames(count);
+
         public void RunSeconds(float seconds) => World.RunFrames((int)Math.Ceiling(seconds / TestWorld.Step));
 
         /// <summary>Clicks a button as a player would, then lets a frame run.</summary>

@@ -278,6 +278,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
 
     void OnCloseBtn(GameObject obj)
     {
+        CloseUI();
     }
     /// <summary>
     /// Any quality outside 0 to 2 falls through to the default color.

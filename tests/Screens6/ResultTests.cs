@@ -146,5 +146,25 @@ namespace Tests.Screens6
                 s.RunUntil(() => WheelUI.Instance != null, "the wheel");
             }
         }
+
+        [Fact]
+        public void ClosingTheResultClosesTheTaskPanelAndAFullWheelThenOpensTheWheel()
+        {
+            using (var s = new Screens6Session())
+            {
+                s.Arrange(p => p.WheelProgress = Data.constant.wheel_uplimit - 1);
+                Notify(s, FishNotInTask(0).id);
+                ResultUI r = ResultUI.Instance;
+                s.Click(r.view.bg_sellbutton_button);
+                s.RunUntil(() => CacheMgr.Instance.wheelCache.ackWheelInfo.progress == Data.constant.wheel_uplimit, "the full wheel");
+
+                s.Click(r.view.bg_bg_closebutton_button);
+                s.RunFrames(2);
+                Assert.True(ResultUI.Instance == null);
+                Assert.True(UIPanelTask2.Instance == null);
+                s.RunUntil(() => WheelUI.Instance != null, "the wheel");
+                Assert.Contains(s.Sent<S.ReqWheelItems>(Id.ReqWheelItems), q => q.type == 0);
+            }
+        }
     }
 }

@@ -124,6 +124,12 @@ namespace UnityEngine
             PlayerPrefs.Forget();
         }
 
+        /// <summary>Sets Application.dataPath (the player's data folder; by default the program's own folder).</summary>
+        public static void SetDataPath(string dataPath)
+        {
+            Application.s_dataPath = dataPath.TrimEnd('/', '\\');
+        }
+
         /// <summary>Sends OnApplicationQuit to every live script, as the engine does when the player quits.</summary>
         public static void Quit()
         {

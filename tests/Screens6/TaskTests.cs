@@ -9,16 +9,21 @@ using S = server::protobuf;
 
 namespace Tests.Screens6
 {
-    /// <summary>The fisherman's task (UIPanelTask, "ui/paneltask") and the reward it gives (UIPanelReward).</summary>
+    /// <summary>The fisherman's task (UIPanelTask, "ui/paneltask", opened by the main screen's task button) and the reward it gives (UIPanelReward).</summary>
     public class TaskTests
     {
         static UIPanelTask Open(Screens6Session s)
         {
             int asked = s.Sent<S.ReqOpenTask>(Id.ReqOpenTask).Count;
-            UIPanelTask panel = UIPanelTask.Open();
-            s.RunUntil(() => s.Sent<S.ReqOpenTask>(Id.ReqOpenTask).Count == asked + 1, "the task request");
-            s.RunFrames(5);
-            return panel;
+            int answers = 0;
+            System.Action<protobuf.AckUpdateTask> answered = v => answers++;
+            CacheMgr.Instance.taskCache.onUpdateTask += answered;
+            // The main screen's task button.
+            s.Click(UI.Instance.btnTask);
+            s.RunUntil(() => s.Sent<S.ReqOpenTask>(Id.ReqOpenTask).Count == asked + 1 && answers > 0, "the task");
+            CacheMgr.Instance.taskCache.onUpdateTask -= answered;
+            s.RunFrames(1);
+            return UIPanelTask.Instance;
         }
 
         static bool RowsShow(UIPanelTask panel, System.Collections.Generic.List<S.PBTask> tasks)

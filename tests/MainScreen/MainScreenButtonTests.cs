@@ -67,11 +67,10 @@ public class MainScreenButtonTests
         using (var world = new TestWorld())
         {
             var received = Record(world);
-            EnterGame(world);
+            EnterPond(world, 6);
             world.Server.ModifyPlayer(UserName(world), p => p.Buffs.Add(new server::StandIn.PlayerState.Buff
                 { WheelId = 3, Until = world.Server.Clock().AddSeconds(100), Param = "2" }), false);
             Assert.Empty(CacheMgr.Instance.bufferCache.ackBuffers.buffers);
-            StandInPond();
 
             Host.Click(UI.Instance.btnBuff.gameObject);
             world.RunUntil(() => BuffUI.Instance != null, "the boosts");
@@ -100,8 +99,7 @@ public class MainScreenButtonTests
     {
         using (var world = new TestWorld())
         {
-            EnterGame(world);
-            StandInPond();
+            EnterPond(world, 6);
             world.RunFrames(1);
             Host.Click(UI.Instance.btnTask.gameObject);
             Assert.True(UIPanelTask.Instance != null);
@@ -131,8 +129,7 @@ public class MainScreenButtonTests
         using (var world = new TestWorld())
         {
             var received = Record(world);
-            EnterGame(world);
-            StandInPond();
+            EnterPond(world, 6);
             // What ResultUI does when it closes with the wheel full.
             UI.Instance.OnWheelClick();
             UI.Instance.OnWheelClick();

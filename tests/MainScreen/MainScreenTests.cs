@@ -2,7 +2,6 @@ extern alias server;
 
 using System.Collections.Concurrent;
 using System.Linq;
-using System.Reflection;
 using protobuf;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,40 +46,14 @@ public class MainScreenTests
     }
 
     /// <summary>
-    /// The pond as scene 1 holds it, as far as the refresh and the empty-pond check reach: the main
-    /// camera with its blur, the GameMap, and the player with a rod that can be reset. GameMap and
-    /// Player are disabled so that their own starts (entering the pond, readying the rod), which
-    /// belong to the fishing round, do not run; their Awake has run.
+    /// Enters the game over the pond as scene 1 holds it (the fishing tests' Pond) and waits for
+    /// the server's fish and the rod.
     /// </summary>
-    internal static GameMap StandInPond()
+    internal static void EnterPond(TestWorld world, int fishCount)
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        SimpleBlurEffect blur = camera.AddComponent<SimpleBlurEffect>();
-        blur._Material = new Material();
-        blur.enabled = false;
-
-        GameMap map = new GameObject("GameMap").AddComponent<GameMap>();
-        map.enabled = false;
-        map.fishSpwanPos = new[] { new GameObject("SpawnPos").transform };
-
-        FishingRod rod = new GameObject("Rod").AddComponent<FishingRod>();
-        rod.fishingFloat = new GameObject("Float").AddComponent<FishingFloat>();
-        rod.fishingFloat.model = new GameObject("FloatModel");
-        Rope rope = new GameObject("Rope").AddComponent<Rope>();
-        GameObject line = new GameObject("Line");
-        line.transform.SetParent(rope.transform, false);
-        rope.line = line.AddComponent<LineRenderer>();
-        rope.rod = rod;
-        rod.rope = rope;
-        // Made by Init from the rod's data: the float's ripple effect.
-        typeof(FishingRod).GetField("floatFx", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(rod, new GameObject("FloatFx"));
-        Player player = new GameObject("Player").AddComponent<Player>();
-        player.enabled = false;
-        player.rod = rod;
-        return map;
+        world.Server.Options.SceneFishCount = fishCount;
+        Pond.Enter(world);
+        Pond.Ready(world, fishCount);
     }
 
     [Fact]
@@ -119,16 +92,14 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void TheFreeRefreshFadesThePondAndAsksForNewFish()
+    public void TheFreeRefreshFadesThePondAndFillsItWithNewFish()
     {
         using (var world = new TestWorld())
         {
-            world.Server.Options.SceneFishCount = 0;
             var received = Record(world);
-            EnterGame(world);
-            StandInPond();
-            world.RunFrames(1);
+            EnterPond(world, 6);
             int count = CacheMgr.Instance.player.playerInfo.refresh_scene_count.Value;
+            world.Server.Options.SceneFishCount = 3;
 
             Host.Click(UI.Instance.btnRefresh.gameObject);
             world.RunFrames(1);
@@ -137,6 +108,7 @@ public class MainScreenTests
             world.RunUntil(() => Shown(UI.Instance), "the main screen back after the fade");
 
             Assert.Equal(new[] { 0 }, RefreshTypes(received));
+            Assert.Equal(3, GameMap.Instance.actors.Count);
             world.RunUntil(() => CacheMgr.Instance.player.playerInfo.refresh_scene_count == count - 1, "one refresh spent");
             Assert.False(SimpleBlurEffect.Instance.enabled);
             Assert.True(UIPanelMessageBox.Instance == null);
@@ -148,16 +120,15 @@ public class MainScreenTests
     {
         using (var world = new TestWorld())
         {
-            EnterGame(world);
+            EnterPond(world, 6);
             world.Server.ModifyPlayer(UserName(world), p => p.Info.refresh_scene_count = 0);
             world.RunUntil(() => CacheMgr.Instance.player.playerInfo.refresh_scene_count == 0, "no refresh left");
-            StandInPond();
-            world.RunFrames(1);
 
             Host.Click(UI.Instance.btnRefresh.gameObject);
             world.RunUntil(() => UIPanelMessageBox.Instance != null, "the refusal");
             Assert.Equal(Data.GetTipString(3106), UIPanelMessageBox.Instance.tips.text);
             world.RunUntil(() => Shown(UI.Instance), "the main screen back");
+            Assert.Equal(6, GameMap.Instance.actors.Count);
         }
     }
 
@@ -166,17 +137,16 @@ public class MainScreenTests
     {
         using (var world = new TestWorld())
         {
-            world.Server.Options.SceneFishCount = 0;
             var received = Record(world);
-            EnterGame(world);
-            StandInPond();
-            world.RunFrames(1);
+            EnterPond(world, 6);
+            world.Server.Options.SceneFishCount = 2;
 
             Host.Click(UI.Instance.btnAdRefresh.gameObject);
             world.RunFrames(2);
             Assert.False(Shown(UI.Instance));
             world.RunUntil(() => Shown(UI.Instance), "the main screen back after the fade");
             Assert.Equal(new[] { 1 }, RefreshTypes(received));
+            Assert.Equal(2, GameMap.Instance.actors.Count);
             world.RunUntil(() => CacheMgr.Instance.player.playerInfo.ad_refresh_scene_cd > 0, "the ad cooldown");
 
             world.RunFrames(1);
@@ -189,20 +159,18 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void AReelInThatLeavesThePondEmptyShowsTheNoticeThenRefreshesAfterTheAd()
+    public void AReelInFromAnEmptyPondShowsTheNoticeThenRefreshesAfterTheAd()
     {
         using (var world = new TestWorld())
         {
-            world.Server.Options.SceneFishCount = 0;
             var received = Record(world);
-            EnterGame(world);
-            StandInPond();
-            world.RunFrames(1);
+            EnterPond(world, 0);
             GraphicRaycaster raycaster = UI.Instance.GetComponentInParent<GraphicRaycaster>();
 
-            Player.Instance.onPullUpRod();
-            world.RunFrames(5);
-            Assert.True(UI.Instance.IsNoneShow());
+            Pond.Cast(world);
+            Pond.Press();
+            Pond.Release();
+            world.RunUntil(() => UI.Instance.IsNoneShow(), "the empty-pond notice after the reel-in");
             Assert.False(raycaster.enabled);
 
             world.RunUntil(() => RefreshTypes(received).Length == 1, "the refresh after the ad");
@@ -218,12 +186,12 @@ public class MainScreenTests
         using (var world = new TestWorld())
         {
             var received = Record(world);
-            EnterGame(world);
-            GameMap map = StandInPond();
-            map.AddActor(new GameObject("Fish").AddComponent<GameActor>());
-            world.RunFrames(1);
+            EnterPond(world, 6);
 
-            Player.Instance.onPullUpRod();
+            Pond.Cast(world);
+            Pond.Press();
+            Pond.Release();
+            world.RunUntil(() => !Player.Instance.isFishing, "the reel-in");
             world.RunFrames(60);
             Assert.False(UI.Instance.IsNoneShow());
             Assert.True(UI.Instance.GetComponentInParent<GraphicRaycaster>().enabled);

@@ -273,6 +273,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
         ThinkingAnalytics.ThinkingAnalyticsAPI.Login(username, "");
 
         req.nickName = nickName;
+        _ackLogin = null;
         CacheMgr.Instance.loginCache.SendLogin(req);
 
         yield return new WaitUntil(() => _ackLogin != null);
@@ -324,6 +325,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
         username = ack.username;
         ThinkingAnalytics.ThinkingAnalyticsAPI.Login(username, "");
         req.nickName = nickName;
+        _ackLogin = null;
         CacheMgr.Instance.loginCache.SendLogin(req);
 
         yield return new WaitUntil(() => _ackLogin != null);

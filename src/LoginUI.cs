@@ -228,6 +228,9 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
         }
         if (ack.code != 1)
 		{
+            // A refused guest may log in with an account: the panel is shown again for it.
+            gameObject.GetComponent<CanvasGroup>().blocksRaycasts = true;
+            gameObject.GetComponent<CanvasGroup>().alpha = 1;
             UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(ack.code), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
 			yield break;
 		}
@@ -288,7 +291,8 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 
     IEnumerator FirstLogin(string account, string password){
         yield return GetServer(account, password);
-        yield return StartCoroutine(Login());
+        if (ack != null && ack.code == 1)
+            yield return StartCoroutine(Login());
     }
 
 	IEnumerator Login()

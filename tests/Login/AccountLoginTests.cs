@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The account login from the login panel's button (offered when the guest login is refused), and
+/// the server list a stored account fetches.
+/// </summary>
+public class AccountLoginTests
+{
+    /// <summary>A world whose guest login the server refuses: the login panel stays open.</summary>
+    static TestWorld RefusedGuest(System.Action<TestWorld> afterBoot = null)
+    {
+        var world = LoginWorld.Start(w =>
+        {
+            PlayerPrefs.SetString("guid", "taken-guid");
+            w.HttpLogin("taken-guid", "not-y");
+            afterBoot?.Invoke(w);
+        });
+        world.AwaitMessage();
+        return world;
+    }
+
+    static bool PressLogin(string account, string password)
+    {
+        LoginUI.Instance.inputField.text = account;
+        LoginUI.Instance.passwordField.text = password;
+        return Host.Click(LoginUI.Instance.btnLogin.gameObject);
+    }
+
+    [Fact]
+    public void AccountLoginEntersTheGameAsThatAccount()
+    {
+        using (var world = RefusedGuest())
+        {
+            Assert.True(PressLogin("fisher", "secret"));
+            world.RunUntil(() => UI.Instance != null, "the main screen");
+
+            Assert.Equal("fisher", LoginUI.username);
+            Assert.Equal("fisher", PlayerPrefs.GetString("account"));
+            Assert.True(world.Server.GetPlayer("fisher").Online);
+        }
+    }
+
+    [Fact]
+    public void EmptyAccountOrPasswordShowsTheTip()
+    {
+        using (var world = RefusedGuest())
+        {
+            Assert.True(PressLogin("fisher", ""));
+            Assert.Equal("用户名和密码不能为空!", LoginUI.Instance.tip.text);
+            LoginUI.Instance.tip.text = "";
+            Assert.True(PressLogin("", "secret"));
+            Assert.Equal("用户名和密码不能为空!", LoginUI.Instance.tip.text);
+            world.RunFrames(30);
+            Assert.Null(world.Server.GetPlayer("fisher"));
+        }
+    }
+
+    [Fact]
+    public void WrongPasswordIsRefusedWithTheServersCodeAndTheRightOneThenLogsIn()
+    {
+        using (var world = RefusedGuest(w => w.HttpLogin("fisher", "secret")))
+        {
+            UIPanelMessageBox.CloseImmediate();
+            Assert.True(PressLogin("fisher", "wrong"));
+            Assert.Equal(Data.GetTipString(world.Server.RefusedLoginCode()), world.AwaitMessage());
+            world.RunFrames(30);
+            Assert.False(world.Server.GetPlayer("fisher").Online);
+            Assert.Equal("", PlayerPrefs.GetString("account"));
+
+            Assert.True(PressLogin("fisher", "secret"));
+            world.RunUntil(() => UI.Instance != null, "the main screen");
+            Assert.True(world.Server.GetPlayer("fisher").Online);
+        }
+    }
+}

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -89,7 +90,7 @@ namespace StandIn
             if (path == "/official/login")
                 return Json(_server.HttpLogin(Arg(args, "channelUname"), Arg(args, "pwd")));
             if (path == "/serverAction/list")
-                return Json(new[] { _server.ServerEntry() });
+                return Json(new[] { _server.ServerEntry() }.Concat(_server.OtherServers).ToArray());
 
             var res = _server.Resources;
             if (path == "/version.txt")

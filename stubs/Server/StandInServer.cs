@@ -169,7 +169,10 @@ namespace StandIn
         /// <summary>The code a refused login carries: "login data invalid" of the tips table.</summary>
         public int RefusedLoginCode() => Tables.tips.Contains(2000) || Tables.tips.Count == 0 ? 2000 : Tables.tips.First(t => t != LoginOk);
 
-        /// <summary>The one entry of /serverAction/list (fields of Engine.serverAck).</summary>
+        /// <summary>Entries /serverAction/list gives after this server's own (fields of Engine.serverAck); a test may add some.</summary>
+        public List<Dictionary<string, object>> OtherServers { get; } = new List<Dictionary<string, object>>();
+
+        /// <summary>This server's entry of /serverAction/list (fields of Engine.serverAck).</summary>
         internal Dictionary<string, object> ServerEntry() => new Dictionary<string, object>
         {
             ["id"] = GameServerId, ["ip"] = Host, ["name"] = "127.0.0.1", ["old"] = 0,

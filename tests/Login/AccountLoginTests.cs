@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -71,6 +74,45 @@ public class AccountLoginTests
             Assert.True(PressLogin("fisher", "secret"));
             world.RunUntil(() => UI.Instance != null, "the main screen");
             Assert.True(world.Server.GetPlayer("fisher").Online);
+        }
+    }
+
+    [Fact]
+    public void StoredAccountFetchesTheServerListAndChoosingAnEntrySelectsThatServer()
+    {
+        using (var world = RefusedGuest(w =>
+        {
+            PlayerPrefs.SetString("account", "fisher");
+            w.Server.OtherServers.Add(new Dictionary<string, object>
+            {
+                ["id"] = 2, ["ip"] = "127.0.0.2", ["name"] = "second", ["port"] = 9102, ["status"] = 1,
+            });
+            w.Server.OtherServers.Add(new Dictionary<string, object>
+            {
+                ["id"] = 3, ["ip"] = "127.0.0.3", ["name"] = "third", ["port"] = 9103, ["status"] = 2,
+            });
+        }))
+        {
+            Dropdown list = LoginUI.Instance.dropdownServers;
+            world.RunUntil(() => list.gameObject.activeSelf, "the server list");
+            Assert.Equal(new[] { "127.0.0.1 [新服]", "second [火爆]", "third [维护]" }, list.options.Select(o => o.text));
+
+            list.value = 2;
+            Assert.Equal("127.0.0.3", Engine.ack.ip);
+            Assert.Equal(9103, Engine.ack.port);
+            list.value = 0;
+            Assert.Equal("127.0.0.1", Engine.ack.ip);
+            Assert.Equal(world.Server.TcpPort, Engine.ack.port);
+        }
+    }
+
+    [Fact]
+    public void WithoutAStoredAccountNoServerListIsShown()
+    {
+        using (var world = RefusedGuest())
+        {
+            world.RunFrames(30);
+            Assert.False(LoginUI.Instance.dropdownServers.gameObject.activeSelf);
         }
     }
 }

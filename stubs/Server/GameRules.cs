@@ -180,6 +180,9 @@ namespace StandIn
             var p = c.Player;
             if (p == null)
                 return;
+            _server.RaiseReceived(p, Id.ReqHeart, req);
+            if (!_server.AnswerHeart)
+                return;
             lock (p)
             {
                 p.Unacked.RemoveAll(u => u.seq <= req.recvSequenceNo);

@@ -73,6 +73,9 @@ namespace StandIn
         /// <summary>The server's clock (boosts, cooldowns, the fisherman's return); a test may set it to move time on.</summary>
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
+        /// <summary>False leaves every ReqHeart unanswered, as a server that stopped responding.</summary>
+        public bool AnswerHeart { get; set; } = true;
+
         /// <summary>Raised on a connection's thread for every request handled (user name, id, message).</summary>
         public event Action<string, PBProtocol.PBProtocol, object> Received;
 

@@ -1,3 +1,5 @@
+extern alias server;
+
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -47,10 +49,14 @@ public static class LoginWorld
         Xunit.Assert.True(Host.Click(UIPanelMessageBox.Instance.btnSure.gameObject));
     }
 
-    /// <summary>Runs frames covering that many seconds of game time.</summary>
+    /// <summary>
+    /// Runs frames covering that many seconds of game time, each with RunUntil's short real sleep so
+    /// that the network keeps pace with the game's clock.
+    /// </summary>
     public static void RunSeconds(this TestWorld world, float seconds)
     {
-        world.RunFrames((int)Math.Ceiling(seconds / TestWorld.Step));
+        int frames = (int)Math.Ceiling(seconds / TestWorld.Step);
+        world.RunUntil(() => frames-- <= 0, seconds + " s of game time", 60);
     }
 
     /// <summary>The stored guid: the guest's user name on the server.</summary>
@@ -81,6 +87,46 @@ public static class LoginWorld
         public void Dispose()
         {
             Application.logMessageReceived -= OnLog;
+        }
+    }
+
+    /// <summary>A world logged in as its guest, on the main screen.</summary>
+    public static TestWorld InGame()
+    {
+        var world = Start();
+        world.RunUntil(() => UI.Instance != null, "the main screen");
+        world.RunFrames(1);
+        return world;
+    }
+
+    /// <summary>The requests the server handles while in use: (user, message id name, message).</summary>
+    public sealed class Requests : IDisposable
+    {
+        readonly TestWorld _world;
+        readonly List<(string user, string id, object msg)> _seen = new List<(string, string, object)>();
+
+        public Requests(TestWorld world)
+        {
+            _world = world;
+            _world.Server.Received += OnReceived;
+        }
+
+        void OnReceived(string user, server::PBProtocol.PBProtocol id, object msg)
+        {
+            lock (_seen)
+                _seen.Add((user, id.ToString(), msg));
+        }
+
+        /// <summary>The messages of that id (e.g. "ReqHeart") the server got.</summary>
+        public List<object> Of(string id)
+        {
+            lock (_seen)
+                return _seen.FindAll(r => r.id == id).ConvertAll(r => r.msg);
+        }
+
+        public void Dispose()
+        {
+            _world.Server.Received -= OnReceived;
         }
     }
 }

@@ -283,6 +283,8 @@ public class Client
         Disconnect();
         this.onConnectedToServer = action;
         _isConnecting = true;
+        _pingTimer = 0;
+        _recvedPintTimer = 0;
         this.client = new TcpClient();
         this.client.BeginConnect(ip, port, ConnectionThread, this);
     }

@@ -6,7 +6,7 @@ using Xunit;
 /// Staying connected: the heartbeat, Engine's reconnect with the resend of cached requests, and a
 /// relogin the server refuses.
 /// </summary>
-public class ConnectionTests
+public class ConnectionTests : LoginTest
 {
     [Fact]
     public void HeartbeatEveryFiveSecondsKeepsTheConnection()
@@ -28,6 +28,7 @@ public class ConnectionTests
     {
         using (var world = LoginWorld.InGame())
         using (var requests = new LoginWorld.Requests(world))
+        using (var log = new LoginWorld.Log())
         {
             world.Server.AnswerHeart = false;
             float silentSince = Time.realtimeSinceStartup;
@@ -38,6 +39,7 @@ public class ConnectionTests
 
             world.RunUntil(() => requests.Of("ReqReLogin").Count > 0, "the reconnect", 10);
             Assert.InRange(Time.realtimeSinceStartup - silentSince, 15f, 21f);
+            world.RunUntil(() => log.Has("重连成功"), "the reconnect's success");
         }
     }
 }

@@ -78,10 +78,18 @@ public static class LoginWorld
                 Lines.Add(condition);
         }
 
-        public bool Contains(string text)
+        /// <summary>Whether a line starting with that text was logged.</summary>
+        public bool Has(string start)
         {
             lock (Lines)
-                return Lines.Exists(l => l.Contains(text));
+                return Lines.Exists(l => l.StartsWith(start));
+        }
+
+        /// <summary>How many times exactly that line was logged.</summary>
+        public int Count(string line)
+        {
+            lock (Lines)
+                return Lines.FindAll(l => l == line).Count;
         }
 
         public void Dispose()
@@ -128,5 +136,20 @@ public static class LoginWorld
         {
             _world.Server.Received -= OnReceived;
         }
+    }
+}
+
+/// <summary>
+/// Base of the login tests: after each test the game's Client singleton is closed and what it
+/// still received is handled, so that no reply of this test reaches the next one.
+/// </summary>
+public abstract class LoginTest : IDisposable
+{
+    public void Dispose()
+    {
+        Client.Instance.Disconnect();
+        System.Threading.Thread.Sleep(50);
+        Client.Instance.UpdateNetMessage();
+        Client.Instance.ResetStateForLogin();
     }
 }

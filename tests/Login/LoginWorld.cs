@@ -5,8 +5,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Helpers of the login tests: a booted world whose game statics start as in a new process, and
-/// the log lines the game writes.
+/// Helpers of the login tests: a booted world whose game statics start as in a new process, the
+/// message box, game time with the network in step, the requests the server handles and the
+/// lines the game logs.
 /// </summary>
 public static class LoginWorld
 {

@@ -73,6 +73,9 @@ namespace StandIn
         /// <summary>The server's clock (boosts, cooldowns, the fisherman's return); a test may set it to move time on.</summary>
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
+        /// <summary>False leaves every ReqHeart unanswered, as a server that stopped responding.</summary>
+        public bool AnswerHeart { get; set; } = true;
+
         /// <summary>Raised on a connection's thread for every request handled (user name, id, message).</summary>
         public event Action<string, PBProtocol.PBProtocol, object> Received;
 
@@ -169,7 +172,10 @@ namespace StandIn
         /// <summary>The code a refused login carries: "login data invalid" of the tips table.</summary>
         public int RefusedLoginCode() => Tables.tips.Contains(2000) || Tables.tips.Count == 0 ? 2000 : Tables.tips.First(t => t != LoginOk);
 
-        /// <summary>The one entry of /serverAction/list (fields of Engine.serverAck).</summary>
+        /// <summary>Entries /serverAction/list gives after this server's own (fields of Engine.serverAck); a test may add some.</summary>
+        public List<Dictionary<string, object>> OtherServers { get; } = new List<Dictionary<string, object>>();
+
+        /// <summary>This server's entry of /serverAction/list (fields of Engine.serverAck).</summary>
         internal Dictionary<string, object> ServerEntry() => new Dictionary<string, object>
         {
             ["id"] = GameServerId, ["ip"] = Host, ["name"] = "127.0.0.1", ["old"] = 0,

@@ -85,6 +85,12 @@ public sealed class TestWorld : IDisposable
 
     public void Dispose()
     {
+        // The game's Client is a singleton: close it and handle what it still received, so that
+        // no reply of this test reaches the next one.
+        Client.Instance.Disconnect();
+        Thread.Sleep(50);
+        Client.Instance.UpdateNetMessage();
+        Client.Instance.ResetStateForLogin();
         Host.Reset();
         Server.Dispose();
         try

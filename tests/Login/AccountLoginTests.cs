@@ -8,7 +8,7 @@ using Xunit;
 /// The account login from the login panel's button (offered when the guest login is refused), and
 /// the server list a stored account fetches.
 /// </summary>
-public class AccountLoginTests : LoginTest
+public class AccountLoginTests
 {
     /// <summary>A world whose guest login the server refuses: the login panel stays open.</summary>
     static TestWorld RefusedGuest(System.Action<TestWorld> afterBoot = null)

@@ -6,7 +6,7 @@ using Xunit;
 /// Staying connected: the heartbeat, Engine's reconnect with the resend of cached requests, and a
 /// relogin the server refuses.
 /// </summary>
-public class ConnectionTests : LoginTest
+public class ConnectionTests
 {
     [Fact]
     public void HeartbeatEveryFiveSecondsKeepsTheConnection()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The GM console: F1 opens and closes it; send sends the typed text as chat and logs the reply.</summary>
-public class GmConsoleTests : LoginTest
+public class GmConsoleTests
 {
     [Fact]
     public void F1OpensTheConsoleAndSendSendsTheTextAsChat()

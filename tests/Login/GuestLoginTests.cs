@@ -5,7 +5,7 @@ using Xunit;
 /// The guest login LoginUI.Start always begins: HTTP login with the stored guid, connect, ReqLogin,
 /// AckLogin, and on AckEnterGame the main screen with the player's gold.
 /// </summary>
-public class GuestLoginTests : LoginTest
+public class GuestLoginTests
 {
     [Fact]
     public void GuestLoginEntersTheGameAndTheMainScreenShowsTheGold()

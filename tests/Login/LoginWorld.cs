@@ -139,18 +139,3 @@ public static class LoginWorld
         }
     }
 }
-
-/// <summary>
-/// Base of the login tests: after each test the game's Client singleton is closed and what it
-/// still received is handled, so that no reply of this test reaches the next one.
-/// </summary>
-public abstract class LoginTest : IDisposable
-{
-    public void Dispose()
-    {
-        Client.Instance.Disconnect();
-        System.Threading.Thread.Sleep(50);
-        Client.Instance.UpdateNetMessage();
-        Client.Instance.ResetStateForLogin();
-    }
-}

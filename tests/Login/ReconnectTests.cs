@@ -5,7 +5,7 @@ using Xunit;
 /// Engine's reconnect after a dropped connection (resource check, connect, ReqReLogin, AckReLogin,
 /// resend of the cached requests the server has not acknowledged), and a refused relogin.
 /// </summary>
-public class ReconnectTests : LoginTest
+public class ReconnectTests
 {
     static void SendGm(TestWorld world, string text)
     {

@@ -8,7 +8,7 @@ using Id = server::PBProtocol.PBProtocol;
 /// What the server pushes in the game: AckDisconnect, AckTips, AckReddot, and the profile and bag
 /// updates that keep the player's caches in step.
 /// </summary>
-public class ServerMessageTests : LoginTest
+public class ServerMessageTests
 {
     [Fact]
     public void AckDisconnectShowsItsTipAndGoesBackToLoginWithoutReconnecting()

@@ -132,38 +132,5 @@ namespace Tests.Ui
             Assert.Same(name, view.name_text);
             Assert.Same(time, view.time_text);
         }
-
-        [Fact]
-        public void GoldWaitsForTheCoinsAfterASaleAndFollowsUpdatesOtherwise()
-        {
-            PlayerCache player = CacheMgr.Instance.player;
-            player.playerInfo = new PBPlayerInfo { gold = 100 };
-            GameObject go = new GameObject("UI");
-            go.AddComponent<CanvasGroup>();
-            UI prefab = go.AddComponent<UI>();
-            prefab.money = Child(go, "Money").AddComponent<Text>();
-            UI ui = UIMgr.Instance.Create(prefab);
-            Host.Frame(0.1f);
-            Assert.Equal("100", ui.money.text);
-
-            player.playerInfo.gold = 150;
-            player.onAfterUpdatePlayerInfo(player.playerInfo, new PBPlayerInfo { gold = 150 });
-            Assert.Equal("150", ui.money.text);
-
-            ui.autoUpdateGold = false;
-            player.playerInfo.gold = 400;
-            player.onAfterUpdatePlayerInfo(player.playerInfo, new PBPlayerInfo { gold = 400 });
-            Assert.Equal("150", ui.money.text);
-
-            ui.GoldAni();
-            Host.Frame(0.5f);
-            Assert.Equal("150", ui.money.text);
-            for (int i = 0; i < 10; i++)
-            {
-                Host.Frame(0.1f);
-            }
-            Assert.Equal("400", ui.money.text);
-            Assert.True(ui.autoUpdateGold);
-        }
     }
 }

@@ -129,7 +129,12 @@ public class Client
     //connect sucess  
     void ConnectionThread(IAsyncResult ar)
     {
-        Client _this = (Client)(ar.AsyncState);
+        Client _this = this;
+        // A connect that Disconnect abandoned says nothing of the current one.
+        if (ar.AsyncState != client)
+        {
+            return;
+        }
         try
         {
             _this.client.EndConnect(ar);
@@ -291,7 +296,7 @@ public class Client
         _pingTimer = 0;
         _recvedPintTimer = 0;
         this.client = new TcpClient();
-        this.client.BeginConnect(ip, port, ConnectionThread, this);
+        this.client.BeginConnect(ip, port, ConnectionThread, this.client);
     }
     //close  
     public void Disconnect()

@@ -30,9 +30,13 @@ public class ConnectionTests
         using (var requests = new LoginWorld.Requests(world))
         using (var log = new LoginWorld.Log())
         {
+            // Silent from just after a heartbeat's AckHeart: one still on its way when the server
+            // stops answering would leave the last AckHeart up to 10 s before.
+            int hearts = requests.Of("ReqHeart").Count;
+            world.RunUntil(() => requests.Of("ReqHeart").Count > hearts, "a heartbeat");
+            world.RunSeconds(1);
             world.Server.AnswerHeart = false;
             float silentSince = Time.realtimeSinceStartup;
-            // The last AckHeart came at most 5 s before.
             world.RunSeconds(14.9f);
             Assert.True(Client.Instance.isConnected);
             Assert.Empty(requests.Of("ReqReLogin"));

@@ -16,6 +16,17 @@ public class SharedPanelTests
         return new ScreenSession().LogIn().World;
     }
 
+    /// <summary>
+    /// Waits for a reply to a request of its own: the server answers in order, so every reply to
+    /// the login's requests has then been handled and none can end a later request's wait.
+    /// </summary>
+    static void AllRepliesHandled(ScreenSession s)
+    {
+        protobuf.AckFishTagList before = CacheMgr.Instance.bagCache.ackFishTagList;
+        CacheMgr.Instance.bagCache.SendFishTagList();
+        s.World.RunUntil(() => CacheMgr.Instance.bagCache.ackFishTagList != before, "the replies to the login's requests");
+    }
+
     [Fact]
     public void TipShowsItsTextAndGoesAfterTwoSeconds()
     {
@@ -99,6 +110,7 @@ public class SharedPanelTests
         using (var s = new ScreenSession().LogIn())
         using (var gate = new ManualResetEventSlim(false))
         {
+            AllRepliesHandled(s);
             s.World.Server.Received += (user, id, msg) => { if (id == ServerId.ReqFishTagList) gate.Wait(10000); };
             UIPanelNetLoading loading = UIPanelNetLoading.Instance;
             Assert.Equal(1f, loading.checkNetTimer);
@@ -124,6 +136,7 @@ public class SharedPanelTests
         using (var s = new ScreenSession().LogIn())
         using (var gate = new ManualResetEventSlim(false))
         {
+            AllRepliesHandled(s);
             s.World.Server.Received += (user, id, msg) => { if (id == ServerId.ReqFishTagList) gate.Wait(10000); };
             UIPanelNetLoading loading = UIPanelNetLoading.Instance;
             Assert.Equal(10f, loading.maxCheckTimer);

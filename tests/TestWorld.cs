@@ -64,6 +64,21 @@ public sealed class TestWorld : IDisposable
         }
     }
 
+    /// <summary>
+    /// Handles what the network brings, without running frames, until the condition holds: game time
+    /// stands still while a reply the game waits for only a short real time is on its way.
+    /// </summary>
+    public void AwaitNetwork(Func<bool> condition, string what, double seconds = 20)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out waiting for: " + what);
+            Thread.Sleep(2);
+            Client.Instance.UpdateNetMessage();
+        }
+    }
+
     /// <summary>Runs that many frames of <see cref="Step"/>.</summary>
     public void RunFrames(int count)
     {

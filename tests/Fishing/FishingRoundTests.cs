@@ -63,7 +63,13 @@ public class FishingRoundTests
             Cast(world);
             world.RunUntil(() => Rod.hooked, "the bite");
 
+            bool requested = false, answered = false;
+            world.Server.Received += (user, id, msg) => requested |= id == server::PBProtocol.PBProtocol.ReqFightBreak;
+            CacheMgr.Instance.mapCache.onFightRodBreak += ack => answered = true;
             Press();
+            // The hold reads the answer only in its last second: wait for it in real time.
+            world.RunUntil(() => requested, "the break request");
+            world.AwaitNetwork(() => answered, "the break's answer");
             world.RunUntil(() => Rod.isLineBreak, "the line breaking");
             Assert.Equal(Node_StateMachineFish.EState.Escape, State(fish));
             world.RunUntil(() => fish == null && CacheMgr.Instance.mapCache.fightResult != null, "the fish gone and the break reported");

@@ -138,10 +138,13 @@ namespace Tests.Screens6
                 s.RunUntil(() => panel.textReturnTime.text == "00:00:02", "the countdown");
                 s.RunUntil(() => panel.textReturnTime.text == "00:00:01", "the countdown going down");
                 Assert.Empty(s.Sent<S.ReqFishManReturn>(Id.ReqFishManReturn));
+                int answered = 0, asked = 0;
+                CacheMgr.Instance.taskCache.onAckFishManReturn += ack => answered++;
                 s.RunUntil(() => s.Sent<S.ReqFishManReturn>(Id.ReqFishManReturn).Count > 0, "the return request");
+                // Every request the server got is answered before its clock moves on.
+                s.RunUntil(() => (asked = s.Sent<S.ReqFishManReturn>(Id.ReqFishManReturn).Count) == answered, "the answers");
                 // The server's clock has not reached his return: he is not back yet, and is asked again.
                 Assert.Equal(2, s.Player.TaskState);
-                int asked = s.Sent<S.ReqFishManReturn>(Id.ReqFishManReturn).Count;
                 now = now.AddSeconds(3);
                 s.RunUntil(() => s.Sent<S.ReqFishManReturn>(Id.ReqFishManReturn).Count > asked, "the request again");
                 s.RunUntil(() => panel.panel0.activeSelf, "the new tasks");

@@ -138,12 +138,7 @@ namespace StandIn
                 p.UpdateCooldowns(Now);
                 Send(p, Id.AckLogin, new AckLogin { code = Ok, status = 0, time_stamp = UnixSeconds() });
                 Send(p, Id.AckInitPlayerInfo, new AckInitPlayerInfo { playinfo = p.Info });
-                var bag = new AckUpdateBag();
-                bag.props.AddRange(p.Props);
-                bag.rods.AddRange(p.Rods);
-                bag.lines.AddRange(p.Lines);
-                bag.floats.AddRange(p.Floats);
-                Send(p, Id.AckUpdateBag, bag);
+                Send(p, Id.AckUpdateBag, WholeBag(p));
                 Send(p, Id.AckUpdateUsed, UsedGear(p));
                 Send(p, Id.AckWheelInfo, WheelInfo(p));
                 Send(p, Id.AckWheelItems, WheelItemsAck(p, Ok));
@@ -234,16 +229,21 @@ namespace StandIn
             {
                 p.UpdateCooldowns(Now);
                 Send(p, Id.AckUpdatePlayerInfo, new AckUpdatePlayerInfo { playinfo = p.Info });
-                var bag = new AckUpdateBag();
-                bag.props.AddRange(p.Props);
-                bag.rods.AddRange(p.Rods);
-                bag.lines.AddRange(p.Lines);
-                bag.floats.AddRange(p.Floats);
-                Send(p, Id.AckUpdateBag, bag);
+                Send(p, Id.AckUpdateBag, WholeBag(p));
                 Send(p, Id.AckUpdateUsed, UsedGear(p));
                 Send(p, Id.AckWheelInfo, WheelInfo(p));
                 Send(p, Id.AckBuffers, BuffersAck(p));
             }
+        }
+
+        static AckUpdateBag WholeBag(PlayerState p)
+        {
+            var bag = new AckUpdateBag();
+            bag.props.AddRange(p.Props);
+            bag.rods.AddRange(p.Rods);
+            bag.lines.AddRange(p.Lines);
+            bag.floats.AddRange(p.Floats);
+            return bag;
         }
 
         static AckUpdateUsed UsedGear(PlayerState p)

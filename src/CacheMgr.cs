@@ -6,6 +6,9 @@ public class CacheMgr
 {
     public static CacheMgr Instance { get { return _Instance; } }
     static CacheMgr _Instance = new CacheMgr();
+    // An explicit static constructor makes the initializer above run before Reset's body: without it,
+    // .NET may run it at Reset's store, and that throw-away instance's caches take over the callbacks.
+    static CacheMgr() { }
     /// <summary>
     /// Creates every cache again, which also runs each cache's callback registration again.
     /// </summary>

@@ -1,5 +1,8 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -152,6 +155,41 @@ public class BootTests
         finally
         {
             Directory.Delete(empty, true);
+        }
+    }
+
+    [Fact]
+    public void SecondStartWithTheSameDataFolderEntersTheGameAgain()
+    {
+        // Each start is its own process, as the README runs it: a static that one process already
+        // set up is fresh in the next.
+        using (var world = new TestWorld())
+        {
+            for (int run = 1; run <= 2; run++)
+            {
+                var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+                foreach (string arg in new[] { Path.Combine(System.AppContext.BaseDirectory, "GameHost.dll"), "--data", world.DataPath,
+                    "--res-server", world.Options.ResServer, "--login-server", world.Options.LoginServer })
+                {
+                    start.ArgumentList.Add(arg);
+                }
+                var output = new StringBuilder();
+                var entered = new ManualResetEventSlim();
+                using (Process host = Process.Start(start))
+                {
+                    host.OutputDataReceived += (sender, e) =>
+                    {
+                        lock (output) output.AppendLine(e.Data);
+                        if (e.Data != null && e.Data.Contains("OnEnterGame")) entered.Set();
+                    };
+                    host.BeginOutputReadLine();
+                    host.BeginErrorReadLine();
+                    bool ok = entered.Wait(System.TimeSpan.FromSeconds(60));
+                    host.Kill(true);
+                    host.WaitForExit();
+                    lock (output) Assert.True(ok, "start " + run + " did not enter the game:\n" + output);
+                }
+            }
         }
     }
 

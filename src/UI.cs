@@ -102,7 +102,17 @@ public class UI : UIPanelSingletonBase<UI>
 
     void OnPullUpRod()
     {
-        GameMap.Instance.StartCoroutine(GameMap.Instance.CheckFishCoroutine(null));
+        GameMap.Instance.StartCoroutine(CheckFishWhenEscapesAreGone());
+    }
+
+    /// <summary>
+    /// A fish that got away stays in the pond's actors until its escape state's wait is over: the
+    /// pond is checked once no fish is escaping.
+    /// </summary>
+    IEnumerator CheckFishWhenEscapesAreGone()
+    {
+        yield return new WaitUntil(() => !GameMap.Instance.actors.Exists(a => a is Fish fish && (fish.ai as BT2.Node_StateMachine)?.current_state is Node_StateFishEscape));
+        yield return GameMap.Instance.CheckFishCoroutine(null);
     }
 
     /// <summary>

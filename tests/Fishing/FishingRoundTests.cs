@@ -50,6 +50,10 @@ public class FishingRoundTests
             Assert.True(fish == null);
             Assert.False(Player.Instance.isFishing);
             Assert.Equal(Rod.fishingFloat.startPos, Rod.fishingFloat.transform.position);
+            // The server replaces the caught fish: the pond is not empty.
+            world.RunUntil(() => GameMap.Instance.actors.Count == 1, "the server's new fish");
+            world.RunFrames(30);
+            Assert.False(UI.Instance.IsNoneShow());
         }
     }
 

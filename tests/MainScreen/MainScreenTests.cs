@@ -159,24 +159,29 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void AReelInFromAnEmptyPondShowsTheNoticeThenRefreshesAfterTheAd()
+    public void AReelInWhoseLastFishEscapesShowsTheNoticeThenRefreshesAfterTheAd()
     {
         using (var world = new TestWorld())
         {
             var received = Record(world);
-            EnterPond(world, 0);
+            EnterPond(world, 1);
+            var fish = (Fish)GameMap.Instance.actors[0];
             GraphicRaycaster raycaster = UI.Instance.GetComponentInParent<GraphicRaycaster>();
 
+            // Let go during the hold: the last fish escapes, and nothing replaces it.
             Pond.Cast(world);
+            world.RunUntil(() => Pond.Rod.hooked, "the bite");
             Pond.Press();
+            world.RunUntil(() => Pond.State(fish) == BT2.Node_StateMachineFish.EState.Struggle, "the fight");
             Pond.Release();
             world.RunUntil(() => UI.Instance.IsNoneShow(), "the empty-pond notice after the reel-in");
+            Assert.True(fish == null);
             Assert.False(raycaster.enabled);
 
             world.RunUntil(() => RefreshTypes(received).Length == 1, "the refresh after the ad");
             Assert.Equal(1, RefreshTypes(received)[0]);
             Assert.False(UI.Instance.IsNoneShow());
-            world.RunUntil(() => Shown(UI.Instance) && raycaster.enabled, "the main screen back");
+            world.RunUntil(() => Shown(UI.Instance) && raycaster.enabled && GameMap.Instance.actors.Count == 1, "the main screen back over the server's fish");
         }
     }
 

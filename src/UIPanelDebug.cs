@@ -56,12 +56,13 @@ public class UIPanelDebug : MonoBehaviour {
 				return;
 			}
             InitUI = true;
+            // The hold of the pond player's pull skill as Data holds it: each reel-in runs a clone of it.
+            debugNode = FindChild<Node_HoldSimulate>(Data.skill.nodes.Find(n => n.id == Player.Instance.pull_skill));
             for (int i = 0; i < setting.Length; i++)
             {
                 // Each listener captures its own copy of the index, not the shared loop variable.
                 var index = i;
-                // debugNode must be set and hold at least setting.Length shakes, or this read
-                // throws.
+                // debugNode must hold at least setting.Length shakes, or this read throws.
                 setting[i].inputRate.text = debugNode.shakes[index].timeSpan.ToString();
                 setting[i].inputRate.onValueChanged.AddListener((v) => {
                     float f;

@@ -200,6 +200,47 @@ public class PondTests
         }
     }
 
+    static System.Collections.Generic.IEnumerable<BT2.Node> Tree(BT2.Node node)
+    {
+        return new[] { node }.Concat(node.children.SelectMany(Tree));
+    }
+
+    [Fact]
+    public void TheShakeDebugPanelShowsAndEditsTheShakesOfTheReelIn()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            // The panel as a scene places it: one row a shake.
+            var panel = new GameObject("Debug").AddComponent<UIPanelDebug>();
+            panel.btnShake = new GameObject("Shake").AddComponent<UnityEngine.UI.Button>();
+            panel.setting = new UISetShakeArgs[3];
+            for (int i = 0; i < panel.setting.Length; i++)
+            {
+                var row = panel.setting[i] = new GameObject("Row" + i).AddComponent<UISetShakeArgs>();
+                row.inputRate = new GameObject("Rate").AddComponent<UnityEngine.UI.InputField>();
+                row.inputIntensity = new GameObject("Intensity").AddComponent<UnityEngine.UI.InputField>();
+                row.dropdownType = new GameObject("Type").AddComponent<UnityEngine.UI.Dropdown>();
+                row.dropdownType.AddOptions(Enum.GetNames(typeof(API.EVibratorStyle)).ToList());
+            }
+            world.RunFrames(2);
+
+            Func<BT2.Node_HoldSimulate> hold = () => Tree(Data.GetSkillNodeAndClone(Player.Instance.pull_skill)).OfType<BT2.Node_HoldSimulate>().Single();
+            for (int i = 0; i < panel.setting.Length; i++)
+            {
+                Assert.Equal(hold().shakes[i].timeSpan.ToString(), panel.setting[i].inputRate.text);
+                Assert.Equal(hold().shakes[i].intensity.ToString(), panel.setting[i].inputIntensity.text);
+                Assert.Equal((int)hold().shakes[i].style, panel.setting[i].dropdownType.value);
+            }
+
+            panel.setting[1].inputIntensity.text = "0.5";
+            panel.setting[1].inputIntensity.text = "not a number";
+            panel.setting[2].dropdownType.value = (int)API.EVibratorStyle.heavy;
+            Assert.Equal(0.5f, hold().shakes[1].intensity);
+            Assert.Equal(API.EVibratorStyle.heavy, hold().shakes[2].style);
+        }
+    }
+
     [Fact]
     public void TheDayClockMovesWithEachFrame()
     {

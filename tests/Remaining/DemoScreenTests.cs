@@ -69,7 +69,7 @@ namespace Tests.Remaining
         }
 
         [Fact]
-        public void APurchaseStaysUnpaid()
+        public void APurchaseStaysUnpaidUntilTheNativeSideReportsItsSuccess()
         {
             Press("SDK国内支付");
             Host.Frame(0.02f);
@@ -79,6 +79,10 @@ namespace Tests.Remaining
 
             Native("OnSdkPayFail", "{\"code\": 7, \"msg\": \"cancelled\"}");
             Assert.Equal(1, log.Count("USDKHandler --> OnSdkPayFail.\ncode --> 7\nmsg --> cancelled"));
+
+            // The success carries nothing: its receiver takes no argument.
+            Native("OnSdkPaySucc", "");
+            Assert.Equal(1, log.Count("USDKHandler --> OnSdkPaySucc."));
         }
 
         [Fact]

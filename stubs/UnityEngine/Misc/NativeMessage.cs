@@ -9,7 +9,8 @@ namespace UnityEngine
         /// <summary>
         /// Delivers a native plugin's message as UnitySendMessage(objectName, methodName, message)
         /// does: on the active GameObject of that name, each script's method of that name taking one
-        /// string (of any access) is called with the message; an exception there is logged. Returns
+        /// string (of any access) is called with the message, or else one taking nothing is called;
+        /// an exception there is logged. Returns
         /// whether a script received it; logs an error when the object or the method is missing.
         /// </summary>
         public static bool SendNativeMessage(string objectName, string methodName, string message)
@@ -25,12 +26,13 @@ namespace UnityEngine
             {
                 for (System.Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    MethodInfo m = t.GetMethod(methodName, InstanceAny, null, new[] { typeof(string) }, null);
+                    MethodInfo m = t.GetMethod(methodName, InstanceAny, null, new[] { typeof(string) }, null)
+                        ?? t.GetMethod(methodName, InstanceAny, null, System.Type.EmptyTypes, null);
                     if (m == null) continue;
                     received = true;
                     try
                     {
-                        m.Invoke(mb, new object[] { message });
+                        m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { message });
                     }
                     catch (TargetInvocationException e)
                     {

@@ -48,9 +48,8 @@ public class DataObject : ScriptableObject
 		List<table_constant_excel> constant_excel = LoadFromExcel<table_constant_excel>("constant.xlsx", "constant");
 		constant = new table_constant();
 		// Each row names a table_constant field. Rows with no matching field are skipped, and a
-		// value that fails to parse is logged and leaves the field at its default; an unreadable
-		// constant workbook leaves every field at its default.
-		foreach (table_constant_excel i in constant_excel ?? new List<table_constant_excel>())
+		// value that fails to parse is logged and leaves the field at its default.
+		foreach (table_constant_excel i in constant_excel)
 		{
 			FieldInfo f = constant.GetType().GetField(i.name);
 			if (f != null)

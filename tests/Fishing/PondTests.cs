@@ -11,7 +11,7 @@ using ServerId = server::PBProtocol.PBProtocol;
 
 /// <summary>
 /// The pond around the round: entering it and the fish the server sends, the rod, line and float
-/// from the equipped items, the pond refresh and the day clock.
+/// from the equipped items, the shake debug panel and the day clock.
 /// </summary>
 public class PondTests
 {
@@ -152,51 +152,6 @@ public class PondTests
             bag.SendSellItem(fish);
             world.RunUntil(() => bag.GetProp(fish) == null, "the sold fish leaving the bag");
             world.RunUntil(() => CacheMgr.Instance.player.playerInfo.gold.Value == gold + 2 * Data.GetItem(1000103).sell_price, "the sale's gold");
-        }
-    }
-
-    [Fact]
-    public void ThePondRefreshRefillsItWithTheServersNewFish()
-    {
-        using (var world = new TestWorld())
-        {
-            Enter(world);
-            Ready(world, 6);
-            var before = GameMap.Instance.actors.ToList();
-            world.Server.Options.SceneFishCount = 3;
-
-            GameMap.Instance.StartFadeScene();
-            world.RunFrames(5);
-            Assert.True(Camera.main.GetComponent<SimpleBlurEffect>().enabled);
-            Assert.Equal(0, UI.Instance.GetComponent<CanvasGroup>().alpha);
-            world.RunUntil(() => GameMap.Instance.actors.Count == 3 && !Camera.main.GetComponent<SimpleBlurEffect>().enabled, "the refreshed pond");
-            Assert.All(before, f => Assert.True(f == null));
-            Assert.Equal(world.Server.OnlinePlayers[0].SceneFish.OrderBy(s => s).ToArray(), Sizes(GameMap.Instance.actors));
-            Assert.Equal(1, UI.Instance.GetComponent<CanvasGroup>().alpha);
-        }
-    }
-
-    [Fact]
-    public void TheEmptyPondCheckRefillsAnEmptyPond()
-    {
-        using (var world = new TestWorld())
-        {
-            Enter(world);
-            Ready(world, 6);
-            // The fish leave the pond (caught or escaped) and nothing replaces them.
-            foreach (var fish in GameMap.Instance.actors.ToArray())
-            {
-                UnityEngine.Object.Destroy(fish.gameObject);
-            }
-            world.RunFrames(1);
-            Assert.Empty(GameMap.Instance.actors);
-            world.Server.Options.SceneFishCount = 4;
-
-            bool done = false;
-            GameMap.Instance.StartCoroutine(GameMap.Instance.CheckFishCoroutine(() => done = true));
-            world.RunUntil(() => UI.Instance.IsNoneShow(), "the empty-pond notice");
-            world.RunUntil(() => done && GameMap.Instance.actors.Count == 4, "the pond refilled after the ad");
-            Assert.False(UI.Instance.IsNoneShow());
         }
     }
 

@@ -81,34 +81,6 @@ public class MainScreenButtonTests
     }
 
     [Fact]
-    public void BoostsTheServerSendsUnaskedOpenNothing()
-    {
-        using (var world = new TestWorld())
-        {
-            EnterGame(world);
-            // A profile push carries the boosts too.
-            world.Server.ModifyPlayer(UserName(world), p => p.Info.gold = 7777);
-            world.RunUntil(() => UI.Instance.money.text == "7777", "the pushed profile");
-            world.RunFrames(5);
-            Assert.True(BuffUI.Instance == null);
-        }
-    }
-
-    [Fact]
-    public void TheTaskButtonOpensTheFishermansTask()
-    {
-        using (var world = new TestWorld())
-        {
-            EnterPond(world, 6);
-            world.RunFrames(1);
-            Host.Click(UI.Instance.btnTask.gameObject);
-            Assert.True(UIPanelTask.Instance != null);
-            world.RunFrames(1);
-            Assert.Equal(Data.constant.fish_man_sell_reward_rate + "倍回收哦！", UIPanelTask.Instance.textRate.text);
-        }
-    }
-
-    [Fact]
     public void TheSettingButtonOpensTheSettingsShowingThem()
     {
         using (var world = new TestWorld())

@@ -44,7 +44,7 @@ namespace Tests.Remaining
             XlsxFile.Write(Path.Combine(tables, file), (sheet, rows));
         }
 
-        void AllTables(bool withConstant = true, bool withRods = true)
+        void AllTables(bool withRods = true)
         {
             Sheet("table_fish.xlsx", "tableFish",
                 new object[] { "id", "shadow", "mass", "resultui_pos" },
@@ -53,15 +53,12 @@ namespace Tests.Remaining
             Sheet("tips.xlsx", "tip",
                 new object[] { "value", "desc" },
                 new object[] { 2001, "连不上" });
-            if (withConstant)
-            {
-                Sheet("constant.xlsx", "constant",
-                    new object[] { "name", "desc", "type", "value" },
-                    new object[] { "wheel_uplimit", "转盘上限", "int", 7 },
-                    new object[] { "ad_sell_fish_quality", "品质", "int[]", "3,4" },
-                    new object[] { "refresh_scene_ad_cd", "冷却", "float", "abc" },
-                    new object[] { "no_such_field", "", "int", 1 });
-            }
+            Sheet("constant.xlsx", "constant",
+                new object[] { "name", "desc", "type", "value" },
+                new object[] { "wheel_uplimit", "转盘上限", "int", 7 },
+                new object[] { "ad_sell_fish_quality", "品质", "int[]", "3,4" },
+                new object[] { "refresh_scene_ad_cd", "冷却", "float", "abc" },
+                new object[] { "no_such_field", "", "int", 1 });
             Sheet("table_item.xlsx", "tableItem",
                 new object[] { "id", "name", "type", "arg3", "arg4" },
                 new object[] { 3000001, "鱼竿", 2, "3000101,3000102", "a,b" });
@@ -128,20 +125,6 @@ namespace Tests.Remaining
             Assert.Null(data.rods);
             Assert.Equal(1, log.Count("读取配置表错误 table_rod.xlsx tableRod"));
             Assert.Single(data.lines);
-            Assert.Single(data.wheels);
-        }
-
-        [Fact]
-        public void AMissingConstantWorkbookLeavesTheDefaultsAndReadsTheRest()
-        {
-            AllTables(withConstant: false);
-            DataObject data = (DataObject)ScriptableObject.CreateInstance(typeof(DataObject));
-
-            data.LoadFromExcel();
-
-            Assert.Equal(1, log.Count("读取配置表错误 constant.xlsx constant"));
-            Assert.Equal(0, data.constant.wheel_uplimit);
-            Assert.Single(data.items);
             Assert.Single(data.wheels);
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -8,16 +7,15 @@ using System.Text;
 using ExcelDataReader;
 
 /// <summary>
-/// Reads the design tables from an Excel workbook (.xlsx or .xls). In each sheet the first row
-/// names the fields of the row class and every following row is one record; an empty cell keeps
-/// the field's initial value. Arrays and lists are written in one cell as "1,2,3"; an array of
-/// arrays separates its inner arrays with ';', as "1,2;3,4".
+/// Reads the design tables from an Excel workbook (.xlsx). In each sheet the first row names the
+/// fields of the row class and every following row is one record; an empty cell keeps the field's
+/// initial value. Arrays are written in one cell as "1,2,3".
 /// </summary>
 public class ExcelReader
 {
 	static ExcelReader()
 	{
-		// Old .xls workbooks use code pages that .NET provides only through this provider.
+		// ExcelDataReader asks for code pages that .NET provides only through this provider.
 		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 	}
 
@@ -108,8 +106,7 @@ public class ExcelReader
 	}
 
 	/// <summary>
-	/// Converts cell text to a field type: string, bool ("true"/"false" or a number, non-zero being
-	/// true), an enum by name or number, any number type (invariant culture), or an array or List
+	/// Converts cell text to a field type: string, any number type (invariant culture), or an array
 	/// of these. Text that does not fit the type throws.
 	/// </summary>
 	public static object GetValue(string text, Type fieldType)
@@ -124,41 +121,13 @@ public class ExcelReader
 		if (fieldType.IsArray)
 		{
 			Type elementType = fieldType.GetElementType();
-			string[] parts = SplitList(text, elementType.IsArray ? ';' : ',');
+			string[] parts = SplitList(text, ',');
 			Array array = Array.CreateInstance(elementType, parts.Length);
 			for (int i = 0; i < parts.Length; i++)
 			{
 				array.SetValue(GetValue(parts[i], elementType), i);
 			}
 			return array;
-		}
-
-		if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>))
-		{
-			Type elementType = fieldType.GetGenericArguments()[0];
-			bool nested = elementType.IsArray
-				|| (elementType.IsGenericType && elementType.GetGenericTypeDefinition() == typeof(List<>));
-			var list = (IList)Activator.CreateInstance(fieldType);
-			foreach (string part in SplitList(text, nested ? ';' : ','))
-			{
-				list.Add(GetValue(part, elementType));
-			}
-			return list;
-		}
-
-		if (fieldType == typeof(bool))
-		{
-			bool b;
-			if (bool.TryParse(text, out b))
-			{
-				return b;
-			}
-			return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture) != 0;
-		}
-
-		if (fieldType.IsEnum)
-		{
-			return Enum.Parse(fieldType, text, true);
 		}
 
 		return Convert.ChangeType(text, fieldType, CultureInfo.InvariantCulture);

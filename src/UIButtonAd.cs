@@ -20,14 +20,6 @@ public class UIButtonAd : MonoBehaviour
     private bool isLoading;
     private int? count;
 
-    void Awake()
-    {
-        if (btnClick == null)
-        {
-            btnClick = GetComponent<Button>();
-        }
-    }
-
     public void UpdateState(float? cd, bool loading = false)
     {
         Apply(cd, null, loading);

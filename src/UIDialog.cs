@@ -24,14 +24,8 @@ public class UIDialog : UIPanelSingletonBase<UIDialog>
     {
         UIDialog dialog = Open("UI/Dialog", UIMgr.EUILayer.System, 0);
         dialog.textContent.text = text;
-        if (labels != null && labels.Length > 0)
-        {
-            dialog.textFirst.text = labels[0];
-        }
-        if (labels != null && labels.Length > 1)
-        {
-            dialog.textSecond.text = labels[1];
-        }
+        dialog.textFirst.text = labels[0];
+        dialog.textSecond.text = labels[1];
         dialog.onFirst = onFirst;
         dialog.onSecond = onSecond;
         return dialog;

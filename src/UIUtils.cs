@@ -11,11 +11,7 @@ public static class UIUtils
     /// </summary>
     public static T Find<T>(Transform root, string relPath) where T : Component
     {
-        if (root == null)
-        {
-            return null;
-        }
-        Transform child = string.IsNullOrEmpty(relPath) ? root : root.Find(relPath);
+        Transform child = root.Find(relPath);
         if (child == null)
         {
             return null;

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using ALRILIN.MiniJSON;
 
 namespace ALRILIN {
@@ -23,23 +21,15 @@ namespace ALRILIN {
             if (dict == null) {
                 return config;
             }
-            config.gameId = ReadString(dict, TConstants.SDK_GID);
-            config.ptId = ReadString(dict, TConstants.SDK_PTID);
-            config.refer = ReadString(dict, TConstants.SDK_REFER);
-            config.sdkVersion = ReadString(dict, TConstants.SDK_VERSION);
+            config.gameId = TUser.ReadString(dict, TConstants.SDK_GID);
+            config.ptId = TUser.ReadString(dict, TConstants.SDK_PTID);
+            config.refer = TUser.ReadString(dict, TConstants.SDK_REFER);
+            config.sdkVersion = TUser.ReadString(dict, TConstants.SDK_VERSION);
             return config;
         }
 
         public string print() {
             return "gameId --> " + gameId + "\nptId --> " + ptId + "\nrefer --> " + refer + "\nsdkVersion --> " + sdkVersion;
-        }
-
-        static string ReadString(Dictionary<string, object> dict, string key) {
-            object value;
-            if (!dict.TryGetValue(key, out value) || value == null) {
-                return null;
-            }
-            return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -15,8 +15,8 @@ namespace ALRILIN {
         public int uBindType;
 
         /// <summary>
-        /// Null when the payload is not a JSON object, has no user id or token, or has a bind type
-        /// that is not a whole number; a missing name is empty and a missing bind type is 0.
+        /// Null when the payload is not a JSON object; a missing name is empty and a missing bind
+        /// type is 0.
         /// </summary>
         public static TUser parseLoginRet(string json) {
             var dict = Json.Deserialize(json) as Dictionary<string, object>;
@@ -28,17 +28,9 @@ namespace ALRILIN {
             user.uId = ReadString(dict, TConstants.USER_ID);
             user.uToken = ReadString(dict, TConstants.USER_TOKEN);
             user.uName = ReadString(dict, TConstants.USER_NAME) ?? "";
-            if (string.IsNullOrEmpty(user.uId) || string.IsNullOrEmpty(user.uToken)) {
-                return null;
-            }
-
             object bindType;
             if (dict.TryGetValue(TConstants.USER_BIND_TYPE, out bindType) && bindType != null) {
-                int value;
-                if (!int.TryParse(Convert.ToString(bindType, CultureInfo.InvariantCulture), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out value)) {
-                    return null;
-                }
-                user.uBindType = value;
+                user.uBindType = Convert.ToInt32(bindType, CultureInfo.InvariantCulture);
             }
             return user;
         }
@@ -47,7 +39,7 @@ namespace ALRILIN {
             return "uId --> " + uId + "\nuName --> " + uName + "\nuToken --> " + uToken + "\nuBindType --> " + uBindType;
         }
 
-        static string ReadString(Dictionary<string, object> dict, string key) {
+        internal static string ReadString(Dictionary<string, object> dict, string key) {
             object value;
             if (!dict.TryGetValue(key, out value) || value == null) {
                 return null;

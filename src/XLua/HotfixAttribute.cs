@@ -8,19 +8,8 @@ namespace XLua
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property)]
     public class HotfixAttribute : Attribute
     {
-        HotfixFlag flag;
-
-        public HotfixFlag Flag
-        {
-            get
-            {
-                return flag;
-            }
-        }
-
         public HotfixAttribute(HotfixFlag e = HotfixFlag.Stateless)
         {
-            flag = e;
         }
     }
 }

@@ -9,7 +9,8 @@ namespace protobuf
         public const int OK = 0;
         /// <summary>
         /// Fight result refused without a message box (GameMap.OnFightResult). Its value is not
-        /// given anywhere in the client; it lies outside the tips table codes (2000-2005, 3001).
+        /// given anywhere in the client; it lies outside the shipped tips table's codes (1, 2000-2005,
+        /// 3001, 3101-3108).
         /// </summary>
         public const int FACKLIFE = 1001;
     }

@@ -57,7 +57,6 @@ namespace Tests.Remaining
         }
 
         [Theory]
-        [InlineData("OnSdkLoginSuc", "{\"uName\": \"a\", \"uToken\": \"t\"}", "OnLoginFail.\ncode --> 10000\nmsg --> USDK inside error.")]
         [InlineData("OnSdkLoginFail", "{\"code\": 3, \"msg\": \"refused\"}", "OnLoginFail.\ncode --> 3\nmsg --> refused")]
         [InlineData("OnSdkLoginFail", "not json", "OnLoginFail.\ncode --> 10000\nmsg --> USDK inside error.")]
         [InlineData("OnSdkBindSucc", "[1]", "OnSdkBindFail.\ncode --> 10000")]

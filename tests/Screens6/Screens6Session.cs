@@ -11,10 +11,10 @@ using PlayerState = server::StandIn.PlayerState;
 namespace Tests.Screens6
 {
     /// <summary>
-    /// A logged-in game for the result, wheel, task and repair screens: the world started as the
-    /// start does, the guest auto-login through LoginUI up to the main screen, and the pond's camera
-    /// (with its blur effect, which those panels draw behind them) as scene 1 would hold it. It
-    /// records what the client sends to the server.
+    /// A logged-in game for the screens (result, wheel, task, repair, collection, buffs, settings and
+    /// the shared panels): the world started as the start does, the guest auto-login through LoginUI
+    /// up to the main screen, and the pond's camera (with its blur effect, which those panels draw
+    /// behind them) as scene 1 would hold it. It records what the client sends to the server.
     /// </summary>
     public sealed class Screens6Session : IDisposable
     {
@@ -56,8 +56,6 @@ namespace Tests.Screens6
 
         public void RunFrames(int count) => World.RunFrames(count);
 
-        public void RunSeconds(float seconds) => World.RunFrames((int)Math.Ceiling(seconds / TestWorld.Step));
-
         /// <summary>Clicks a button as a player would, then lets a frame run.</summary>
         public void Click(Component button)
         {
@@ -75,6 +73,8 @@ namespace Tests.Screens6
 
         public void Dispose()
         {
+            // Closed before the main screen goes, as on leaving the game (its OnDestroy shows the main screen).
+            CollectUI.CloseImmediate();
             World.Dispose();
         }
     }

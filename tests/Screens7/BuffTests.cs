@@ -4,8 +4,8 @@ using System;
 using Eel.UGUI;
 using UnityEngine;
 using Xunit;
+using Tests.Screens6;
 using ServerBuff = server::StandIn.PlayerState.Buff;
-using ServerId = server::PBProtocol.PBProtocol;
 using ServerTimeout = server::protobuf.ReqBufferTimeout;
 
 /// <summary>The buffs screen (BuffUI) over the boosts the server keeps.</summary>
@@ -17,12 +17,11 @@ public class BuffTests
     /// Gives the player a sell boost of 125 s and a shiny boost of 2 s on the server's clock, and
     /// opens the screen over the pond's blurred camera half a second after the list arrived.
     /// </summary>
-    static UIBuffUIView Open(ScreenSession s)
+    static UIBuffUIView Open(Screens6Session s)
     {
         DateTime clock = Start;
         s.World.Server.Clock = () => clock;
-        s.LogIn();
-        s.World.Server.ModifyPlayer(s.User, p =>
+        s.World.Server.ModifyPlayer(s.UserName, p =>
         {
             p.Buffs.Add(new ServerBuff { WheelId = 3, Until = clock.AddSeconds(125), Param = "2" });
             p.Buffs.Add(new ServerBuff { WheelId = 6, Until = clock.AddSeconds(2), Param = "20" });
@@ -30,7 +29,6 @@ public class BuffTests
         s.World.RunUntil(() => CacheMgr.Instance.bufferCache.ackBuffers.buffers.Count == 2, "the buffs");
         // Half a second later, so the screen's one-second ticks fall between whole seconds of the list.
         s.World.RunFrames(15);
-        new GameObject("Main Camera").AddComponent<SimpleBlurEffect>();
         BuffUI.Open();
         s.World.RunFrames(1);
         return BuffUI.Instance.GetComponent<UIBuffUIView>();
@@ -44,7 +42,7 @@ public class BuffTests
     [Fact]
     public void BuffsShowOneRowEachWithACountdownRefreshedEverySecond()
     {
-        using (var s = new ScreenSession())
+        using (var s = new Screens6Session())
         {
             UIBuffUIView view = Open(s);
 
@@ -71,14 +69,14 @@ public class BuffTests
     [Fact]
     public void AnExpiredBuffIsReportedAndItsRowGoes()
     {
-        using (var s = new ScreenSession())
+        using (var s = new Screens6Session())
         {
             UIBuffUIView view = Open(s);
             DateTime later = Start.AddSeconds(3);
             s.World.Server.Clock = () => later;
 
-            s.World.RunUntil(() => s.Got<ServerTimeout>(ServerId.ReqBufferTimeout).Length > 0, "ReqBufferTimeout");
-            Assert.Equal(6, s.Got<ServerTimeout>(ServerId.ReqBufferTimeout)[0].id);
+            s.World.RunUntil(() => s.Sent<ServerTimeout>(PBProtocol.PBProtocol.ReqBufferTimeout).Count > 0, "ReqBufferTimeout");
+            Assert.Equal(6, s.Sent<ServerTimeout>(PBProtocol.PBProtocol.ReqBufferTimeout)[0].id);
             s.World.RunFrames(40);
 
             Assert.Single(CacheMgr.Instance.bufferCache.ackBuffers.buffers);
@@ -86,7 +84,7 @@ public class BuffTests
             Assert.True(Row(view, 0).gameObject.activeSelf);
             Assert.Equal("卖鱼加成", Row(view, 0).name_text.text);
             Assert.False(Row(view, 1).gameObject.activeSelf);
-            Assert.Single(s.Got<ServerTimeout>(ServerId.ReqBufferTimeout));
+            Assert.Single(s.Sent<ServerTimeout>(PBProtocol.PBProtocol.ReqBufferTimeout));
         }
     }
 }

@@ -3,7 +3,7 @@ extern alias server;
 using Eel.UGUI;
 using UnityEngine;
 using Xunit;
-using ServerId = server::PBProtocol.PBProtocol;
+using Tests.Screens6;
 using ServerTag = server::protobuf.FishTagInfo;
 using ServerDetail = server::protobuf.ReqDetailFishTag;
 
@@ -14,10 +14,9 @@ public class CollectTests
     /// Owns the shiny kind of 鲫鱼 (state 2, red dot) and 鲤鱼 (state 1, no red dot), then opens
     /// the collection once the list has arrived.
     /// </summary>
-    static UICollectUIView Open(ScreenSession s)
+    static UICollectUIView Open(Screens6Session s)
     {
-        s.LogIn();
-        s.World.Server.ModifyPlayer(s.User, p =>
+        s.World.Server.ModifyPlayer(s.UserName, p =>
         {
             p.FishTags[1000101] = new ServerTag { config_id = 1000101, state = 2, red_dot = 1, count = 3, time = "2026-12-01 10:00", place = "湖边" };
             p.FishTags[1000103] = new ServerTag { config_id = 1000103, state = 1, red_dot = 0, count = 1 };
@@ -37,10 +36,10 @@ public class CollectTests
     [Fact]
     public void CollectionShowsTheColumnsAndAnOwnedFishsDetailAndCloses()
     {
-        using (var s = new ScreenSession())
+        using (var s = new Screens6Session())
         {
             UICollectUIView view = Open(s);
-            Assert.False(ScreenSession.MainScreenShows());
+            Assert.False(MainScreenTests.Shown(UI.Instance));
 
             // Quality 0: 鲫鱼 (owned in its shiny kind, so shown as 闪光鲫鱼) and 草鱼 (not owned).
             UICategoryItemView white = view.scrollview2_viewport_content_categoryitem_uicategoryitemview;
@@ -81,20 +80,20 @@ public class CollectTests
             Assert.StartsWith("Fx_ShanGuangYu", eff.GetChild(0).name);
             Assert.Equal(2, eff.childCount);
             Assert.False(shiny.redpos_image.gameObject.activeSelf);
-            s.World.RunUntil(() => s.Got<ServerDetail>(ServerId.ReqDetailFishTag).Length == 1, "ReqDetailFishTag");
-            Assert.Equal(1000101, s.Got<ServerDetail>(ServerId.ReqDetailFishTag)[0].config_id);
+            s.World.RunUntil(() => s.Sent<ServerDetail>(PBProtocol.PBProtocol.ReqDetailFishTag).Count == 1, "ReqDetailFishTag");
+            Assert.Equal(1000101, s.Sent<ServerDetail>(PBProtocol.PBProtocol.ReqDetailFishTag)[0].config_id);
 
             Host.Click(view.closebutton_button.gameObject);
             s.World.RunFrames(1);
             Assert.True(CollectUI.Instance == null);
-            Assert.True(ScreenSession.MainScreenShows());
+            Assert.True(MainScreenTests.Shown(UI.Instance));
         }
     }
 
     [Fact]
     public void UnownedFishShowsTheTipAndNoDetail()
     {
-        using (var s = new ScreenSession())
+        using (var s = new Screens6Session())
         {
             UICollectUIView view = Open(s);
             Host.Click(Cell(view.scrollview2_viewport_content_categoryitem4_uicategoryitemview, 0).gameObject);
@@ -107,7 +106,7 @@ public class CollectTests
     [Fact]
     public void RedDotIsReportedOnceAndAFishWithoutOneSendsNothing()
     {
-        using (var s = new ScreenSession())
+        using (var s = new Screens6Session())
         {
             UICollectUIView view = Open(s);
             UIFishItemView shiny = Cell(view.scrollview2_viewport_content_categoryitem_uicategoryitemview, 0);
@@ -125,9 +124,9 @@ public class CollectTests
             Host.Click(shiny.gameObject);
             Host.Click(shiny.gameObject);
             Assert.Equal(1, view.detail_image.transform.Find("Camera/Pos").childCount);
-            s.World.RunUntil(() => s.World.Server.GetPlayer(s.User).FishTags[1000101].red_dot == 0, "the red dot cleared on the server");
+            s.World.RunUntil(() => s.World.Server.GetPlayer(s.UserName).FishTags[1000101].red_dot == 0, "the red dot cleared on the server");
             s.World.RunFrames(5);
-            Assert.Single(s.Got<ServerDetail>(ServerId.ReqDetailFishTag));
+            Assert.Single(s.Sent<ServerDetail>(PBProtocol.PBProtocol.ReqDetailFishTag));
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using Tests.Screens6;
 
 /// <summary>The settings panel (UIPanelSetting) and the thanks panel it opens.</summary>
 public class SettingTests
@@ -7,7 +8,7 @@ public class SettingTests
     [Fact]
     public void TogglesChangeAndPersistTheSettingsAndThanksOpens()
     {
-        using (var s = new ScreenSession().LogIn())
+        using (var s = new Screens6Session())
         {
             TestWorld world = s.World;
             // The setting is kept for the whole process: start from music off and vibration on.

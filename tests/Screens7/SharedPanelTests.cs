@@ -5,6 +5,7 @@ using System.Threading;
 using Eel.UGUI;
 using UnityEngine;
 using Xunit;
+using Tests.Screens6;
 using ServerId = server::PBProtocol.PBProtocol;
 
 /// <summary>The panels every screen uses: the tip, the message box, the net wait and the loading bar.</summary>
@@ -13,14 +14,14 @@ public class SharedPanelTests
     /// <summary>After the login, so that no connection is left half made when the test ends.</summary>
     static TestWorld Booted()
     {
-        return new ScreenSession().LogIn().World;
+        return new Screens6Session().World;
     }
 
     /// <summary>
     /// Waits for a reply to a request of its own: the server answers in order, so every reply to
     /// the login's requests has then been handled and none can end a later request's wait.
     /// </summary>
-    static void AllRepliesHandled(ScreenSession s)
+    static void AllRepliesHandled(Screens6Session s)
     {
         protobuf.AckFishTagList before = CacheMgr.Instance.bagCache.ackFishTagList;
         CacheMgr.Instance.bagCache.SendFishTagList();
@@ -107,7 +108,7 @@ public class SharedPanelTests
     [Fact]
     public void NetLoadingBlocksWhileARequestWaitsAndShowsTheSpinnerAfterCheckNetTimer()
     {
-        using (var s = new ScreenSession().LogIn())
+        using (var s = new Screens6Session())
         using (var gate = new ManualResetEventSlim(false))
         {
             AllRepliesHandled(s);
@@ -133,7 +134,7 @@ public class SharedPanelTests
     [Fact]
     public void NetLoadingGivesUpAfterMaxCheckTimer()
     {
-        using (var s = new ScreenSession().LogIn())
+        using (var s = new Screens6Session())
         using (var gate = new ManualResetEventSlim(false))
         {
             AllRepliesHandled(s);
@@ -154,7 +155,7 @@ public class SharedPanelTests
     [Fact]
     public void ANewConnectionIsNotReportedLostWhenTheOldOneCloses()
     {
-        using (var s = new ScreenSession().LogIn())
+        using (var s = new Screens6Session())
         {
             int lost = 0;
             Action<Client> count = c => lost++;

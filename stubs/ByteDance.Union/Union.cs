@@ -23,32 +23,24 @@ namespace ByteDance.Union
     public sealed class AdSlot
     {
         internal string CodeId { get; private set; }
-        internal bool SupportDeepLink { get; private set; }
-        internal int ImageAcceptedWidth { get; private set; }
-        internal int ImageAcceptedHeight { get; private set; }
-        internal AdOrientation Orientation { get; private set; }
         internal string RewardName { get; private set; }
         internal int RewardAmount { get; private set; }
-        internal string UserID { get; private set; }
-        internal string MediaExtra { get; private set; }
 
         public sealed class Builder
         {
             readonly AdSlot slot = new AdSlot();
 
             public Builder SetCodeId(string codeId) { slot.CodeId = codeId; return this; }
-            public Builder SetSupportDeepLink(bool support) { slot.SupportDeepLink = support; return this; }
+            public Builder SetSupportDeepLink(bool support) { return this; }
             public Builder SetImageAcceptedSize(int width, int height)
             {
-                slot.ImageAcceptedWidth = width;
-                slot.ImageAcceptedHeight = height;
                 return this;
             }
-            public Builder SetOrientation(AdOrientation orientation) { slot.Orientation = orientation; return this; }
+            public Builder SetOrientation(AdOrientation orientation) { return this; }
             public Builder SetRewardName(string name) { slot.RewardName = name; return this; }
             public Builder SetRewardAmount(int amount) { slot.RewardAmount = amount; return this; }
-            public Builder SetUserID(string userId) { slot.UserID = userId; return this; }
-            public Builder SetMediaExtra(string extra) { slot.MediaExtra = extra; return this; }
+            public Builder SetUserID(string userId) { return this; }
+            public Builder SetMediaExtra(string extra) { return this; }
 
             public AdSlot Build()
             {
@@ -86,7 +78,6 @@ namespace ByteDance.Union
     {
         readonly AdSlot slot;
         IFullScreenVideoAdInteractionListener interactionListener;
-        IAppDownloadListener downloadListener;
 
         internal FullScreenVideoAd(AdSlot slot)
         {
@@ -100,7 +91,6 @@ namespace ByteDance.Union
 
         public void SetDownloadListener(IAppDownloadListener listener)
         {
-            downloadListener = listener;
         }
 
         public void ShowFullScreenVideoAd()
@@ -122,7 +112,6 @@ namespace ByteDance.Union
     {
         readonly AdSlot slot;
         IRewardAdInteractionListener interactionListener;
-        IAppDownloadListener downloadListener;
 
         internal RewardVideoAd(AdSlot slot)
         {
@@ -136,7 +125,6 @@ namespace ByteDance.Union
 
         public void SetDownloadListener(IAppDownloadListener listener)
         {
-            downloadListener = listener;
         }
 
         public void ShowRewardVideoAd()

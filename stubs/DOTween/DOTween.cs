@@ -46,7 +46,7 @@ namespace DG.Tweening
         internal static ValueTweener<float> Float(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration, object target)
         {
             return new ValueTweener<float>(getter, setter, endValue, duration,
-                (a, b, p) => a + (b - a) * p, (a, b) => a + b)
+                (a, b, p) => a + (b - a) * p)
             {
                 target = target,
                 snap = (v, o) => o.Snap(v)
@@ -56,8 +56,7 @@ namespace DG.Tweening
         internal static ValueTweener<Vector3> Vector(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, object target)
         {
             return new ValueTweener<Vector3>(getter, setter, endValue, duration,
-                (a, b, p) => new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p),
-                (a, b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z))
+                (a, b, p) => new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p))
             {
                 target = target,
                 snap = (v, o) => new Vector3(o.Snap(v.x), o.Snap(v.y), o.Snap(v.z))
@@ -67,17 +66,7 @@ namespace DG.Tweening
         internal static ValueTweener<Quaternion> Rotation(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Quaternion endValue, float duration, object target)
         {
             return new ValueTweener<Quaternion>(getter, setter, endValue, duration,
-                (a, b, p) => Quaternion.Slerp(a, b, p), (a, b) => a * b)
-            {
-                target = target
-            };
-        }
-
-        internal static ValueTweener<Color> Color(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration, object target)
-        {
-            return new ValueTweener<Color>(getter, setter, endValue, duration,
-                (a, b, p) => new Color(a.r + (b.r - a.r) * p, a.g + (b.g - a.g) * p, a.b + (b.b - a.b) * p, a.a + (b.a - a.a) * p),
-                (a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a))
+                (a, b, p) => Quaternion.Slerp(a, b, p))
             {
                 target = target
             };

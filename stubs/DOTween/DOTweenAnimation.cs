@@ -1,7 +1,6 @@
 // Stand-in for DOTween Pro's DOTweenAnimation component: a tween described by serialized fields
 // (set from prefab data), built when the component wakes and played at once when autoPlay is set.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
@@ -10,18 +9,14 @@ namespace DG.Tweening
         public enum AnimationType
         {
             None,
-            Move,
             LocalMove,
-            Rotate,
             LocalRotate,
-            Scale,
-            Color,
-            Fade
+            Scale
         }
 
         public string id = "";
         public AnimationType animationType = AnimationType.None;
-        /// <summary>What is animated: a Transform, CanvasGroup or Graphic; by default this object.</summary>
+        /// <summary>What is animated: a Transform; by default this object.</summary>
         public Component target;
         public float duration = 1;
         public float delay;
@@ -31,13 +26,11 @@ namespace DG.Tweening
         public LoopType loopType = LoopType.Restart;
         public bool autoPlay = true;
         public bool autoKill = true;
-        public bool isRelative;
-        /// <summary>End value of Fade (alpha) and of a uniform Scale when endValueV3 is not used.</summary>
+        /// <summary>End value of a uniform Scale when endValueV3 is not used.</summary>
         public float endValueFloat;
-        /// <summary>End value of Move, LocalMove, Scale, and the euler angles of Rotate/LocalRotate.</summary>
+        /// <summary>End value of LocalMove, Scale, and the euler angles of LocalRotate.</summary>
         public Vector3 endValueV3;
         public bool useFloatForScale;
-        public Color endValueColor = new Color(1, 1, 1, 1);
 
         /// <summary>The built tween; null again once it has been killed.</summary>
         [System.NonSerialized]
@@ -65,7 +58,6 @@ namespace DG.Tweening
             else
                 t.SetEase(easeType);
             t.SetDelay(delay).SetLoops(loops, loopType).SetAutoKill(autoKill);
-            t.isRelative = isRelative;
             t.isPlaying = autoPlay;
             t.onKilled = () =>
             {
@@ -80,29 +72,12 @@ namespace DG.Tweening
             Transform tr = target != null ? target.transform : transform;
             switch (animationType)
             {
-                case AnimationType.Move:
-                    return tr.DOMove(endValueV3, duration);
                 case AnimationType.LocalMove:
                     return tr.DOLocalMove(endValueV3, duration);
-                case AnimationType.Rotate:
-                    return tr.DORotate(endValueV3, duration);
                 case AnimationType.LocalRotate:
                     return tr.DOLocalRotate(endValueV3, duration);
                 case AnimationType.Scale:
                     return tr.DOScale(useFloatForScale ? new Vector3(endValueFloat, endValueFloat, endValueFloat) : endValueV3, duration);
-                case AnimationType.Fade:
-                    {
-                        var group = target as CanvasGroup ?? tr.GetComponent<CanvasGroup>();
-                        if (group != null)
-                            return group.DOFade(endValueFloat, duration);
-                        var graphic = target as Graphic ?? tr.GetComponent<Graphic>();
-                        return graphic != null ? graphic.DOFade(endValueFloat, duration) : null;
-                    }
-                case AnimationType.Color:
-                    {
-                        var graphic = target as Graphic ?? tr.GetComponent<Graphic>();
-                        return graphic != null ? graphic.DOColor(endValueColor, duration) : null;
-                    }
                 default:
                     return null;
             }

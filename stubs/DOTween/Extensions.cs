@@ -1,6 +1,6 @@
 // Stand-in for DOTween's extension methods: the chained settings (SetEase, SetLoops, SetDelay,
 // SetAutoKill), the controls (Play, PlayBackwards, Kill) and the shortcuts that tween engine
-// objects (Transform, Material, CanvasGroup, Graphic, Slider).
+// objects (Transform, Material, CanvasGroup, Slider).
 using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -124,13 +124,6 @@ namespace DG.Tweening
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        /// <summary>Turns by the shortest way to the rotation of the given euler angles.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
-        {
-            return TweenManager.Add(TweenManager.Rotation(() => target.rotation, q => target.rotation = q,
-                Quaternion.Euler(endValue.x, endValue.y, endValue.z), duration, target));
-        }
-
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
             return TweenManager.Add(TweenManager.Rotation(() => target.localRotation, q => target.localRotation = q,
@@ -160,21 +153,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return TweenManager.Add(TweenManager.Float(() => target.alpha, v => target.alpha = v, endValue, duration, target));
-        }
-
-        public static Tweener DOFade(this Graphic target, float endValue, float duration)
-        {
-            return TweenManager.Add(TweenManager.Float(() => target.color.a, a =>
-            {
-                var c = target.color;
-                c.a = a;
-                target.color = c;
-            }, endValue, duration, target));
-        }
-
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return TweenManager.Add(TweenManager.Color(() => target.color, c => target.color = c, endValue, duration, target));
         }
 
         public static Tweener DOValue(this Slider target, float endValue, float duration, bool snapping = false)

@@ -12,8 +12,7 @@ namespace DG.Tweening
     public enum LoopType
     {
         Restart,
-        Yoyo,
-        Incremental
+        Yoyo
     }
 
     /// <summary>
@@ -24,7 +23,6 @@ namespace DG.Tweening
     {
         public TweenCallback onComplete;
         public TweenCallback onRewind;
-        public TweenCallback onUpdate;
 
         internal object target;
         internal float duration;
@@ -34,7 +32,6 @@ namespace DG.Tweening
         internal Ease easeType = Ease.OutQuad;
         internal UnityEngine.AnimationCurve easeCurve;
         internal bool autoKill = true;
-        internal bool isRelative;
 
         /// <summary>Run once when the tween is killed; DOTweenAnimation drops its reference here.</summary>
         internal Action onKilled;
@@ -126,7 +123,6 @@ namespace DG.Tweening
 
             if (!Guard(ApplyPosition))
                 return;
-            Fire(onUpdate);
             if (rewound && active)
             {
                 isPlaying = false;
@@ -148,7 +144,7 @@ namespace DG.Tweening
             if (loopType == LoopType.Yoyo && completedLoops % 2 == 1)
                 t = 1f - t;
             float e = EaseManager.Evaluate(easeType, easeCurve, t);
-            Apply(loopType == LoopType.Incremental ? completedLoops + e : e);
+            Apply(e);
         }
 
         /// <summary>An error in a getter or setter (its object gone) kills the tween quietly.</summary>
@@ -229,7 +225,6 @@ namespace DG.Tweening.Core
         private readonly DOGetter<T> getter;
         private readonly DOSetter<T> setter;
         private readonly Func<T, T, float, T> lerp;
-        private readonly Func<T, T, T> add;
         private T startValue;
         private T endValue;
 
@@ -240,14 +235,13 @@ namespace DG.Tweening.Core
         internal SnapOptions options;
 
         internal ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration,
-            Func<T, T, float, T> lerp, Func<T, T, T> add)
+            Func<T, T, float, T> lerp)
         {
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
             this.duration = duration;
             this.lerp = lerp;
-            this.add = add;
         }
 
         internal override void Startup()
@@ -255,8 +249,6 @@ namespace DG.Tweening.Core
             startValue = getter();
             if (endAtStartup != null)
                 endValue = endAtStartup();
-            else if (isRelative && add != null)
-                endValue = add(startValue, endValue);
         }
 
         internal override void Apply(float p)

@@ -27,8 +27,6 @@ namespace UnityEngine
         internal virtual string GetObjectName() { return m_name; }
         internal virtual void SetObjectName(string value) { m_name = value ?? ""; }
 
-        public int GetInstanceID() { return m_instanceId; }
-
         static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
 
         public static bool operator ==(Object a, Object b)

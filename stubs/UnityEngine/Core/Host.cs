@@ -113,14 +113,13 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
         /// <summary>
-        /// Sets Application.persistentDataPath and streamingAssetsPath, and the folder Resources.Load
-        /// reads (when given). PlayerPrefs are read again from the new persistentDataPath.
+        /// Sets Application.persistentDataPath and streamingAssetsPath. PlayerPrefs are read again
+        /// from the new persistentDataPath.
         /// </summary>
-        public static void SetPaths(string persistentDataPath, string streamingAssetsPath, string resourcesPath = null)
+        public static void SetPaths(string persistentDataPath, string streamingAssetsPath)
         {
             Application.s_persistentDataPath = persistentDataPath;
             Application.s_streamingAssetsPath = streamingAssetsPath;
-            if (resourcesPath != null) Resources.s_folder = resourcesPath;
             PlayerPrefs.Forget();
         }
 
@@ -188,18 +187,6 @@ namespace UnityEngine
             {
                 if (!go.m_destroyed) yield return go;
             }
-        }
-
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (GameObject go in s_objects)
-            {
-                if (go.m_destroyed || go.m_transform.m_parent != null) continue;
-                if (go.m_transform == t) return i;
-                i++;
-            }
-            return 0;
         }
 
         internal static void RequestSceneLoad(int index) { s_pendingScene = index; }

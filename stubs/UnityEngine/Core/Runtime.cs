@@ -271,17 +271,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Data[key] != null; }
 
-        public static void DeleteKey(string key)
-        {
-            if (Data.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Data.RemoveAll();
-            Save();
-        }
-
         public static void Save()
         {
             if (s_data == null) return;

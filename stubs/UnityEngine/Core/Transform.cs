@@ -146,8 +146,6 @@ namespace UnityEngine
             return new Vector3(Div(p.x, m_localScale.x), Div(p.y, m_localScale.y), Div(p.z, m_localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
         public Vector3 TransformVector(Vector3 vector)
         {
             Vector3 v = m_localRotation * Vector3.Scale(m_localScale, vector);

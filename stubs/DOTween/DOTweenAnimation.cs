@@ -9,8 +9,6 @@ namespace DG.Tweening
         public enum AnimationType
         {
             None,
-            LocalMove,
-            LocalRotate,
             Scale
         }
 
@@ -28,7 +26,7 @@ namespace DG.Tweening
         public bool autoKill = true;
         /// <summary>End value of a uniform Scale when endValueV3 is not used.</summary>
         public float endValueFloat;
-        /// <summary>End value of LocalMove, Scale, and the euler angles of LocalRotate.</summary>
+        /// <summary>End value of Scale.</summary>
         public Vector3 endValueV3;
         public bool useFloatForScale;
 
@@ -72,10 +70,6 @@ namespace DG.Tweening
             Transform tr = target != null ? target.transform : transform;
             switch (animationType)
             {
-                case AnimationType.LocalMove:
-                    return tr.DOLocalMove(endValueV3, duration);
-                case AnimationType.LocalRotate:
-                    return tr.DOLocalRotate(endValueV3, duration);
                 case AnimationType.Scale:
                     return tr.DOScale(useFloatForScale ? new Vector3(endValueFloat, endValueFloat, endValueFloat) : endValueV3, duration);
                 default:

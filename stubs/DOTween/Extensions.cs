@@ -95,13 +95,6 @@ namespace DG.Tweening
             return TweenManager.Add(t);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            var t = TweenManager.Vector(() => target.localPosition, v => target.localPosition = v, endValue, duration, target);
-            t.options.snapping = snapping;
-            return TweenManager.Add(t);
-        }
-
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             var t = TweenManager.Float(() => target.localPosition.y, y =>
@@ -122,12 +115,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
-        {
-            return TweenManager.Add(TweenManager.Rotation(() => target.localRotation, q => target.localRotation = q,
-                Quaternion.Euler(endValue.x, endValue.y, endValue.z), duration, target));
         }
 
         /// <summary>Turns the transform to face the point; the end rotation is taken when the tween starts.</summary>

@@ -23,7 +23,7 @@ public class API : MonoBehaviour
             HazyPlugin.VibratorLight(style);
 #endif
 
-#if (UNITY_ANDROID && !HAZY_OPEN) || UNITY_EDITOR
+#if UNITY_ANDROID && !HAZY_OPEN && !UNITY_EDITOR
             using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
@@ -83,7 +83,7 @@ public class API : MonoBehaviour
     {
         if (Engine.setting.shake)
         {
-#if (UNITY_ANDROID && !HAZY_OPEN) || UNITY_EDITOR
+#if UNITY_ANDROID && !HAZY_OPEN && !UNITY_EDITOR
             using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
@@ -98,7 +98,7 @@ public class API : MonoBehaviour
     {
         if (Engine.setting.shake)
         {
-#if (UNITY_ANDROID && !HAZY_OPEN) || UNITY_EDITOR
+#if UNITY_ANDROID && !HAZY_OPEN && !UNITY_EDITOR
             using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
@@ -112,7 +112,7 @@ public class API : MonoBehaviour
 
     public static string AndroidVibratorMsg()
     {
-#if (UNITY_ANDROID && !HAZY_OPEN) || UNITY_EDITOR
+#if UNITY_ANDROID && !HAZY_OPEN && !UNITY_EDITOR
         using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))

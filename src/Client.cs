@@ -254,6 +254,7 @@ public class Client
     private bool Connect(IPAddress addr, int port)
     {
         IPEndPoint ep = new IPEndPoint(addr, port);
+        Disconnect();
         try
         {
             client = new TcpClient(ep.Address.ToString(), port);
@@ -305,15 +306,19 @@ public class Client
         {
             return;
         }
-        this.onConnectedToServer = null;
-        client.Close();
-        client = null;
+        // Under the lock, so a receive callback never parses into the streams being replaced.
+        lock (this)
+        {
+            this.onConnectedToServer = null;
+            client.Close();
+            client = null;
 
-        msSend = new MemoryStream();
-        msRecv = new MemoryStream();
-        _isConnecting = false;
-        package_size = 0;
-        read_pos = 0;
+            msSend = new MemoryStream();
+            msRecv = new MemoryStream();
+            _isConnecting = false;
+            package_size = 0;
+            read_pos = 0;
+        }
     }
 
     public void Send(byte[] data)

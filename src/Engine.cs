@@ -133,6 +133,7 @@ public class Engine : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError(www.error);
+            www.Dispose();
             if (callback != null)
             {
                 callback(false);
@@ -141,6 +142,7 @@ public class Engine : MonoBehaviour
         }
 
         var bytes = www.bytes;
+        www.Dispose();
         var stream = new FileStream(dest, FileMode.OpenOrCreate, FileAccess.Write);
         stream.Write(bytes, 0, bytes.Length);
         stream.Close();

@@ -129,7 +129,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
     IEnumerator GetServer(string account, string password)
     {
         yield return new WaitUntil(() => Engine.Instance != null);
-        string url = string.Format("{0}/official/login?channelUname={3}&os={2}&ch={1}&pwd={4}", Engine.Instance.serverAddress, Engine.Instance.channel_id, os, account, password);
+        string url = string.Format("{0}/official/login?channelUname={3}&os={2}&ch={1}&pwd={4}", Engine.Instance.serverAddress, Engine.Instance.channel_id, os, System.Uri.EscapeDataString(account), System.Uri.EscapeDataString(password));
         UnityWebRequest reqLogin = UnityWebRequest.Get(url);
         yield return reqLogin.SendWebRequest();
         if (!reqLogin.isHttpError && !reqLogin.isNetworkError)
@@ -181,7 +181,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
     IEnumerator GetSelectServer(string account)
     {
         yield return new WaitUntil(() => Engine.Instance != null);
-        string url = string.Format("{0}/serverAction/list?username={3}&os={2}&ch={1}", Engine.Instance.serverAddress, Engine.Instance.channel_id, os, account);
+        string url = string.Format("{0}/serverAction/list?username={3}&os={2}&ch={1}", Engine.Instance.serverAddress, Engine.Instance.channel_id, os, System.Uri.EscapeDataString(account));
         Debug.Log(url);
         UnityWebRequest reqLogin = UnityWebRequest.Get(url);
         yield return reqLogin.SendWebRequest();
@@ -238,7 +238,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 		gameServerId = ack.id;
 		nickName = ack.inputName;
 		PlayerPrefs.SetString("guid", guid);
-		PlayerPrefs.SetString("password", password);
+		PlayerPrefs.SetString("guid_password", password);
 
         bool connecting = true;
         bool connectResult = false;

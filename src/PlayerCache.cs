@@ -33,7 +33,7 @@ public class PlayerCache : IDataUpdater
     {
         Client.RegistCallback<AckInitPlayerInfo>((PBProtocol.PBProtocol.AckInitPlayerInfo), (AckInitPlayerInfo playerInfo) => 
         {
-            UnityEngine.Debug.Log(ColorStr.Magenta("AckInitPlayerInfo" + playerInfo.playinfo.gold.Value + " " + playerInfo.playinfo.useRod.Value + " " + playerInfo.playinfo.useLine.Value + " " + playerInfo.playinfo.useFloat.Value));
+            UnityEngine.Debug.Log(ColorStr.Magenta("AckInitPlayerInfo" + playerInfo.playinfo.gold + " " + playerInfo.playinfo.useRod + " " + playerInfo.playinfo.useLine + " " + playerInfo.playinfo.useFloat));
             this.playerInfo = playerInfo.playinfo;
             onInitPlayerInfo?.Invoke(this.playerInfo);
         });

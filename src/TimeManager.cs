@@ -214,7 +214,7 @@ public class TimeManager
     /// <returns>A Unix Epoch timestamp as a long.</returns>
     public static long ConvertDateTimeToInt(System.DateTime time)
     {
-        DateTime origin = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+        DateTime origin = new System.DateTime(1970, 1, 1);
         return (long)(time - origin).TotalSeconds;
     }
 
@@ -331,7 +331,8 @@ public class TimerItem
             _tempItem = _list[i];
             if (_tempItem.Update(delta))
             {
-                _list.RemoveAt(i);
+                // A callback may have removed this timer, which empties the list.
+                _list.Remove(_tempItem);
                 continue;
             }
             ++i;

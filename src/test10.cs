@@ -49,7 +49,7 @@ public class DataObject : ScriptableObject
 		constant = new table_constant();
 		// Each row names a table_constant field. Rows with no matching field are skipped, and a
 		// value that fails to parse is logged and leaves the field at its default.
-		foreach (table_constant_excel i in constant_excel)
+		foreach (table_constant_excel i in constant_excel ?? new List<table_constant_excel>())
 		{
 			FieldInfo f = constant.GetType().GetField(i.name);
 			if (f != null)

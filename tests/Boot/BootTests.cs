@@ -67,6 +67,7 @@ public class BootTests
     public void UnreachableResourceServerShowsTheNetworkErrorAndOkRetries()
     {
         using (var world = new TestWorld())
+        using (var log = new LoginWorld.Log())
         {
             string live = world.Options.ResServer;
             world.Options.ResServer = TestWorld.UnusedAddress();
@@ -80,6 +81,8 @@ public class BootTests
             world.RunFrames(1);
             Host.Click(UIPanelMessageBox.Instance.btnSure.gameObject);
             world.RunUntil(() => LoginUI.Instance != null, "the login screen after OK");
+            // Only the check that succeeded loads the data and starts Lua.
+            Assert.Equal(1, log.Count("start load data"));
         }
     }
 

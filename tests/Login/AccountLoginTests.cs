@@ -35,9 +35,10 @@ public class AccountLoginTests
     {
         using (var world = RefusedGuest())
         {
-            Assert.True(PressLogin("fisher", "secret"));
+            Assert.True(PressLogin("fisher", "se&cret+1"));
             world.RunUntil(() => UI.Instance != null, "the main screen");
 
+            Assert.Equal("se&cret+1", world.Server.GetPlayer("fisher").Password);
             Assert.Equal("fisher", LoginUI.username);
             Assert.Equal("fisher", PlayerPrefs.GetString("account"));
             Assert.True(world.Server.GetPlayer("fisher").Online);

@@ -10,10 +10,12 @@ public class GuestLoginTests
     [Fact]
     public void GuestLoginEntersTheGameAndTheMainScreenShowsTheGold()
     {
-        using (var world = LoginWorld.Start())
+        using (var world = LoginWorld.Start(w => PlayerPrefs.SetString("password", "secret")))
         {
             world.RunUntil(() => UI.Instance != null, "the main screen");
             world.RunFrames(1);
+            // The guest login keeps a stored account's password.
+            Assert.Equal("secret", PlayerPrefs.GetString("password"));
 
             Assert.True(LoginUI.Instance == null);
             var player = world.Server.GetPlayer(LoginWorld.Guest);

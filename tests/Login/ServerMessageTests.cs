@@ -72,6 +72,11 @@ public class ServerMessageTests
             Assert.InRange(profile.ad_refresh_scene_cd.Value, 5.5f, 6.1f);
             world.RunSeconds(7);
             Assert.Equal(0f, profile.ad_refresh_scene_cd);
+
+            // An init reply for a player with nothing equipped is stored all the same.
+            var bare = new S.PBPlayerInfo { id = profile.id, gold = 5 };
+            Assert.True(world.Server.Push(LoginWorld.Guest, Id.AckInitPlayerInfo, new S.AckInitPlayerInfo { playinfo = bare }));
+            world.RunUntil(() => CacheMgr.Instance.player.playerInfo.gold == 5, "the init reply");
         }
     }
 

@@ -88,6 +88,8 @@ namespace Tests.Remaining
             timer.RegistCallBack(0.2f, -1, remove, null);
             timer.RegistCallBack(0.2f, -1, p => kept++, null);
             tm.GetTimer("b").RegistCallBack(0.2f, -1, p => removedTimer++, null);
+            // A one-shot call may remove its own timer.
+            tm.GetTimer("c").RegistCallBack(0.2f, 1, p => tm.RemoveTimer("c"), null);
             // An interval of 0 or less registers nothing.
             timer.RegistCallBack(0f, -1, p => kept += 100, null);
 
@@ -101,6 +103,7 @@ namespace Tests.Remaining
             Assert.Equal(1, removedTimer);
             Assert.Equal(4, kept);
             Assert.Null(tm.QueryTimer("b"));
+            Assert.Null(tm.QueryTimer("c"));
         }
     }
 }

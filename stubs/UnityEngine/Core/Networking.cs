@@ -161,7 +161,7 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The older web download: starts at construction; a coroutine yielding it waits until isDone.</summary>
-    public sealed class WWW : CustomYieldInstruction
+    public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly List<WWW> s_running = new List<WWW>();
 
@@ -195,5 +195,8 @@ namespace UnityEngine
         }
 
         internal static void ForgetAll() { s_running.Clear(); }
+
+        /// <summary>Drops a download still running; a finished one keeps nothing else to release.</summary>
+        public void Dispose() { s_running.Remove(this); }
     }
 }

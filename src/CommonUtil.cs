@@ -49,24 +49,23 @@ public class EventTriggerListener : EventTrigger
     private float lastInvokeTime;
     private bool isLongPress;
     /// <summary>
-    /// Static, so every listener shares one ScrollRect. The last Get made with sendDragMsgUpward
-    /// true decides where all listeners forward drags. A Get without it keeps the earlier target.
+    /// Each listener keeps its own ScrollRect. A Get made with sendDragMsgUpward true decides where
+    /// that listener forwards drags. A Get without it keeps the earlier target.
     /// </summary>
-    private static ScrollRect sr;
+    private ScrollRect sr;
     public static EventTriggerListener Get(GameObject go, bool sendDragMsgUpward = false)
     {
-        if (sendDragMsgUpward)
-        {
-            // Null when no parent has a ScrollRect, which stops drag forwarding for every
-            // listener.
-            sr = go.GetComponentInParent<ScrollRect>();
-        }
-
         // Reuses an existing component, so repeated Get calls on one object never stack listeners.
         EventTriggerListener listener = go.GetComponent<EventTriggerListener>();
         if (listener == null)
         {
             listener = go.AddComponent<EventTriggerListener>();
+        }
+
+        if (sendDragMsgUpward)
+        {
+            // Null when no parent has a ScrollRect, which stops drag forwarding for this listener.
+            listener.sr = go.GetComponentInParent<ScrollRect>();
         }
 
         return listener;
@@ -86,8 +85,10 @@ public class EventTriggerListener : EventTrigger
     public override void OnPointerDown(PointerEventData eventData)
     {
         isPointDown = true;
-        // Restarts the hold countdown on every press.
+        // Restarts the hold countdown on every press, and a hold that ended off the object no
+        // longer swallows this press's click.
         m_Delay = delay;
+        isLongPress = false;
         if (onDown != null) onDown(gameObject, eventData);
     }
 

@@ -326,6 +326,7 @@ public class GameMap : MonoBehaviour
         tr.onRewind += () => finish = true;
         tr.PlayBackwards();
         yield return new WaitUntil(() => finish);
+        tr.Kill();
         ps.enabled = false;
         UIPanelSingletonBase<UI>.Instance.SetActive(true);
     }

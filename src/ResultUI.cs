@@ -274,6 +274,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
         view.bg_sellbutton_text_text.text = "已出售";
         view.bg_sellbutton_mask_image.gameObject.SetActive(true);
         view.bg_sellbutton_button.interactable = false;
+        btnAd.SetEnable(false);
     }
 
     void OnCloseBtn(GameObject obj)

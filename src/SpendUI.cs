@@ -50,7 +50,7 @@ public class SpendUI : UIPanelSingletonBase<SpendUI>
                 }
                 else
                 {
-                    ThinkingDataHelper.use_advertisement("4" ,"成功");
+                    ThinkingDataHelper.use_advertisement("4" ,"失败");
                 }
             });
         });

@@ -78,10 +78,10 @@ public class UIPanelSingletonBase<T> : UIPanel where T : UIPanel
                 DOTweenAnimation a = GetCloseTween();
                 if (a != null && a.tween != null)
                 {
-                    // The lambda reads Instance only when the tween finishes, and Instance is
-                    // nulled below before that happens, so the finished tween does not destroy
-                    // this panel.
-                    a.tween.onComplete = () => Destroy(Instance.gameObject);
+                    // Instance is nulled below before the tween finishes, so the lambda keeps
+                    // this panel's object and destroys it, not a panel opened meanwhile.
+                    GameObject go = Instance.gameObject;
+                    a.tween.onComplete = () => Destroy(go);
                     a.tween.Play();
                 }
                 else

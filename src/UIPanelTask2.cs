@@ -44,9 +44,9 @@ public class UIPanelTask2 : UIPanelSingletonBase<UIPanelTask2>
         btnGetReward.onClick.AddListener(() =>
         { 
             UI.Instance. au.Play ();
-            // Reads the task captured when Start ran, not the current cache value, so a null task
-            // here throws on click.
-            if (task.state == 0)
+            // Reads the task captured when Start ran, not the current cache value; with no task
+            // cached then, the click shows the tip.
+            if (task == null || task.state == 0)
             {
                 PanelTip.OpenTip("您还没有完成所有的任务哦");
             }
@@ -145,6 +145,10 @@ public class UIPanelTask2 : UIPanelSingletonBase<UIPanelTask2>
     // 刷新UI 状态
     void UpdateState()
     {
+        if (CacheMgr.Instance.taskCache.task == null)
+        {
+            return;
+        }
         itemRoot.SetActive(CacheMgr.Instance.taskCache.task.state != 2);
         imageRewardDisabled.enabled = CacheMgr.Instance.taskCache.task.state != 1;
         panelMan.SetActive(CacheMgr.Instance.taskCache.task.state == 2);

@@ -90,6 +90,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
     private void OnOneMoreClick()
 	{
         UIPanelSingletonBase<UI>.Instance.au.Play();
+        isAdOneMoreLoading = true;
         AdManager.Instance.ShowExpressRewardAd(2, (loading) =>
         {
             isAdOneMoreLoading = false;

@@ -81,6 +81,10 @@ namespace Tests.Remaining
             Assert.Equal(1, drags);
             Assert.False(drag.eligibleForClick);
             Assert.Equal(0, clicks);
+
+            // A listener elsewhere, made without forwarding, keeps its drags to itself.
+            EventTriggerListener.Get(new GameObject("Button")).OnDrag(drag);
+            Assert.Equal(3, scroll.seen.Count);
         }
 
         /// <summary>The left edge of each character's quad, from the six stream vertices each has.</summary>

@@ -114,6 +114,24 @@ namespace Tests.Screens6
         }
 
         [Fact]
+        public void AfterTheSaleTheAdNoLongerRaisesThePrice()
+        {
+            using (var s = new Screens6Session())
+            {
+                table_item fish = FishNotInTask(Data.constant.ad_sell_fish_quality[0]);
+                Notify(s, fish.id);
+                ResultUI r = ResultUI.Instance;
+                s.Click(r.view.bg_sellbutton_button);
+                s.RunUntil(() => s.Sent<S.ReqFightDoResult>(Id.ReqFightDoResult).Count == 1, "the sale");
+
+                s.Click(r.btnAd.btnClick);
+                s.RunFrames(30);
+                Assert.False(r.btnAd.btnClick.interactable);
+                Assert.Equal(fish.sell_price.ToString(), r.textPrice.text);
+            }
+        }
+
+        [Fact]
         public void ARefusedSaleShowsItsTip()
         {
             using (var s = new Screens6Session())

@@ -66,6 +66,21 @@ namespace Tests.Screens6
         }
 
         [Fact]
+        public void WithNoTaskCachedThePanelSetsUpAndClaimingShowsTheTip()
+        {
+            using (var s = new Screens6Session())
+            using (var log = new Tests.Remaining.LogRecorder())
+            {
+                CacheMgr.Instance.taskCache.task = null;
+                UIPanelTask2 panel = UIPanelTask2.Open();
+                s.RunFrames(2);
+                Assert.Equal(0, log.Count("NullReferenceException"));
+                s.Click(panel.btnGetReward);
+                Assert.Equal("您还没有完成所有的任务哦", Screens6Session.Tip);
+            }
+        }
+
+        [Fact]
         public void ClaimingBeforeTheTaskIsDoneShowsTheTip()
         {
             using (var s = new Screens6Session())

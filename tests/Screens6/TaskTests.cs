@@ -81,6 +81,25 @@ namespace Tests.Screens6
         }
 
         [Fact]
+        public void OpenedBeforeAnyTaskIsCachedItShowsTheCountdown()
+        {
+            using (var s = new Screens6Session())
+            using (var gate = new System.Threading.ManualResetEventSlim(false))
+            using (var log = new Tests.Remaining.LogRecorder())
+            {
+                // The task's answer is held back.
+                s.World.Server.Received += (user, id, msg) => { if ((int)id == (int)Id.ReqOpenTask) gate.Wait(10000); };
+                CacheMgr.Instance.taskCache.task = null;
+                UIPanelTask panel = UIPanelTask.Open();
+                s.RunFrames(2);
+                Assert.True(panel.panel1.activeSelf);
+                Assert.False(panel.panel0.activeSelf);
+                Assert.Equal(0, log.Count("NullReferenceException"));
+                gate.Set();
+            }
+        }
+
+        [Fact]
         public void ClaimingAFinishedTaskShowsTheReward()
         {
             using (var s = new Screens6Session())

@@ -2,6 +2,7 @@ extern alias server;
 
 using System;
 using System.Threading;
+using DG.Tweening;
 using Eel.UGUI;
 using UnityEngine;
 using Xunit;
@@ -102,6 +103,27 @@ public class SharedPanelTests
             Assert.Equal(1, cancels);
             world.RunFrames(1);
             Assert.True(box == null);
+        }
+    }
+
+    [Fact]
+    public void APanelClosedWithItsCloseTweenGoesWhenTheTweenEndsAndOneOpenedMeanwhileStays()
+    {
+        using (TestWorld world = Booted())
+        {
+            UIPanelMessageBox.OpenMsg("提示", "一", UIPanelMessageBox.Mode.Ok, null, null, null);
+            UIPanelMessageBox first = UIPanelMessageBox.Instance;
+            first.closeAnimID = "close";
+            DOTweenAnimation anim = first.gameObject.AddComponent<DOTweenAnimation>();
+            anim.id = "close";
+            anim.tween = first.transform.DOScale(Vector3.zero, 0.2f);
+
+            UIPanelMessageBox.Close();
+            UIPanelMessageBox.OpenMsg("提示", "二", UIPanelMessageBox.Mode.Ok, null, null, null);
+            UIPanelMessageBox second = UIPanelMessageBox.Instance;
+            world.RunFrames(10);
+            Assert.True(first == null);
+            Assert.True(second != null);
         }
     }
 

@@ -268,6 +268,7 @@ public class Node_RotateToTarget : FindAiNode
     public Vector3 centerOffset;
     public float radius;
     private Vector3 center;
+    private float turnSign;
     public string[] boneNames;
     public float boneAngle;
     public override void ResetState()
@@ -304,11 +305,13 @@ public class Node_RotateToTarget : FindAiNode
             {
                 UnityEngine.Debug.Log(">");
                 center = userData.transform.TransformPoint(new Vector3(Mathf.Abs(centerOffset.x), centerOffset.y, centerOffset.z));
+                turnSign = 1;
             }
             else if (cross.y < -0.1f)
                 {
                     UnityEngine.Debug.Log("<");
                 center = userData.transform.TransformPoint(new Vector3(-Mathf.Abs(centerOffset.x), centerOffset.y, centerOffset.z));
+                turnSign = -1;
                 }
                 else//如果已经很平行啦
                 {
@@ -333,9 +336,11 @@ public class Node_RotateToTarget : FindAiNode
             user.transform.forward = dir;
             return EResult.Success;
         }
-        // Orbits the fish around the fixed pivot by angleSpeed degrees per second about world Y.
+        // Orbits the fish around the fixed pivot by angleSpeed degrees per second about world Y,
+        // clockwise seen from above round a right pivot and anticlockwise round a left one, so the
+        // fish swims forward either way.
         Vector3 pos_0_0 = user.transform.position - center;
-        pos_0_0 = Quaternion.Euler(0, angleSpeed * Time.deltaTime, 0) * pos_0_0;
+        pos_0_0 = Quaternion.Euler(0, turnSign * angleSpeed * Time.deltaTime, 0) * pos_0_0;
         Vector3 curPos = center + pos_0_0;
         Vector3 targetRotateDir = curPos - user.transform.position;
         // Faces along the arc step, limited to moveCmp.rotationSpeed radians per second. This uses
@@ -350,8 +355,8 @@ public class Node_RotateToTarget : FindAiNode
     }
     protected override EResult OnExec(float deltaTime)
     {
-        // Checked on every tick, not only at the start.
-        if (!userData.hasFreeFood()) { return EResult.Fail; }
+        // Checked on every tick, not only at the start; a turn already under way ends with OnEnd.
+        if (!userData.hasFreeFood()) { if (started) { OnEnd(); } return EResult.Fail; }
         if (OnStart() == EResult.Fail)
         {
             return EResult.Fail;

@@ -18,6 +18,8 @@ public class Node_Try : FindAiNode
     public override void ResetState()
     {
         base.ResetState();
+        curTimes = 0;
+        time = 0;
 
         // Integer Random.Range excludes maxTimes, so the defaults pick 1 to 3.
         randomTimes = UnityEngine.Random.Range(minTimes, maxTimes);

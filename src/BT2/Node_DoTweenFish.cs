@@ -26,6 +26,8 @@ namespace BT2
         private bool finished;
         
         private bool started;
+
+        private Tweener waitTween;
         
         public override void ResetState()
         {
@@ -33,6 +35,10 @@ namespace BT2
 
             finished = false;
             started = false;
+            // A tween still running from the last run would go on moving the fish and finish
+            // this run early.
+            waitTween?.Kill();
+            waitTween = null;
         }
         protected override EResult OnExec(float deltaTime)
         {
@@ -60,7 +66,7 @@ namespace BT2
                     var tweener = userData.transform.DOMove(mpos, duration).SetLoops(loops, loopType)
                         .SetEase(ease);
                     // Without waitForEnd the node succeeds at once while the tween keeps running.
-                    if (waitForEnd) tweener.onComplete += () => { finished = true; };
+                    if (waitForEnd) { waitTween = tweener; tweener.onComplete += () => { finished = true; }; }
                     else
                     {
                         return EResult.Success;
@@ -73,7 +79,7 @@ namespace BT2
                     mpos.y = userData.transform.position.y;
                     var tweener = userData.transform.DOMove(mpos, duration).SetLoops(loops, loopType)
                         .SetEase(ease);
-                    if (waitForEnd) tweener.onComplete += () => { finished = true; };
+                    if (waitForEnd) { waitTween = tweener; tweener.onComplete += () => { finished = true; }; }
                     else
                     {
                         return EResult.Success;

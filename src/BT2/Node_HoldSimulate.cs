@@ -64,14 +64,13 @@ namespace BT2
         private bool started;
         public int lineBreakPosIndex;
 
-        /// <summary>
-        /// _timer, _shakeTimer and checkCutOff are not cleared here, so their values carry over
-        /// into the next run of the node.
-        /// </summary>
         public override void ResetState()
         {
             base.ResetState();
             this.started = false;
+            this._timer = 0;
+            this._shakeTimer = 0;
+            this.checkCutOff = false;
             this.floatFxList.Clear();
         }
 

@@ -56,8 +56,8 @@ namespace BT2
                 return EResult.Fail;
             }
             
-            // Subscribes on each execution; without Clear in between, repeated runs add duplicate
-            // handlers.
+            // Unsubscribes first, so a run after a reset without Clear adds no second handler.
+            CacheMgr.Instance.mapCache.onFightRodBreak -= OnRodBreak;
             CacheMgr.Instance.mapCache.onFightRodBreak += OnRodBreak;
             
             CacheMgr.Instance.mapCache.SendReqFightBreak(fish.data.size);

@@ -17,6 +17,13 @@ namespace BT2
         {
             base.ResetState();
             _timer = 0;
+            Time.timeScale = 1;
+        }
+
+        public override void Clear()
+        {
+            Time.timeScale = 1;
+            base.Clear();
         }
 
         /// <summary>
@@ -29,8 +36,7 @@ namespace BT2
             this._timer += Time.unscaledDeltaTime;
             if (this._timer >= this.duration)
             {
-                // The time scale is restored to 1 only on normal completion; if the node is
-                // aborted earlier, the scaled value stays.
+                // ResetState and Clear also restore it, for a run cut short.
                 Time.timeScale = 1;
                 return EResult.Success;
             }

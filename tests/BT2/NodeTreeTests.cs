@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BT2;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -48,5 +49,26 @@ public class NodeTreeTests
         Assert.Equal(0, escape.leaves);
         Assert.Equal(1, escape.clears);
         Assert.Null(machine.current_state);
+    }
+
+    [Fact]
+    public void AResetOrClearLeavesNothingOfTheLastRun()
+    {
+        // One nibble of 2.5 s; run again after a reset, it counts its time from the start.
+        var nibble = new Node_Try { minTimes = 1, maxTimes = 2 };
+        nibble.ResetState();
+        Assert.Equal(EResult.Success, nibble.Exec(2.5f));
+        nibble.ResetState();
+        Assert.Equal(EResult.Running, nibble.Exec(0.1f));
+
+        // A slow motion cut short by a clear or a reset gives the normal time back.
+        var slow = new Node_TimeScale { duration = 1, scale = 0.5f };
+        slow.ResetState();
+        Assert.Equal(EResult.Running, slow.Exec(0));
+        slow.Clear();
+        Assert.Equal(1f, Time.timeScale);
+        slow.Exec(0);
+        slow.ResetState();
+        Assert.Equal(1f, Time.timeScale);
     }
 }

@@ -1,5 +1,6 @@
 extern alias server;
 
+using System.Linq;
 using BT2;
 using UnityEngine;
 using Xunit;
@@ -163,6 +164,61 @@ public class FishingRoundTests
             Assert.NotNull(SpendUI.Instance);
             Assert.False(Player.Instance.isFishing);
             Assert.Equal(Rod.fishingFloat.startPos, Rod.fishingFloat.transform.position);
+        }
+    }
+
+    [Fact]
+    public void NodesRunAgainAfterAResetStartAfresh()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, false);
+            // A one-second swim reset halfway and run again: the first swim's end does not end it.
+            var swim = new Node_DoTweenFish { offset = Vector3.forward, duration = 1, waitForEnd = true };
+            var tree = new Node_Root { userObject = fish, children = { swim } };
+            tree.ResetState();
+            Assert.Equal(EResult.Running, tree.Exec(TestWorld.Step));
+            world.RunFrames(15);
+            tree.ResetState();
+            Assert.Equal(EResult.Running, tree.Exec(TestWorld.Step));
+            world.RunFrames(18);
+            Assert.Equal(EResult.Running, tree.Exec(TestWorld.Step));
+
+            Cast(world);
+            world.RunUntil(() => Rod.hooked, "the bite");
+            // The reel-in's hold, run to its end, then reset and run again on a new bite.
+            var pull = Data.GetSkillNodeAndClone(Player.Instance.pull_skill);
+            var hold = pull.children[0].children[0].children.OfType<Node_HoldSimulate>().Single();
+            Player.Instance.isPressed = true;
+            pull.ResetState();
+            Assert.Equal(EResult.Success, hold.Exec(100));
+            (fish.ai as Node_StateMachineFish).ChangeState(Node_StateMachineFish.EState.RealEat);
+            hold.ResetState();
+            Assert.Equal(EResult.Running, hold.Exec(TestWorld.Step));
+        }
+    }
+
+    [Fact]
+    public void AFishTurnsForwardTowardBaitOnItsLeftAndGivesUpTheTurnWhenTheLineBreaks()
+    {
+        using (var world = new TestWorld())
+        {
+            var fish = OneFish(world, false);
+            fish.gameObject.AddComponent<FishPhysicAnimator>();
+            Player.Instance.isFishing = true;
+            fish.transform.rotation = Quaternion.identity;
+            fish.transform.position = Rod.FishHookPosition + new Vector3(3, 0, 0);
+            var turn = new Node_RotateToTarget { angleSpeed = 90, centerOffset = Vector3.right, boneNames = new string[0] };
+            new Node_Root { userObject = fish, children = { turn } }.ResetState();
+
+            float z = fish.transform.position.z;
+            Assert.Equal(EResult.Running, turn.Exec(TestWorld.Step));
+            Assert.True(fish.transform.position.z > z);
+            Assert.True(fish.GetComponent<FishPhysicAnimator>().enabled);
+
+            Rod.rope.BreakLine(1);
+            Assert.Equal(EResult.Fail, turn.Exec(TestWorld.Step));
+            Assert.False(fish.GetComponent<FishPhysicAnimator>().enabled);
         }
     }
 }

@@ -17,11 +17,11 @@ public class FishingRod : MonoBehaviour {
     public Transform LineRodHead;
 
     public FishingFloat fishingFloat;
-    private Transform FloatModel { get { return fishingFloat.model.transform; } }
+    private Transform FloatModel { get { return fishingFloat.model != null ? fishingFloat.model.transform : null; } }
 
     /// <summary>
-    /// FloatModel dereferences fishingFloat.model, so this needs FishingFloat.Init to have loaded a
-    /// skin first.
+    /// Does nothing while the float has no model: before FishingFloat.Init, or after a skin it
+    /// could not load.
     /// </summary>
     public void ShowFloatModel(bool show) {
         if (FloatModel != null) {

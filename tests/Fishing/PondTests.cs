@@ -129,6 +129,20 @@ public class PondTests
     }
 
     [Fact]
+    public void AFloatModelThatCannotBeLoadedStillLetsTheRodCast()
+    {
+        using (var world = new TestWorld())
+        {
+            Enter(world);
+            Ready(world, 6);
+            Rod.fishingFloat.prefab_name = "Float/float_missing";
+            Rod.Init(Rod.rodItemInfo, Rod.lineItemInfo, Rod.floatItemInfo);
+            world.RunFrames(1);
+            Cast(world);
+        }
+    }
+
+    [Fact]
     public void LevelUpAndSellReachTheServerAndTheBag()
     {
         using (var world = new TestWorld())

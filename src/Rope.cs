@@ -39,7 +39,7 @@ public class Rope : MonoBehaviour
     public float WaterResistanceRatio = 0.9f;     // 水里阻力系数 ... 
     [Range(0.0f, 1.0f)]
     public float Damping = 0.1f;            // 阻尼降低粒子每步运动速度，控制最终静止时间([0,1]，0 表示一直运动)
-    public float mass;                      // 每个粒子的质量
+    public float mass = 1;                  // 每个粒子的质量
     public Vector3 ExternForce = Vector3.zero;       // 作用到粒子上的外力，只有重力
 
     List<SpringParticle> particleList = new List<SpringParticle>();
@@ -109,7 +109,7 @@ public class Rope : MonoBehaviour
 
         lastK = SpringK;
 
-        DOTween.To(() => SpringK, (v) =>
+        kTween = DOTween.To(() => SpringK, (v) =>
         {
             SpringK = v;
         }, breakK, kduration).SetEase(kchangeCurve);
@@ -121,6 +121,7 @@ public class Rope : MonoBehaviour
     {
         breakLine = false;
         breakline_posIndex = 0;
+        kTween?.Kill();
         SpringK = lastK;
 
         lineBreakRender.gameObject.SetActive(false);
@@ -436,4 +437,5 @@ public class Rope : MonoBehaviour
     }
 
     private float lastK, lastSpace;
+    private Tweener kTween;
 }

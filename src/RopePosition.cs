@@ -26,7 +26,7 @@ public class RopePosition : MonoBehaviour
     public int SubStepCount = 10;//模拟刷新频率
     public int Count = 3;//小段数
     public float Space = 1f;//小段间隔
-    public float mass;//质量
+    public float mass = 1f;//质量
     public float SpringK = 1f;//弹簧系数
     public float AirResistanceRatio = 0.1f;//空气阻力
     [Range(0f, 1f)]
@@ -66,8 +66,8 @@ public class RopePosition : MonoBehaviour
         particleList[particleList.Count - 1].pos = transform.position;
         for (var i = 0; i < SubStepCount; i++)
         {
-            // Starts at 1 and skips the last index's neighbour term, because the ends are pinned.
-            for (var j = 1; j < Count; j++)
+            // Starts at 1 and stops before the last index, because the ends are pinned.
+            for (var j = 1; j < Count - 1; j++)
             {
                 var currParticle = particleList[j];
                 var dir = particleList[j - 1].pos - currParticle.pos;
@@ -76,8 +76,9 @@ public class RopePosition : MonoBehaviour
                 var tensileForce = SpringK * dir.normalized * Mathf.Max(0, dir.magnitude - Space);
                 if (j < Count - 1)
                 {
-                    dir += particleList[j + 1].pos - currParticle.pos;
-                    tensileForce += SpringK * dir.normalized * Mathf.Max(0, dir.magnitude - Space);
+                    var dir2 = particleList[j + 1].pos - currParticle.pos;
+                    dir += dir2;
+                    tensileForce += SpringK * dir2.normalized * Mathf.Max(0, dir2.magnitude - Space);
                 }
 
                 // This direct pull toward the neighbours is applied on top of the velocity update,

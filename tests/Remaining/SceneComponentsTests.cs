@@ -43,6 +43,18 @@ namespace Tests.Remaining
             Assert.True(effect.activeSelf);
         }
 
+        [Fact]
+        public void ARopeAddedAsItIsHangsFromItsRailToItsObject()
+        {
+            var rope = new GameObject("Rope").AddComponent<RopePosition>();
+            rope.line = new GameObject("Line").AddComponent<LineRenderer>();
+            rope.railTrans = new GameObject("Rail").transform;
+            rope.transform.position = new Vector3(0, -2, 0);
+            RunSeconds(1f);
+            Assert.Equal(new Vector3(0, -1, 0), rope.line.GetPosition(1));
+            Assert.Equal(rope.transform.position, rope.line.GetPosition(2));
+        }
+
         class CountingSystem : SystemBase
         {
             readonly List<string> seen;

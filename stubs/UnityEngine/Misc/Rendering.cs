@@ -96,6 +96,11 @@ namespace UnityEngine
             m_Positions[index] = position;
         }
 
+        public Vector3 GetPosition(int index)
+        {
+            return m_Positions[index];
+        }
+
         /// <summary>Sets the first points, as many as both the array and positionCount hold.</summary>
         public void SetPositions(Vector3[] positions)
         {

@@ -144,7 +144,7 @@ public class FishMoveController : MonoBehaviour {
                 var v1 = path[i - 1] - path[i];
                 var v2 = path[i + 1] - path[i];
                 var mid = ((v1.normalized + v2.normalized).normalized);
-                var _v1 = v1;
+                var _v1 = v1.normalized;
                 if (mid.sqrMagnitude > 0.0001f) {
                     var plane = new Plane(mid, path[i]);
                     _v1 = Vector3.ProjectOnPlane(v1, plane.normal).normalized;
@@ -225,8 +225,8 @@ public class FishMoveController : MonoBehaviour {
         }
         //否则就保存首尾点
         else {
-            result.Add(0);
-            result.Add(points.Count - 1);
+            if (!result.Contains(firstPoint)) result.Add(firstPoint);
+            if (!result.Contains(lastPoint)) result.Add(lastPoint);
         }
     }
     static float PointDistanceWithLine(Vector3 point, Vector3 lineStart, Vector3 lineEnd) {

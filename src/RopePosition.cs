@@ -74,12 +74,9 @@ public class RopePosition : MonoBehaviour
                 // The spring only pulls when a segment is longer than Space; a slack segment gives
                 // no force.
                 var tensileForce = SpringK * dir.normalized * Mathf.Max(0, dir.magnitude - Space);
-                if (j < Count - 1)
-                {
-                    var dir2 = particleList[j + 1].pos - currParticle.pos;
-                    dir += dir2;
-                    tensileForce += SpringK * dir2.normalized * Mathf.Max(0, dir2.magnitude - Space);
-                }
+                var dir2 = particleList[j + 1].pos - currParticle.pos;
+                dir += dir2;
+                tensileForce += SpringK * dir2.normalized * Mathf.Max(0, dir2.magnitude - Space);
 
                 // This direct pull toward the neighbours is applied on top of the velocity update,
                 // so SpringK affects position twice.

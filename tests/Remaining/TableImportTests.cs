@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Remaining
 {
-    // DataObject.LoadFromExcel (test10.cs) reads the design tables' workbooks from the folder
+    // DataObject.LoadFromExcel (DataObject.cs) reads the design tables' workbooks from the folder
     // "../文档/配置表" beside Application.dataPath into the DataObject the data bundle holds.
     public class TableImportTests : IDisposable
     {

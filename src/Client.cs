@@ -18,7 +18,7 @@ public class Client
     int read_pos = 0;
     int package_size = 0;
     short sequenceNo = 0;
-    public short recivedServerSequenceNo = 0;
+    public short receivedServerSequenceNo = 0;
     bool _isConnecting = false;
     byte[] recvBuffer = new byte[MAX_NET_BUFFER_SIZE];
     public static Client Instance
@@ -40,7 +40,7 @@ public class Client
         msRecv = new MemoryStream();
         RegistCallback<AckHeart>(PBProtocol.PBProtocol.AckHeart, (v) =>
         {
-            _recvedPintTimer = 0;
+            _recvedPingTimer = 0;
             UpdateCachedPackages(v.recvSequenceNo);
         });
     }
@@ -295,7 +295,7 @@ public class Client
         this.onConnectedToServer = action;
         _isConnecting = true;
         _pingTimer = 0;
-        _recvedPintTimer = 0;
+        _recvedPingTimer = 0;
         this.client = new TcpClient();
         this.client.BeginConnect(ip, port, ConnectionThread, this.client);
     }
@@ -394,10 +394,10 @@ public class Client
             BinaryReader reader = new BinaryReader(ms);
             List<byte> listByte = new List<byte>(reader.ReadBytes(2));
             listByte.Reverse();
-            recivedServerSequenceNo = System.BitConverter.ToInt16(listByte.ToArray(), 0);
-            List<byte> sizeBytesList = new List<byte>(reader.ReadBytes(2));
-            sizeBytesList.Reverse();
-            short protocol = System.BitConverter.ToInt16(sizeBytesList.ToArray(), 0);
+            receivedServerSequenceNo = System.BitConverter.ToInt16(listByte.ToArray(), 0);
+            List<byte> protocolBytes = new List<byte>(reader.ReadBytes(2));
+            protocolBytes.Reverse();
+            short protocol = System.BitConverter.ToInt16(protocolBytes.ToArray(), 0);
             PBProtocol.PBProtocol _protocol = (PBProtocol.PBProtocol)protocol;
             if(UIPanelNetLoading.Instance != null && _protocol != PBProtocol.PBProtocol.AckHeart)
             {
@@ -405,8 +405,8 @@ public class Client
             }
             if (callbacks.ContainsKey(_protocol))
             {
-                var msg2 = ProtoBuf.Serializer.NonGeneric.Deserialize(msgTypes[_protocol], ms);
-                callbacks[_protocol].Invoke(msg2);
+                var body = ProtoBuf.Serializer.NonGeneric.Deserialize(msgTypes[_protocol], ms);
+                callbacks[_protocol].Invoke(body);
             }
             else
             {
@@ -504,12 +504,12 @@ public class Client
     public void SendPing()
     {
         ReqHeart req = new ReqHeart();
-        req.recvSequenceNo = recivedServerSequenceNo;
+        req.recvSequenceNo = receivedServerSequenceNo;
         SendMessage(PBProtocol.PBProtocol.ReqHeart, req,false);
     }
 
     float _pingTimer = 0;
-    float _recvedPintTimer = 0;
+    float _recvedPingTimer = 0;
     //每5秒ping一下，20s服务器没有返回数据则断开连接
     public void UpdatePing(float deltaTime)
     {
@@ -521,10 +521,10 @@ public class Client
                 _pingTimer = 0;
                 SendPing();
             }
-            _recvedPintTimer += deltaTime;
-            if (_recvedPintTimer >= 20)
+            _recvedPingTimer += deltaTime;
+            if (_recvedPingTimer >= 20)
             {
-                _recvedPintTimer = 0;
+                _recvedPingTimer = 0;
                 onDisconnectedFromServer?.Invoke(this);
                 Disconnect();
             }
@@ -533,9 +533,9 @@ public class Client
     }
     List<byte[]> cachePackage = new List<byte[]>();
 
-    public void UpdateCachedPackages(int recivedClientSequenceNo)
+    public void UpdateCachedPackages(int receivedClientSequenceNo)
     {
-        int needDeleteCount = cachePackage.Count - (sequenceNo - recivedClientSequenceNo);
+        int needDeleteCount = cachePackage.Count - (sequenceNo - receivedClientSequenceNo);
         if(needDeleteCount > 0 && needDeleteCount <= cachePackage.Count)
         {
             cachePackage.RemoveRange(0, needDeleteCount);
@@ -554,7 +554,7 @@ public class Client
     public void ResetStateForLogin()
     {
         sequenceNo = 0;
-        recivedServerSequenceNo = 0;
+        receivedServerSequenceNo = 0;
         cachePackage.Clear();
     }
 

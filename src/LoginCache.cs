@@ -80,7 +80,7 @@ public class LoginCache
         req.sessionKey = _data.sessionKey;
         // Sends the last server sequence number received, so the reply can pick up from that
         // point.
-        req.recvSequenceNo = Client.Instance.recivedServerSequenceNo;
+        req.recvSequenceNo = Client.Instance.receivedServerSequenceNo;
         req.channel = _data.channel;
         req.accId = _data.accId;
         req.gId = _data.gId;

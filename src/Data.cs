@@ -170,7 +170,7 @@ public class Data
 	/// <summary>
 	/// Scans every item, so the order of results follows dictionary enumeration.
 	/// </summary>
-	public static List<table_item> GetItemByQaulityAndType(int quality, int type)
+	public static List<table_item> GetItemByQualityAndType(int quality, int type)
 	{
 		List<table_item> result = new List<table_item>();
 		foreach (table_item t in items.Values)

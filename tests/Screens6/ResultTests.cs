@@ -19,7 +19,7 @@ namespace Tests.Screens6
         static table_item FishNotInTask(int quality)
         {
             var wanted = CacheMgr.Instance.taskCache.task.task_list.Select(t => t.fish_id.Value).ToList();
-            return Data.GetItemByQaulityAndType(quality, 1).OrderBy(i => Data.GetFish(i.sub_id).twinkle).First(i => !wanted.Contains(i.id));
+            return Data.GetItemByQualityAndType(quality, 1).OrderBy(i => Data.GetFish(i.sub_id).twinkle).First(i => !wanted.Contains(i.id));
         }
 
         /// <summary>The server holds the caught fish (for the sale) and tells the client of it.</summary>

@@ -213,11 +213,11 @@ public class DemoHandler : MonoBehaviour {
         }
 
         if (GUI.Button(new Rect(100, 360, 120, 50), "获取公告")) {
-            TUManger.SdkGetNotice(2, "demo01");
+            TUManger.SdkGetNotice(TNoticeType.GAME, "demo01");
         }
 
         if (GUI.Button(new Rect(260, 360, 120, 50), "展示公告")) {
-            TUManger.SdkShowNotice(2, "demo01");
+            TUManger.SdkShowNotice(TNoticeType.GAME, "demo01");
         }
 
         if (GUI.Button(new Rect(100, 430, 120, 50), "获取SDK配置")) {
@@ -289,10 +289,10 @@ public class DemoHandler : MonoBehaviour {
         }
         if (GUI.Button(new Rect(320, 640, 200, 50), "广告变现步骤转化追踪" )) {
             // Reports steps 1 to 4 for the same placement, in ascending order, on a single press.
-            TUManger.SdkTrackAds("reward_test_01", 1);
-            TUManger.SdkTrackAds("reward_test_01", 2);
-            TUManger.SdkTrackAds("reward_test_01", 3);
-            TUManger.SdkTrackAds("reward_test_01", 4);
+            TUManger.SdkTrackAds("reward_test_01", TAdsStep.ADS_PAGE_OPEN);
+            TUManger.SdkTrackAds("reward_test_01", TAdsStep.ADS_ENTRANCE_CLICK);
+            TUManger.SdkTrackAds("reward_test_01", TAdsStep.ADS_SHOW);
+            TUManger.SdkTrackAds("reward_test_01", TAdsStep.ADS_REWARD);
         }
     }
 

@@ -76,7 +76,6 @@ public class Engine : MonoBehaviour
     public IEnumerator OnExtractResource(Action<int> callback)
     {
         bool result = false;
-        result = false;
         yield return this.StartCoroutine(ExtractResource("crc.txt", (bool v) =>
         {
             result = v;
@@ -366,7 +365,7 @@ public class Engine : MonoBehaviour
             });
     }
 
-    void OnDisconnectedFromServer(Client obj)
+    void OnDisconnectedFromServer(Client client)
     {
         // This only queues a message rather than calling DisconnectFromServer directly, so the
         // reconnect logic and its coroutines start from Update.

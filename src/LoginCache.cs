@@ -36,27 +36,27 @@ public class LoginCache
         Client.RegistCallback<AckEnterGame>((PBProtocol.PBProtocol.AckEnterGame), EnterGameHandle);
         Client.RegistCallback<AckReLogin>((PBProtocol.PBProtocol.AckReLogin), Relogin);
         Client.RegistCallback<AckDisconnect>((PBProtocol.PBProtocol.AckDisconnect),
-                                                                   (AckDisconnect) => { onDisconnect?.Invoke(AckDisconnect); });
+                                                                   (ack) => { onDisconnect?.Invoke(ack); });
         Client.RegistCallback<AckReddot>((PBProtocol.PBProtocol.AckReddot), 
-                                                                   (AckReddot) => {
-                                                                       UnityEngine.Debug.Log(ColorStr.White("PBProtocol.PBProtocol.AckReddot" + AckReddot.ui_id + " " + AckReddot.state));
-                                                                       reddot = AckReddot;
-                                                                       onReddot?.Invoke(AckReddot);
+                                                                   (ack) => {
+                                                                       UnityEngine.Debug.Log(ColorStr.White("PBProtocol.PBProtocol.AckReddot" + ack.ui_id + " " + ack.state));
+                                                                       reddot = ack;
+                                                                       onReddot?.Invoke(ack);
                                                                    });
         // Tips only open a message box and are not cached; literal tip text wins over a lookup by
         // tip id.
-        Client.RegistCallback<AckTips>((PBProtocol.PBProtocol.AckTips), (AckTips) =>
+        Client.RegistCallback<AckTips>((PBProtocol.PBProtocol.AckTips), (ack) =>
         {
-            UnityEngine.Debug.Log(ColorStr.Black("PBProtocol.PBProtocol.AckTips" + AckTips.tips_id + " " + AckTips.tips_content));
-            if(AckTips.tips_contentSpecified == true)
+            UnityEngine.Debug.Log(ColorStr.Black("PBProtocol.PBProtocol.AckTips" + ack.tips_id + " " + ack.tips_content));
+            if(ack.tips_contentSpecified == true)
             {
-                UIPanelMessageBox.OpenMsg("提示", AckTips.tips_content);
+                UIPanelMessageBox.OpenMsg("提示", ack.tips_content);
             }
             else
             {
                 // When no content is given, tips_id must carry a value, since .Value on an empty
                 // nullable throws.
-                UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(AckTips.tips_id.Value));
+                UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(ack.tips_id.Value));
             }
         });
     }

@@ -351,9 +351,9 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 
 	public static string ToStringWithfastJSON (object data)
 	{
-        JSONParameters ddd = new JSONParameters();
-        ddd.UseExtensions = true;
-		return JSON.ToNiceJSON(data, ddd);
+        JSONParameters parameters = new JSONParameters();
+        parameters.UseExtensions = true;
+		return JSON.ToNiceJSON(data, parameters);
 	}
 
 	//显示隐藏服务器列表

@@ -23,19 +23,19 @@ public class MapCache
 
     public void RegistNetMessage()
     {
-        Client.RegistCallback<AckEnterDungeon>((PBProtocol.PBProtocol.AckEnterDungeon), (AckEnterDungeon) => { onEnterDungeon?.Invoke(AckEnterDungeon);});
-        Client.RegistCallback<AckRefreshScene>((PBProtocol.PBProtocol.AckRefreshScene), (AckRefreshScene) => { onRefreshScene?.Invoke(AckRefreshScene);});
-        Client.RegistCallback<AckFightResult>((PBProtocol.PBProtocol.AckFightResult), (AckFightResult) => 
+        Client.RegistCallback<AckEnterDungeon>((PBProtocol.PBProtocol.AckEnterDungeon), (ack) => { onEnterDungeon?.Invoke(ack);});
+        Client.RegistCallback<AckRefreshScene>((PBProtocol.PBProtocol.AckRefreshScene), (ack) => { onRefreshScene?.Invoke(ack);});
+        Client.RegistCallback<AckFightResult>((PBProtocol.PBProtocol.AckFightResult), (ack) => 
         {
-            fightResult = AckFightResult;
-            onFightResult?.Invoke(AckFightResult);
+            fightResult = ack;
+            onFightResult?.Invoke(ack);
         });
-        Client.RegistCallback<AckFightDoResult>((PBProtocol.PBProtocol.AckFightDoResult), (AckFightDoResult) => { onFightDoResult?.Invoke(AckFightDoResult); });
+        Client.RegistCallback<AckFightDoResult>((PBProtocol.PBProtocol.AckFightDoResult), (ack) => { onFightDoResult?.Invoke(ack); });
         // A fish notice opens the result window directly, with 0 as the second argument, and
         // requires fish_id to be set.
-        Client.RegistCallback<AckNotifyFish>((PBProtocol.PBProtocol.AckNotifyFish), (AckNotifyFish) => { ResultUI.Open(AckNotifyFish.fish_id.Value, 0); });
-        Client.RegistCallback<AckFightBreak>((PBProtocol.PBProtocol.AckFightBreak), (AckFightBreak) => { onFightRodBreak?.Invoke(AckFightBreak);});
-        Client.RegistCallback<AckAddFish>((PBProtocol.PBProtocol.AckAddFish), (AckAddFish) => { onAddFish?.Invoke(AckAddFish); });
+        Client.RegistCallback<AckNotifyFish>((PBProtocol.PBProtocol.AckNotifyFish), (ack) => { ResultUI.Open(ack.fish_id.Value, 0); });
+        Client.RegistCallback<AckFightBreak>((PBProtocol.PBProtocol.AckFightBreak), (ack) => { onFightRodBreak?.Invoke(ack);});
+        Client.RegistCallback<AckAddFish>((PBProtocol.PBProtocol.AckAddFish), (ack) => { onAddFish?.Invoke(ack); });
     }
 
     public void SendReqEnterDungeon()

@@ -31,25 +31,25 @@ public class PlayerCache : IDataUpdater
 
     public void RegistNetMessage()
     {
-        Client.RegistCallback<AckInitPlayerInfo>((PBProtocol.PBProtocol.AckInitPlayerInfo), (AckInitPlayerInfo playerInfo) => 
+        Client.RegistCallback<AckInitPlayerInfo>((PBProtocol.PBProtocol.AckInitPlayerInfo), (AckInitPlayerInfo ack) => 
         {
-            UnityEngine.Debug.Log(ColorStr.Magenta("AckInitPlayerInfo" + playerInfo.playinfo.gold + " " + playerInfo.playinfo.useRod + " " + playerInfo.playinfo.useLine + " " + playerInfo.playinfo.useFloat));
-            this.playerInfo = playerInfo.playinfo;
+            UnityEngine.Debug.Log(ColorStr.Magenta("AckInitPlayerInfo" + ack.playinfo.gold + " " + ack.playinfo.useRod + " " + ack.playinfo.useLine + " " + ack.playinfo.useFloat));
+            this.playerInfo = ack.playinfo;
             onInitPlayerInfo?.Invoke(this.playerInfo);
         });
         // The before-callback gets the cached profile before the merge, and the after-callback
         // gets it after the merge, along with the raw delta.
-        Client.RegistCallback<AckUpdatePlayerInfo>((PBProtocol.PBProtocol.AckUpdatePlayerInfo), (AckUpdatePlayerInfo playerInfo) =>
+        Client.RegistCallback<AckUpdatePlayerInfo>((PBProtocol.PBProtocol.AckUpdatePlayerInfo), (AckUpdatePlayerInfo ack) =>
         {
-            onBeforeUpdatePlayerInfo?.Invoke(this.playerInfo,playerInfo.playinfo);
-            Utils.IncUpdateData(this.playerInfo, playerInfo.playinfo);
-            onAfterUpdatePlayerInfo?.Invoke(this.playerInfo, playerInfo.playinfo);
+            onBeforeUpdatePlayerInfo?.Invoke(this.playerInfo,ack.playinfo);
+            Utils.IncUpdateData(this.playerInfo, ack.playinfo);
+            onAfterUpdatePlayerInfo?.Invoke(this.playerInfo, ack.playinfo);
         });
 
         Client.RegistCallback<AckRodRepair>((PBProtocol.PBProtocol.AckRodRepair),
-                                                                (AckRodRepair) =>
+                                                                (ack) =>
                                                                 {
-                                                                    onRodRepairAck?.Invoke(AckRodRepair);
+                                                                    onRodRepairAck?.Invoke(ack);
                                                                 });
     }
 

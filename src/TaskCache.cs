@@ -58,9 +58,9 @@ public class TaskCache : IDataUpdater
             });
 
         Client.RegistCallback<AckGetTaskReward>((PBProtocol.PBProtocol.AckGetTaskReward),
-                                                                    (AckGetTaskReward) => { onGetTaskReward?.Invoke(AckGetTaskReward); });
+                                                                    (ack) => { onGetTaskReward?.Invoke(ack); });
 
-        Client.RegistCallback<AckFishManReturn>((PBProtocol.PBProtocol.AckFishManReturn), (AckFishManReturn) => { onAckFishManReturn?.Invoke(AckFishManReturn); });
+        Client.RegistCallback<AckFishManReturn>((PBProtocol.PBProtocol.AckFishManReturn), (ack) => { onAckFishManReturn?.Invoke(ack); });
     }
 
     /// <summary>

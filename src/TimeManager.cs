@@ -109,7 +109,7 @@ public class TimeManager
         { 
             _serverFlag = true; 
             /* utc时间 1970年开始 */
-            deltaTimestamp = (long) ( GetCurrentTimeUnix() - stime);
+            deltaTimestamp = GetCurrentTimeUnix() - stime;
         }
         else if (_serverTimeStamp >= stime)
         {

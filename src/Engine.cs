@@ -424,7 +424,7 @@ public class Engine : MonoBehaviour
         {
             UIPanelMessageBox.OpenMsg(
                 "提示",
-                Data.GetTipString(2000),
+                Data.GetTipString(table_tips.INVALID_LOGIN_DATA),
                 UIPanelMessageBox.Mode.Ok,
                 r =>
                 {
@@ -450,7 +450,7 @@ public class Engine : MonoBehaviour
             Debug.Log("连接失败");
             UIPanelMessageBox.OpenMsg(
                 "提示",
-                Data.GetTipString(2001),
+                Data.GetTipString(table_tips.CAN_NOT_CONNECT_TOSERVER),
                 UIPanelMessageBox.Mode.Ok,
                 r =>
                 {
@@ -488,7 +488,7 @@ public class Engine : MonoBehaviour
         // 登录出错处理
         if (this.ackReLogin.code != 0)
         {
-            if (this.ackReLogin.code == 2002)
+            if (this.ackReLogin.code == table_tips.RECONNECT_FAILED)
             {
                 Debug.Log("ackReLogin.code == 2002");
                 this.BackToLogin();
@@ -497,7 +497,7 @@ public class Engine : MonoBehaviour
 
             UIPanelMessageBox.OpenMsg(
                 "提示",
-                Data.GetTipString(2002),
+                Data.GetTipString(table_tips.RECONNECT_FAILED),
                 UIPanelMessageBox.Mode.Ok,
                 r =>
                 {

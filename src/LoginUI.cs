@@ -223,7 +223,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 		yield return GetServerWithGuid(guid, password);
         if (ack == null)
         {
-            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(2003), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
+            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(table_tips.CAN_NOT_CONNECT_TOSERVER2), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
             yield break;
         }
         if (ack.code != 1)
@@ -254,7 +254,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 
         if (!connectResult)
         {
-            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(2003), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
+            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(table_tips.CAN_NOT_CONNECT_TOSERVER2), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
             yield break;
         }
 
@@ -310,7 +310,7 @@ public class LoginUI : UIPanelSingletonBase<LoginUI>
 
         if (!connectResult)
         {
-            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(2003), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
+            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(table_tips.CAN_NOT_CONNECT_TOSERVER2), UIPanelMessageBox.Mode.Ok, (v) => { StartCoroutine(AutoLogin()); });
             yield break;
         }
 

@@ -274,15 +274,15 @@ public sealed class AdManager : MonoBehaviour
             yield break;
         }
 
-        var fullScreenVideoAd = listener.ad;
+        var rewardVideoAd = listener.ad;
 
-        fullScreenVideoAd.SetRewardAdInteractionListener(listener);
-        fullScreenVideoAd.SetDownloadListener(listener);
-        fullScreenVideoAd.ShowRewardVideoAd();
+        rewardVideoAd.SetRewardAdInteractionListener(listener);
+        rewardVideoAd.SetDownloadListener(listener);
+        rewardVideoAd.ShowRewardVideoAd();
 
         yield return new WaitUntil(() => listener.isPlayFinish);
 
-        fullScreenVideoAd?.Dispose();
+        rewardVideoAd?.Dispose();
 
         // The result comes from OnRewardVerify alone. It stays false if that callback never fires,
         // even when playback finished.
@@ -322,15 +322,15 @@ public sealed class AdManager : MonoBehaviour
         //开始加载占位
         onCompleteLoading?.Invoke(true);
 
-        var fullScreenVideoAd = listener.ad;
+        var rewardVideoAd = listener.ad;
 
-        fullScreenVideoAd.SetRewardAdInteractionListener(listener);
-        fullScreenVideoAd.SetDownloadListener(listener);
-        fullScreenVideoAd.ShowRewardVideoAd();
+        rewardVideoAd.SetRewardAdInteractionListener(listener);
+        rewardVideoAd.SetDownloadListener(listener);
+        rewardVideoAd.ShowRewardVideoAd();
 
         yield return new WaitUntil(() => listener.isPlayFinish);
 
-        fullScreenVideoAd?.Dispose();
+        rewardVideoAd?.Dispose();
 
         onCompletePlay?.Invoke(listener.isRewardVerified);
         yield break;

@@ -59,14 +59,14 @@ public class API : MonoBehaviour
     private IEnumerator LoopSound(EVibratorStyle style, float time, float timeSpan, float intensity, string androidShakeWave, float androidSubtime)
     {
         //循环的时间
-        float timeElpsed = 0;
-        while (timeElpsed < time)
+        float timeElapsed = 0;
+        while (timeElapsed < time)
         {
             setVibrator(style, androidShakeWave, androidSubtime, intensity);
             //暂停时设备间隔
             float lastTime = Time.unscaledTime;
             yield return new WaitForSeconds(timeSpan);
-            timeElpsed += (Time.unscaledTime - lastTime);
+            timeElapsed += (Time.unscaledTime - lastTime);
 
         }
     }

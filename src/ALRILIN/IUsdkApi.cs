@@ -157,7 +157,7 @@ namespace ALRILIN
         void SdkToHelpCenter();
 
         //设置国际化语言
-        void SdkSetLangCode(string landCode);
+        void SdkSetLangCode(string langCode);
 
         //广告数据上报
         void SdkTrackAds(string adsId, int stepId);

@@ -152,9 +152,9 @@ namespace ALRILIN {
             usdkApi.SdkToHelpCenter();
         }
 
-        public static void SdkSetLangCode(string landCode) {
-            TLog.Log ("call api --> SdkSetLangCode.\nlandCode --> " + landCode);
-            usdkApi.SdkSetLangCode(landCode);
+        public static void SdkSetLangCode(string langCode) {
+            TLog.Log ("call api --> SdkSetLangCode.\nlandCode --> " + langCode);
+            usdkApi.SdkSetLangCode(langCode);
         }
 
         public static void SdkTrackAds(string adsId, int stepId) {

@@ -128,12 +128,9 @@ namespace ALRILIN {
             CallSDK("uToUserCenter");
         }
 
-        /// <summary>
-        /// Argument is named landCode throughout; it carries the language code.
-        /// </summary>
-        public void SdkSetLangCode(string landCode) {
+        public void SdkSetLangCode(string langCode) {
             TLog.Log ("ANDROID ==> SdkSetLandCode call.");
-            CallSDK("uSetLanguageCode", landCode);
+            CallSDK("uSetLanguageCode", langCode);
         }
 
         public void SdkTrackAds(string adsId, int stepId) {

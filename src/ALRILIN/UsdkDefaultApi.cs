@@ -66,7 +66,7 @@ namespace ALRILIN {
             TLog.Log ("default ==> SdkToUserCenter call.");
         }
 
-        public void SdkSetLangCode(string landCode) {
+        public void SdkSetLangCode(string langCode) {
             TLog.Log ("default ==> SdkSetLandCode call.");
         }
 

@@ -68,7 +68,7 @@ namespace ALRILIN {
 			TLog.Log ("iOS ==> SdkToUserCenter call.");
 		}
 
-		public void SdkSetLangCode(string landCode) {
+		public void SdkSetLangCode(string langCode) {
 			TLog.Log ("iOS ==> SdkSetLandCode call.");
 		}
 

@@ -479,12 +479,12 @@ public class Client
             {
                 sequenceNo++;
             }
-            List<byte> sizeBytesList = new List<byte>(BitConverter.GetBytes(sequenceNo));
-            sizeBytesList.Reverse();
-            writer.Write(sizeBytesList.ToArray(), 0, sizeBytesList.Count);
-            sizeBytesList = new List<byte>(BitConverter.GetBytes((short)protocol));
-            sizeBytesList.Reverse();
-            writer.Write(sizeBytesList.ToArray(), 0, sizeBytesList.Count);
+            List<byte> headerBytes = new List<byte>(BitConverter.GetBytes(sequenceNo));
+            headerBytes.Reverse();
+            writer.Write(headerBytes.ToArray(), 0, headerBytes.Count);
+            headerBytes = new List<byte>(BitConverter.GetBytes((short)protocol));
+            headerBytes.Reverse();
+            writer.Write(headerBytes.ToArray(), 0, headerBytes.Count);
             ProtoBuf.Serializer.Serialize(ms, msg);
             byte[] data = new byte[ms.Position];
             ms.Position = 0;
@@ -563,12 +563,12 @@ public class Client
     {
         MemoryStream ms = new MemoryStream();
         BinaryWriter writer = new BinaryWriter(ms);
-        List<byte> sizeBytesList = new List<byte>(BitConverter.GetBytes((short)1));
-        sizeBytesList.Reverse();
-        writer.Write(sizeBytesList.ToArray(), 0, sizeBytesList.Count);
-        sizeBytesList = new List<byte>(BitConverter.GetBytes((short)protocol));
-        sizeBytesList.Reverse();
-        writer.Write(sizeBytesList.ToArray(), 0, sizeBytesList.Count);
+        List<byte> headerBytes = new List<byte>(BitConverter.GetBytes((short)1));
+        headerBytes.Reverse();
+        writer.Write(headerBytes.ToArray(), 0, headerBytes.Count);
+        headerBytes = new List<byte>(BitConverter.GetBytes((short)protocol));
+        headerBytes.Reverse();
+        writer.Write(headerBytes.ToArray(), 0, headerBytes.Count);
         ProtoBuf.Serializer.Serialize(ms, msg);
         byte[] data = new byte[ms.Position];
         ms.Position = 0;

@@ -147,11 +147,11 @@ namespace ALRILIN {
 		    var loginRet = TUser.parseLoginRet(userData);
 
 		    if (loginRet == null) {
-				var loginFailCode = TConstants.USDK_ERR_CODE;
-				var loginFailMsg = TConstants.USDK_ERR;
+				var bindFailCode = TConstants.USDK_ERR_CODE;
+				var bindFailMsg = TConstants.USDK_ERR;
 
 				if (TUManger.bindFailHandler != null) {
-					TUManger.bindFailHandler (loginFailCode, loginFailMsg);
+					TUManger.bindFailHandler (bindFailCode, bindFailMsg);
 				}
 
 				return;

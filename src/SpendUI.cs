@@ -36,7 +36,7 @@ public class SpendUI : UIPanelSingletonBase<SpendUI>
         {
             isAdLoading = true;
             // The loading callback clears the flag so Update can re-enable the ad button.
-            AdManager.Instance.ShowExpressRewardAd(4,(bool loading) => { isAdLoading = false;}, v =>
+            AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.修复鱼竿,(bool loading) => { isAdLoading = false;}, v =>
             {
                 if (v)
                 {

@@ -41,7 +41,7 @@ public class UIPanelTask : UIPanelSingletonBase<UIPanelTask>
             // Ad placement 3. The first callback clears isAdLoading when loading ends, and the
             // second gets whether the ad completed; only a completed ad asks the server to
             // refresh.
-            AdManager.Instance.ShowExpressRewardAd(3, (loading)=> {
+            AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.刷新任务, (loading)=> {
                 isAdLoading = false;
             }, (v)=> {
                 Debug.Log("ad play result " + v);

@@ -91,7 +91,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
 	{
         UIPanelSingletonBase<UI>.Instance.au.Play();
         isAdOneMoreLoading = true;
-        AdManager.Instance.ShowExpressRewardAd(2, (loading) =>
+        AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.再抽一次, (loading) =>
         {
             isAdOneMoreLoading = false;
 
@@ -248,7 +248,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
     {
         UIPanelSingletonBase<UI>.Instance.au.Play();
         isAdLoading = true;
-        AdManager.Instance.ShowExpressRewardAd(1,(loading)=> {
+        AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.刷新转盘,(loading)=> {
             isAdLoading = false;
 
         },(obj=> {

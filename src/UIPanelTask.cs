@@ -71,8 +71,8 @@ public class UIPanelTask : UIPanelSingletonBase<UIPanelTask>
         // state that hides the disabled overlay, and state 2 shows the countdown panel.
         var ack = CacheMgr.Instance.taskCache.task;
         textRate.text = Data.constant.fish_man_sell_reward_rate + "倍回收哦！";
-        imageGetRewardDisable.gameObject.SetActive(ack == null || ack.state != 1);
-        if(ack == null || ack.state == 2)
+        imageGetRewardDisable.gameObject.SetActive(ack == null || ack.state != (int)ETaskState.Finished);
+        if(ack == null || ack.state == (int)ETaskState.Empty)
         {
             //倒计时
             btnRefresh.btnClick.interactable = false;
@@ -124,7 +124,7 @@ public class UIPanelTask : UIPanelSingletonBase<UIPanelTask>
         var ack = CacheMgr.Instance.player.playerInfo;
         btnRefresh.UpdateState(ack.ad_refresh_task_cd, ack.ad_refresh_task_count, Data.constant.ad_fish_man_count, isAdLoading);
         // Refresh is enabled only in state 0 with no cooldown and refreshes left.
-        btnRefresh.SetEnable(CacheMgr.Instance.taskCache.task != null && CacheMgr.Instance.taskCache.task.state == 0 && ack.ad_refresh_task_cd <= 0 && ack.ad_refresh_task_count > 0);
+        btnRefresh.SetEnable(CacheMgr.Instance.taskCache.task != null && CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Open && ack.ad_refresh_task_cd <= 0 && ack.ad_refresh_task_count > 0);
         int sec = (int)CacheMgr.Instance.taskCache.left_return_time;
         // Seconds become hh:mm:ss; 3725 shows 01:02:05.
         textReturnTime.text = string.Format("{0:00}:{1:00}:{2:00}", sec / 3600, sec % 3600 / 60, sec % 60);

@@ -32,7 +32,7 @@ public class UIPanelTask2 : UIPanelSingletonBase<UIPanelTask2>
         var task = CacheMgr.Instance.taskCache.task;
         // Item rows are filled only while the reward is unclaimed. task_list must have at least
         // items.Length entries or indexing throws.
-        if (task!=null && task.state!= 2)
+        if (task!=null && task.state!= (int)ETaskState.Empty)
         {
             for (int i = 0; i < items.Length; i++)
             {
@@ -46,7 +46,7 @@ public class UIPanelTask2 : UIPanelSingletonBase<UIPanelTask2>
             UI.Instance. au.Play ();
             // Reads the task captured when Start ran, not the current cache value; with no task
             // cached then, the click shows the tip.
-            if (task == null || task.state == 0)
+            if (task == null || task.state == (int)ETaskState.Open)
             {
                 PanelTip.OpenTip("您还没有完成所有的任务哦");
             }
@@ -149,10 +149,10 @@ public class UIPanelTask2 : UIPanelSingletonBase<UIPanelTask2>
         {
             return;
         }
-        itemRoot.SetActive(CacheMgr.Instance.taskCache.task.state != 2);
-        imageRewardDisabled.enabled = CacheMgr.Instance.taskCache.task.state != 1;
-        panelMan.SetActive(CacheMgr.Instance.taskCache.task.state == 2);
-        if (CacheMgr.Instance.taskCache.task.state == 1)
+        itemRoot.SetActive(CacheMgr.Instance.taskCache.task.state != (int)ETaskState.Empty);
+        imageRewardDisabled.enabled = CacheMgr.Instance.taskCache.task.state != (int)ETaskState.Finished;
+        panelMan.SetActive(CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Empty);
+        if (CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Finished)
         {
             // The effect is named "eff" so repeated refreshes do not stack extra copies.
             if (btnGetReward.transform.Find("eff") == null)

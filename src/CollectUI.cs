@@ -91,7 +91,7 @@ public class CollectUI : UIPanelSingletonBase<CollectUI>
     {
         int ownFish = 0;
         int ownSanGuangFish = 0;
-        List<table_item> table_itemList = Data.GetItemByQaulityAndType(quality, 1);
+        List<table_item> table_itemList = Data.GetItemByQaulityAndType(quality, (int)table_item.EItemType.Fish);
         // Walks backwards so RemoveAt does not shift the indices still to be visited. Fish whose
         // twinkle is not 0 are dropped, and their base fish stand in for them in the list.
         for(int i=table_itemList.Count-1;i>=0;i--)

@@ -60,11 +60,10 @@ public class SpendUI : UIPanelSingletonBase<SpendUI>
         textAdRepairNum.text = "+" + Data.constant.ad_repair_rod_num.ToString();
         
         // 扣费
-        int? need = CacheMgr.Instance.player.playerInfo.gold;
-        int cost = this.cost;
+        int? gold = CacheMgr.Instance.player.playerInfo.gold;
         // gold is nullable; if it is null the comparison is false and the price stays in its
         // normal colour.
-        if (need< cost)
+        if (gold < cost)
         {
             view.bg_spendbutton_num_text.color = Color.red;
         }
@@ -81,11 +80,10 @@ public class SpendUI : UIPanelSingletonBase<SpendUI>
 
     private void OnSpend(GameObject obj)
     {
-        int? need = CacheMgr.Instance.player.playerInfo.gold;
-        int cost = this.cost;
+        int? gold = CacheMgr.Instance.player.playerInfo.gold;
         // The same check is repeated on click because gold may have changed since the window
         // opened.
-        if (need< cost)
+        if (gold < cost)
         {
             PanelTip.OpenTip("金币不足");
             return;

@@ -95,10 +95,10 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
         {
             isAdOneMoreLoading = false;
 
-        }, (obj) =>
+        }, (ok) =>
         {
-            Debug.Log("ShowExpressRewardAd result " + obj);
-            if (obj)
+            Debug.Log("ShowExpressRewardAd result " + ok);
+            if (ok)
             {
                 CacheMgr.Instance.wheelCache.SendWheelItems(1);
                 ThinkingDataHelper.use_advertisement("2", "成功");
@@ -251,8 +251,8 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
         AdManager.Instance.ShowExpressRewardAd((int)AdManager.AdShowType.刷新转盘,(loading)=> {
             isAdLoading = false;
 
-        },(obj=> {
-            if (obj)
+        },(ok=> {
+            if (ok)
             {
                 CacheMgr.Instance.wheelCache.SendWheelItems(2);
                 isResetClick = true;
@@ -419,7 +419,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
                 
                 Debug.Log("targetZ" + targetZ +" _accSpeed"+ _accSpeed+ " slowDownTime"+ slowDownTime + " curZ" + curZ +" S"+S);
                 time = 0;
-                x = 0;
+                travelled = 0;
 
             }
             view.bg_content_image.transform.Rotate(new Vector3(0, 0, -1) * Time.deltaTime * curSpeed);
@@ -427,7 +427,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
 		else		
 		{
             time += Time.deltaTime;
-            float temp = curSpeed;
+            float prevSpeed = curSpeed;
             curSpeed += Time.deltaTime * _accSpeed;
             // Stopping is detected the frame the speed turns negative. It is then clamped to zero,
             // so the last step only covers the leftover distance.
@@ -435,7 +435,7 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
 			{
                 isStart = false;
                 Debug.Log(time);
-                Debug.Log("-----------" + x);
+                Debug.Log("-----------" + travelled);
 
                 // The server is asked for the prize only once the wheel has come to rest.
                 // OnWheelResult then shows the panel.
@@ -447,11 +447,11 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
             }
             curSpeed = Mathf.Max(0, curSpeed);
             // Each frame advances by the average of the old and new speed (trapezoid rule), so the
-            // total travel matches S instead of drifting with frame time. x sums that travel so it
-            // can be checked against S when the wheel stops.
-            x += Time.deltaTime * 0.5f*(curSpeed + temp);
-            view.bg_content_image.transform.Rotate(new Vector3(0, 0, -Time.deltaTime * 0.5f * (curSpeed + temp)));
+            // total travel matches S instead of drifting with frame time. travelled sums that travel so
+            // it can be checked against S when the wheel stops.
+            travelled += Time.deltaTime * 0.5f*(curSpeed + prevSpeed);
+            view.bg_content_image.transform.Rotate(new Vector3(0, 0, -Time.deltaTime * 0.5f * (curSpeed + prevSpeed)));
         }
     }
-    float x;
+    float travelled;
 }

@@ -25,7 +25,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
     private int price;
     bool isAdLoading = false;       // 是个广告正在加载
 
-    bool isQuating = false;         // 是否正在退出游戏.
+    bool isQuitting = false;         // 是否正在退出游戏.
     bool doubleSold = false;
 
     /// <summary>
@@ -226,7 +226,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
 
     void OnApplicationQuit()
     {
-        isQuating = true;
+        isQuitting = true;
     }
     /// <summary>
     /// Handlers are always unsubscribed, but on application quit the remaining teardown is skipped,
@@ -237,7 +237,7 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
         CacheMgr.Instance.mapCache.onFightDoResult -= OnDoResult;
         CacheMgr.Instance.wheelCache.onWheelInfo -= OnWheelInfo;
 
-        if (isQuating) {
+        if (isQuitting) {
             return;
         }
 
@@ -394,45 +394,45 @@ public class ResultUI : UIPanelSingletonBase<ResultUI>
         // A twinkle fish gets its own effects and a vibration in place of the per-quality effects.
         if (fish_data.twinkle != 0)
         {
-            GameObject gj = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/Fx_ShanGuangYu"), this.view.transform.Find("Bg/Eff"));
-            gj.transform.localPosition = Vector3.zero;
+            GameObject goEff = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/Fx_ShanGuangYu"), this.view.transform.Find("Bg/Eff"));
+            goEff.transform.localPosition = Vector3.zero;
 
-            GameObject gj1 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/Fx_ShanGuangYu_ChuXian"), this.view.transform.Find("Bg/Eff"));
-            gj1.transform.localPosition = Vector3.zero;
+            GameObject goEff2 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/Fx_ShanGuangYu_ChuXian"), this.view.transform.Find("Bg/Eff"));
+            goEff2.transform.localPosition = Vector3.zero;
             
             API.setVibrator(API.EVibratorStyle.medium, "", 0.15f, 1f);
         }
         else if (fish_item.quality == 0)
         {
-            GameObject gj = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_white"), this.view.transform.Find("Bg/Eff"));
-            gj.transform.localPosition = Vector3.zero;
+            GameObject goEff = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_white"), this.view.transform.Find("Bg/Eff"));
+            goEff.transform.localPosition = Vector3.zero;
 
-            GameObject gj1 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_white"), this.view.transform.Find("Bg/Eff"));
-            gj1.transform.localPosition = Vector3.zero;
+            GameObject goEff2 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_white"), this.view.transform.Find("Bg/Eff"));
+            goEff2.transform.localPosition = Vector3.zero;
         }
         else if (fish_item.quality == 1)
         {
-            GameObject gj = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_Green"), this.view.transform.Find("Bg/Eff"));
-            gj.transform.localPosition = Vector3.zero;
+            GameObject goEff = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_Green"), this.view.transform.Find("Bg/Eff"));
+            goEff.transform.localPosition = Vector3.zero;
 
-            GameObject gj1 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_Green"), this.view.transform.Find("Bg/Eff"));
-            gj1.transform.localPosition = Vector3.zero;
+            GameObject goEff2 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_Green"), this.view.transform.Find("Bg/Eff"));
+            goEff2.transform.localPosition = Vector3.zero;
         }
         else if (fish_item.quality == 2)
         {
-            GameObject gj = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_blue"), this.view.transform.Find("Bg/Eff"));
-            gj.transform.localPosition = Vector3.zero;
+            GameObject goEff = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_blue"), this.view.transform.Find("Bg/Eff"));
+            goEff.transform.localPosition = Vector3.zero;
 
-            GameObject gj1 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_blue"), this.view.transform.Find("Bg/Eff"));
-            gj1.transform.localPosition = Vector3.zero;
+            GameObject goEff2 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_blue"), this.view.transform.Find("Bg/Eff"));
+            goEff2.transform.localPosition = Vector3.zero;
         }
         else
         {
-            GameObject gj = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_Violet"), this.view.transform.Find("Bg/Eff"));
-            gj.transform.localPosition = Vector3.zero;
+            GameObject goEff = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_ChangZhu_Violet"), this.view.transform.Find("Bg/Eff"));
+            goEff.transform.localPosition = Vector3.zero;
 
-            GameObject gj1 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_Violet"), this.view.transform.Find("Bg/Eff"));
-            gj1.transform.localPosition = Vector3.zero;
+            GameObject goEff2 = GameObject.Instantiate<GameObject>(ResourceMgr.LoadRes<GameObject>("Effects/FX_UI_DiaoYu_Violet"), this.view.transform.Find("Bg/Eff"));
+            goEff2.transform.localPosition = Vector3.zero;
         }
         this.view.bg_new_image.gameObject.SetActive(new_fish == 1);
 

@@ -17,14 +17,14 @@ public class GoldEff : MonoBehaviour
             Fly(transform.GetChild(i), pos, i);
         }
     }
-    void Fly(Transform transform, Vector3 pos,int i)
+    void Fly(Transform coin, Vector3 pos,int i)
     {
         // Each coin starts 0.05s after the previous one; with 10 coins the last one lands at 0.45
         // + 0.4 = 0.85s.
-        var tween = transform.DOMove(pos, 0.4f).SetDelay(i * 0.05f);
+        var tween = coin.DOMove(pos, 0.4f).SetDelay(i * 0.05f);
         tween.onComplete = () =>
         {
-            transform.gameObject.SetActive(false);
+            coin.gameObject.SetActive(false);
         };
     }
 }

@@ -21,9 +21,9 @@ public class TextSpacing : BaseMeshEffect
             return;
         }
 
-        Text values = GetComponent<Text>();
+        Text text = GetComponent<Text>();
 
-        if (values == null)
+        if (text == null)
 
         {
 
@@ -44,7 +44,7 @@ public class TextSpacing : BaseMeshEffect
 
 
         // Only '\n' splits lines, so wrapped lines are treated as one line.
-        string[] texts = (values.text).Split('\n');
+        string[] texts = text.text.Split('\n');
 
         Line[] lines = new Line[texts.Length];
 

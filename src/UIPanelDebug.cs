@@ -13,7 +13,7 @@ public class UIPanelDebug : MonoBehaviour {
     public Button btnShake;
     Node_HoldSimulate debugNode;
 
-    bool InitUI;
+    bool initialized;
 
     /// <summary>
     /// Depth-first search that returns the first descendant of type T. Null means none was found.
@@ -50,12 +50,12 @@ public class UIPanelDebug : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Binding waits until Player.Instance exists and then runs only once.
-		if(!InitUI)
+		if(!initialized)
         {
 			if (Player.Instance== null) {
 				return;
 			}
-            InitUI = true;
+            initialized = true;
             // The hold of the pond player's pull skill as Data holds it: each reel-in runs a clone of it.
             debugNode = FindChild<Node_HoldSimulate>(Data.skill.nodes.Find(n => n.id == Player.Instance.pull_skill));
             for (int i = 0; i < setting.Length; i++)

@@ -29,8 +29,8 @@ public class UIPanelNetLoading : UIPanelSingletonBase<UIPanelNetLoading>
     /// When the caller asks to ignore a missing connection, nothing is blocked while disconnected,
     /// so no overlay can hang waiting for a reply.
     /// </summary>
-    public void StartCheck(int protocol, bool ingoreIfNotConnected = true) {
-        if(ingoreIfNotConnected && !Client.Instance.isConnected) {
+    public void StartCheck(int protocol, bool ignoreIfNotConnected = true) {
+        if(ignoreIfNotConnected && !Client.Instance.isConnected) {
             return;
         }
         isChecking = true;

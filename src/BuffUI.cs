@@ -62,8 +62,8 @@ public class BuffUI : UIPanelSingletonBase<BuffUI>
         {
             // Seconds since the last boost message arrived; remain_second was counted from that
             // moment. E.g. remain 120 received at 30.0s, now at 95.4s: elapsed 65, 55 left.
-            int time = (int)(Time.timeSinceLevelLoad - CacheMgr.Instance.bufferCache.beginTime);
-            if (CacheMgr.Instance.bufferCache.ackBuffers.buffers[i].remain_second.Value - time <= 0){
+            int elapsed = (int)(Time.timeSinceLevelLoad - CacheMgr.Instance.bufferCache.beginTime);
+            if (CacheMgr.Instance.bufferCache.ackBuffers.buffers[i].remain_second.Value - elapsed <= 0){
                 // Reports the expiry to the server and drops it locally so it is sent once per
                 // boost, not on every tick.
                 CacheMgr.Instance.bufferCache.SendBufferTimeout(CacheMgr.Instance.bufferCache.ackBuffers.buffers[i].id);
@@ -72,18 +72,18 @@ public class BuffUI : UIPanelSingletonBase<BuffUI>
             
         }
         
-        int nNum = 0;
-        for (; nNum < lists.Count; nNum++)
+        int row = 0;
+        for (; row < lists.Count; row++)
         {
             UIBuffItemView itemView = null;
             // Reuses existing grid children before creating new ones, so rows are never destroyed,
             // only hidden.
-            if (nNum < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount)
+            if (row < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount)
             {
-                itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(nNum).GetComponent<UIBuffItemView>();
+                itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(row).GetComponent<UIBuffItemView>();
                 if(itemView == null)
                 {
-                    itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(nNum).gameObject.AddComponent<UIBuffItemView>();                 
+                    itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(row).gameObject.AddComponent<UIBuffItemView>();                 
                     // The first child also serves as the template that new rows are cloned from.
                     view.scrollview_viewport_content_buffitem_uibuffitemview = itemView;
                 }
@@ -91,20 +91,20 @@ public class BuffUI : UIPanelSingletonBase<BuffUI>
             {
                 itemView = GameObject.Instantiate(view.scrollview_viewport_content_buffitem_uibuffitemview.gameObject, view.scrollview_viewport_content_gridlayoutgroup.transform).GetComponent<UIBuffItemView>();
             }
-            RefleshItem(itemView, lists[nNum],nNum);
+            RefleshItem(itemView, lists[row],row);
         }
 
         // Children past the boost count are hidden rather than destroyed, so they can be reused
         // when boosts arrive.
-        for (; nNum < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount; nNum++)
+        for (; row < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount; row++)
         {
             UIBuffItemView itemView = null;
-            if (nNum < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount)
+            if (row < view.scrollview_viewport_content_gridlayoutgroup.transform.childCount)
             {
-                itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(nNum).GetComponent<UIBuffItemView>();
+                itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(row).GetComponent<UIBuffItemView>();
                 if (itemView == null)
                 {
-                    itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(nNum).gameObject.AddComponent<UIBuffItemView>();
+                    itemView = view.scrollview_viewport_content_gridlayoutgroup.transform.GetChild(row).gameObject.AddComponent<UIBuffItemView>();
                     view.scrollview_viewport_content_buffitem_uibuffitemview = itemView;
                 }
             }
@@ -140,9 +140,9 @@ public class BuffUI : UIPanelSingletonBase<BuffUI>
         }
         // Recomputed here because a row can still reach zero between the expiry pass and drawing;
         // such a row is hidden.
-        int time = (int)(Time.timeSinceLevelLoad - CacheMgr.Instance.bufferCache.beginTime);
-        itemView.time_text.text = GetTime(pBBufferInfo.remain_second.Value - time)+"";
-        if (pBBufferInfo.remain_second - time <= 0)
+        int elapsed = (int)(Time.timeSinceLevelLoad - CacheMgr.Instance.bufferCache.beginTime);
+        itemView.time_text.text = GetTime(pBBufferInfo.remain_second.Value - elapsed)+"";
+        if (pBBufferInfo.remain_second - elapsed <= 0)
             itemView.gameObject.SetActive(false);
     }
     /// <summary>

@@ -121,10 +121,10 @@ public class UIPanelTask : UIPanelSingletonBase<UIPanelTask>
 
     void Update()
     {
-        var ack = CacheMgr.Instance.player.playerInfo;
-        btnRefresh.UpdateState(ack.ad_refresh_task_cd, ack.ad_refresh_task_count, Data.constant.ad_fish_man_count, isAdLoading);
+        var playerInfo = CacheMgr.Instance.player.playerInfo;
+        btnRefresh.UpdateState(playerInfo.ad_refresh_task_cd, playerInfo.ad_refresh_task_count, Data.constant.ad_fish_man_count, isAdLoading);
         // Refresh is enabled only in state 0 with no cooldown and refreshes left.
-        btnRefresh.SetEnable(CacheMgr.Instance.taskCache.task != null && CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Open && ack.ad_refresh_task_cd <= 0 && ack.ad_refresh_task_count > 0);
+        btnRefresh.SetEnable(CacheMgr.Instance.taskCache.task != null && CacheMgr.Instance.taskCache.task.state == (int)ETaskState.Open && playerInfo.ad_refresh_task_cd <= 0 && playerInfo.ad_refresh_task_count > 0);
         int sec = (int)CacheMgr.Instance.taskCache.left_return_time;
         // Seconds become hh:mm:ss; 3725 shows 01:02:05.
         textReturnTime.text = string.Format("{0:00}:{1:00}:{2:00}", sec / 3600, sec % 3600 / 60, sec % 60);

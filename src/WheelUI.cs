@@ -332,10 +332,10 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
         target = CacheMgr.Instance.wheelCache.GetResultIndex();
 
         for (int i=0;i< CacheMgr.Instance.wheelCache.ackWheelItems.items.Count;i++) {
-            var obj = CacheMgr.Instance.wheelCache.ackWheelItems.items[i];
+            var reward = CacheMgr.Instance.wheelCache.ackWheelItems.items[i];
 
 
-            int id = obj.id;
+            int id = reward.id;
 
             // Reward item i is bound to child i of the wheel content, so the item list must not be
             // longer than the child count.
@@ -346,14 +346,14 @@ public class WheelUI : UIPanelSingletonBase<WheelUI>
 
             item.icon_image.sprite = ResourceMgr.LoadUI<Sprite>(wheel.image);
             item.icon_image.SetNativeSize();
-            if (obj.@params.Count == 1)
+            if (reward.@params.Count == 1)
 			{
                 // In reward names, "^" stands for a line break. Counts of params other than 1 or 2
                 // leave the label text unchanged.
-                item.desc_text.text = string.Format(wheel.name.Replace("^","\n"), obj.@params[0]);
-            }else if (obj.@params.Count == 2)
+                item.desc_text.text = string.Format(wheel.name.Replace("^","\n"), reward.@params[0]);
+            }else if (reward.@params.Count == 2)
 			{
-                item.desc_text.text = string.Format(wheel.name.Replace("^", "\n"), obj.@params[0], obj.@params[1]);
+                item.desc_text.text = string.Format(wheel.name.Replace("^", "\n"), reward.@params[0], reward.@params[1]);
             }
         }
     }

@@ -93,17 +93,18 @@ namespace BT2
         }
 
         /// <summary>
-        /// Nearest ancestor of type T. With flag set, the search covers every node before this one
-        /// in tree order, nearest first: the earlier siblings' subtrees at each level, then the
-        /// parent, so a node can reach the one an enclosing sequence ran before it. Null if none.
+        /// Nearest ancestor of type T. With includeEarlierSiblings set, the search covers every
+        /// node before this one in tree order, nearest first: the earlier siblings' subtrees at each
+        /// level, then the parent, so a node can reach the one an enclosing sequence ran before it.
+        /// Null if none.
         /// </summary>
-        protected T GetPreNode<T>(bool flag = false) where T : Node
+        protected T GetPreNode<T>(bool includeEarlierSiblings = false) where T : Node
         {
             Node node = this;
             while (node.parent != null)
             {
                 Node p = node.parent;
-                if (flag)
+                if (includeEarlierSiblings)
                 {
                     for (int i = p.children.IndexOf(node) - 1; i >= 0; i--)
                     {

@@ -105,8 +105,8 @@ namespace BT2
             // Spawns the splash effect before validating the size, so an invalid size reaches the
             // array index first.
             var offset = this.float_fx[size].offset;
-            GameObject newFish = GameObject.Instantiate(this.float_fx[size].fx, GameMap.Instance.GetWaterPos(player.rod.FishFloat.TransformPoint(offset)), Quaternion.identity);
-            this.floatFxList.Add(newFish);
+            GameObject floatFx = GameObject.Instantiate(this.float_fx[size].fx, GameMap.Instance.GetWaterPos(player.rod.FishFloat.TransformPoint(offset)), Quaternion.identity);
+            this.floatFxList.Add(floatFx);
             
             if (fish.data.size == 0) {
                 hold_press_time = UnityEngine.Random.Range (small_struggle [0], small_struggle [1]);

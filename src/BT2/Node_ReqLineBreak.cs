@@ -28,7 +28,7 @@ namespace BT2
             // Any error code shows a tip and is treated as a break, result 1.
             if (ack.code != 0)
             {
-                UIPanelMessageBox.OpenTips((int)ack.code);
+                UIPanelMessageBox.OpenTips(ack.code);
                 result = 1;
             }
             else

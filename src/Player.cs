@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
                 return;
             }
             UI.Instance.RefleshGold();
-            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(2004));
+            UIPanelMessageBox.OpenMsg("提示", Data.GetTipString(table_tips.FIX_SUCCESS));
         };
 
 

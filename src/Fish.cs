@@ -148,15 +148,15 @@ public class Fish : GameActor
 	/// </summary>
 	public Vector3 GetTargetFoodClosePosition()
 	{
-		Vector3 clickPos = this.GetTargetFoodPosition();
-		// Used as a distance. The fish stops this far short of the hook, measured toward itself.
-		float angle = Data.constant.fish_size_hook_dist[this.data.size];
-		Vector3 fishPosition = clickPos;
+		Vector3 foodPos = this.GetTargetFoodPosition();
+		// The fish stops this far short of the hook, measured toward itself.
+		float hookDist = Data.constant.fish_size_hook_dist[this.data.size];
+		Vector3 levelFoodPos = foodPos;
 		// Flattening y keeps the offset horizontal. If the fish sits right above or below the
 		// hook, the normalized vector is zero and the hook position comes back.
-		fishPosition.y = this.transform.position.y;
-		Vector3 fish2clickPos = (fishPosition - this.transform.position).normalized;
-		return clickPos - fish2clickPos * angle;
+		levelFoodPos.y = this.transform.position.y;
+		Vector3 fish2foodPos = (levelFoodPos - this.transform.position).normalized;
+		return foodPos - fish2foodPos * hookDist;
 	}
 
 	void Start()

@@ -284,19 +284,19 @@ public class Node_RotateToTarget : FindAiNode
         if (!started)
         {
             started = true;
-            Vector3 dir = Player.Instance.rod.FishHookPosition;
+            Vector3 hookPos = Player.Instance.rod.FishHookPosition;
             Vector3 userPos = userData.transform.position;
-            dir.y = 0;
+            hookPos.y = 0;
             userPos.y = 0;
             Vector3 forward = userData.transform.forward;
             forward.y = 0;
             // Fails when the bait is already within minAngle of the flattened heading.
-            if (Vector3.Angle(forward, dir - userPos) < minAngle)
+            if (Vector3.Angle(forward, hookPos - userPos) < minAngle)
             {
                 return EResult.Fail;
             }
             //左右判断
-            Vector3 cross = Vector3.Cross(forward, (dir-userPos).normalized);
+            Vector3 cross = Vector3.Cross(forward, (hookPos-userPos).normalized);
             // For a level fish, cross.y is the sine of the angle to the bait, and ±0.1 is about
             // 5.7°. Angles under minAngle already failed, so the last branch catches bait almost
             // straight behind. Positive y means the bait is to the right, so the pivot goes on the
@@ -339,9 +339,9 @@ public class Node_RotateToTarget : FindAiNode
         // Orbits the fish around the fixed pivot by angleSpeed degrees per second about world Y,
         // clockwise seen from above round a right pivot and anticlockwise round a left one, so the
         // fish swims forward either way.
-        Vector3 pos_0_0 = user.transform.position - center;
-        pos_0_0 = Quaternion.Euler(0, turnSign * angleSpeed * Time.deltaTime, 0) * pos_0_0;
-        Vector3 curPos = center + pos_0_0;
+        Vector3 offset = user.transform.position - center;
+        offset = Quaternion.Euler(0, turnSign * angleSpeed * Time.deltaTime, 0) * offset;
+        Vector3 curPos = center + offset;
         Vector3 targetRotateDir = curPos - user.transform.position;
         // Faces along the arc step, limited to moveCmp.rotationSpeed radians per second. This uses
         // Time.deltaTime, not the node's deltaTime.

@@ -59,8 +59,7 @@ public class Node_Swim2 : FindAiNode
             while (points.Count < 3)
             {
                 NavMeshHit hit;
-                bool rs = NavMesh.SamplePosition(Node_Swim.SelectPoint(points[points.Count-1], swim_range), out hit, 20, -1);
-                if (rs)
+                if (NavMesh.SamplePosition(Node_Swim.SelectPoint(points[points.Count-1], swim_range), out hit, 20, NavMesh.AllAreas))
                 {//z轴对其
                     Vector3 pos = hit.position;
                     pos.y = points[0].y;

@@ -32,7 +32,7 @@ public class Node_Swim2 : FindAiNode
     /// <param name="p1">贝塞尔控制点2</param>
     /// <param name="p2">贝塞尔控制点3</param>
     /// <returns>返回 t 位置的位置</returns>
-    private Vector3 CalculateCubicBezierPoint
+    private Vector3 CalculateQuadraticBezierPoint
         (float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
         //线性插值公式
@@ -70,8 +70,8 @@ public class Node_Swim2 : FindAiNode
 
         //计算鱼的距离
         _timer = Mathf.MoveTowards(_timer, 1, timeSpeed * deltaTime);
-        userData.transform.position = CalculateCubicBezierPoint(_timer, points[0], points[1], points[2]);
-        var forward = (CalculateCubicBezierPoint(_timer + 0.01f, points[0], points[1], points[2]) - userData.transform.position).normalized;
+        userData.transform.position = CalculateQuadraticBezierPoint(_timer, points[0], points[1], points[2]);
+        var forward = (CalculateQuadraticBezierPoint(_timer + 0.01f, points[0], points[1], points[2]) - userData.transform.position).normalized;
         // normalized returns zero when two samples coincide. This check keeps the old facing in
         // that case.
         if (forward.magnitude > 0.1f)

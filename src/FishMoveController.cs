@@ -365,8 +365,7 @@ public class FishMoveController : MonoBehaviour {
                 _velocity = to_forward * _velocity.magnitude;
                 _velocity = Vector3.MoveTowards(_velocity, to_forward * moveSpeed, moveSpeedAcc * Time.deltaTime);
             }
-            var dist2 = _velocity.magnitude * Time.deltaTime;
-            MoveDist(dist2);
+            MoveDist(_velocity.magnitude * Time.deltaTime);
             if (bezierList.Count == 0) {
                 _velocity = Vector3.zero;
             }

@@ -115,7 +115,7 @@ public class FishMoveController : MonoBehaviour {
         isMoving = true;
     }
 
-    public static List<Vector3> SampleBezier(List<Vector3> path, float sampleLenght, int sampleCount, bool draw = false, float draw_duration = 0) {
+    public static List<Vector3> SampleBezier(List<Vector3> path, float sampleLengthRate, int sampleCount, bool draw = false, float draw_duration = 0) {
         List<Vector3> p = new List<Vector3>();
         if (path.Count < 3) {
             p.AddRange(path);
@@ -152,14 +152,14 @@ public class FishMoveController : MonoBehaviour {
 
                 if (i == 1) {
                     var start_p = path[i - 1];
-                    var mid_p = path[i] + _v1 * sampleLenght * v1.magnitude;
+                    var mid_p = path[i] + _v1 * sampleLengthRate * v1.magnitude;
                     var end_p = path[i];
                     for (int j = 1; j <= sampleCount; j++) {
                         var t = j * 1f / sampleCount;
                         p.Add(Bezier(t, start_p, mid_p, end_p));
                     }
                     // 计算第二段mid
-                    calc_mid_point = path[i] - _v1 * sampleLenght * v2.magnitude;
+                    calc_mid_point = path[i] - _v1 * sampleLengthRate * v2.magnitude;
                     if (draw) {
                         Debug.DrawLine(start_p, mid_p, Color.blue, draw_duration);
                         Debug.DrawLine(mid_p, end_p, Color.blue, draw_duration);
@@ -167,14 +167,14 @@ public class FishMoveController : MonoBehaviour {
                 } else {
                     var start_p = path[i - 1];
                     var mid_p = calc_mid_point;
-                    var mid2_p = path[i] + _v1 * sampleLenght * v1.magnitude;
+                    var mid2_p = path[i] + _v1 * sampleLengthRate * v1.magnitude;
                     var end_p = path[i];
                     for (int j = 1; j <= sampleCount; j++) {
                         var t = j * 1f / sampleCount;
                         p.Add(Bezier(t, start_p, mid_p, mid2_p, end_p));
                     }
                     // 计算第二段mid
-                    calc_mid_point = path[i] - _v1 * sampleLenght * v2.magnitude;
+                    calc_mid_point = path[i] - _v1 * sampleLengthRate * v2.magnitude;
                     if (draw) {
                         Debug.DrawLine(start_p, mid_p, Color.blue, draw_duration);
                         Debug.DrawLine(mid_p, mid2_p, Color.blue, draw_duration);

@@ -18,8 +18,7 @@ namespace ECS
 
         public T GetSystem<T>() where T : SystemBase
         {
-            var systems = system_list;
-            foreach (var system in systems)
+            foreach (var system in system_list)
             {
                 // Returns the first match in add order, so a derived system added earlier hides a
                 // later exact-type match.
@@ -30,8 +29,7 @@ namespace ECS
 
         public T FindSystem<T>(Func<T,bool> func)where T : SystemBase
         {
-            var systems = system_list;
-            foreach (var system in systems)
+            foreach (var system in system_list)
             {
                 if (system is T && func(system as T))
                     return system as T;
@@ -83,19 +81,17 @@ namespace ECS
 
         protected virtual void Update()
         {
-            var currSystems = system_list;
-            foreach (var value in currSystems)
+            foreach (var system in system_list)
             {
-                value.Update(Time.deltaTime);
+                system.Update(Time.deltaTime);
             }
         }
 
         protected virtual void LateUpdate()
         {
-            var currSystems = system_list;
-            foreach (var value in currSystems)
+            foreach (var system in system_list)
             {
-                value.LateUpdate(Time.deltaTime);
+                system.LateUpdate(Time.deltaTime);
             }
         }
 
@@ -105,10 +101,9 @@ namespace ECS
         /// </summary>
         protected virtual void OnDestroy()
         {
-            var currSystems = system_list;
-            foreach (var value in currSystems)
+            foreach (var system in system_list)
             {
-                value.OnDestroy();
+                system.OnDestroy();
             }
         }
 

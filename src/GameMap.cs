@@ -298,15 +298,15 @@ public class GameMap : MonoBehaviour
     IEnumerator FadeSceneProgress(int type)
     {
         var camera = UnityEngine.Camera.main;
-        var ps = camera.GetComponent<SimpleBlurEffect>();
-        if (ps == null)
+        var blur = camera.GetComponent<SimpleBlurEffect>();
+        if (blur == null)
         {
             yield break;
         }
         var finish = false;
         UIPanelSingletonBase<UI>.Instance.SetActive(false);
-        var material = ps._Material;
-        ps.enabled = true;
+        var material = blur._Material;
+        blur.enabled = true;
         material.SetFloat("_BlurRadius", 0);
         // Blur rises to 5 in 0.2s and falls back after a 1.8s delay, independent of the alpha
         // tween.
@@ -327,7 +327,7 @@ public class GameMap : MonoBehaviour
         tr.PlayBackwards();
         yield return new WaitUntil(() => finish);
         tr.Kill();
-        ps.enabled = false;
+        blur.enabled = false;
         UIPanelSingletonBase<UI>.Instance.SetActive(true);
     }
     

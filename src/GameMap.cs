@@ -344,12 +344,12 @@ public class GameMap : MonoBehaviour
         isFadingScene = false;
     }
 
-    public IEnumerator CheckFishCoroutine(Action onComplement)
+    public IEnumerator CheckFishCoroutine(Action onComplete)
     {
         // A zero setting turns off the empty-pond ad check and just continues.
         if (Data.constant.ad_auto_refresh_scene == 0)
         {
-            onComplement?.Invoke();
+            onComplete?.Invoke();
             yield break;
         }
         // UI input is blocked for the whole check, including the ad, and restored before the
@@ -357,7 +357,7 @@ public class GameMap : MonoBehaviour
         UIPanelSingletonBase<UI>.Instance.GetComponentInParent<GraphicRaycaster>().enabled = false;
         yield return StartCoroutine(CheckFishCoroutine());
         UIPanelSingletonBase<UI>.Instance.GetComponentInParent<GraphicRaycaster>().enabled = true;
-        onComplement?.Invoke();
+        onComplete?.Invoke();
     }
     
     IEnumerator CheckFishCoroutine()

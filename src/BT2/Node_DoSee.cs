@@ -35,12 +35,12 @@ namespace BT2
             }
 
             // 绕浮标旋转
-            var sp = Player.Instance.rod.FishHookPosition - userData.transform.position;
+            var offset = Player.Instance.rod.FishHookPosition - userData.transform.position;
             // Turns the hook-to-fish offset about world Y, so the distance to the hook stays
             // fixed; positive angleSpeed is clockwise seen from above.
-            var sp2 = Quaternion.Euler(0, angleSpeed * deltaTime, 0) * sp;
+            var turnedOffset = Quaternion.Euler(0, angleSpeed * deltaTime, 0) * offset;
 
-            var newPos = Player.Instance.rod.FishHookPosition + sp2;
+            var newPos = Player.Instance.rod.FishHookPosition + turnedOffset;
             
             userData.transform.position = newPos;
             userData.transform.LookAt(Player.Instance.rod.FishHookPosition);

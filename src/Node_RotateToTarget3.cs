@@ -61,12 +61,12 @@ public class Node_RotateToTarget3 : FindAiNode
             dir.Normalize();
             // Yaw is measured from world forward, in the range -180..180. For example, a hook due
             // east gives 90.
-            slerpTargetAngle = Vector3.SignedAngle(Vector3.forward, dir, Vector3.up);
+            targetAngle = Vector3.SignedAngle(Vector3.forward, dir, Vector3.up);
         }
         return EResult.Success;
     }
 
-    float slerpTargetAngle = 0;
+    float targetAngle = 0;
     /// <summary>
     /// 运动逻辑
     /// </summary>
@@ -76,10 +76,10 @@ public class Node_RotateToTarget3 : FindAiNode
         float angle = userData.transform.eulerAngles.y;
         // MoveTowardsAngle takes the shorter way round and returns the target exactly once it is
         // in reach, so the equality check below can end the turn.
-        angle = Mathf.MoveTowardsAngle(angle, slerpTargetAngle, rotateSpeed * deltaTime);
+        angle = Mathf.MoveTowardsAngle(angle, targetAngle, rotateSpeed * deltaTime);
         // Pitch and roll are forced to zero on every tick.
         userData.transform.eulerAngles = new Vector3(0,angle,0);
-        if (angle == slerpTargetAngle)
+        if (angle == targetAngle)
         {
             return EResult.Success;
         }

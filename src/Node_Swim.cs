@@ -25,8 +25,8 @@ public class Node_Swim : FindAiNode
     /// </summary>
     public static Vector3 SelectPoint(Vector3 sourcePt, float[] swim_range)
     {
-        float rang = swim_range[1] - swim_range[0];
-        float x = (UnityEngine.Random.Range(-rang, rang));
+        float spread = swim_range[1] - swim_range[0];
+        float x = (UnityEngine.Random.Range(-spread, spread));
         if (x < 0)
         {
             x -= swim_range[0];
@@ -36,7 +36,7 @@ public class Node_Swim : FindAiNode
             x += swim_range[0];
         }
 
-        float z = (UnityEngine.Random.Range(-rang, rang));
+        float z = (UnityEngine.Random.Range(-spread, spread));
         if (z < 0)
         {
             z -= swim_range[0];

@@ -90,9 +90,9 @@ public class FishingFloat : MonoBehaviour {
             var pos = transform.position;
             var forward = transform.forward;
             var rate = _length / _sum_length;
-            var speed = _speed * _animationCurve.Evaluate(rate) * Time.deltaTime;
-            _length += speed;
-            bool finished = MoveWithPath(ref pos, ref forward, _path, speed);
+            var step = _speed * _animationCurve.Evaluate(rate) * Time.deltaTime;
+            _length += step;
+            bool finished = MoveWithPath(ref pos, ref forward, _path, step);
             transform.position = pos;
             transform.up = -forward;
             if (finished) {
